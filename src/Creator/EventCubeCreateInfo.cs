@@ -1,11 +1,6 @@
 using Artemis;
-using Artemis.Attributes;
-using Artemis.Manager;
-using Artemis.System;
-using DigitalRuby.RainMaker;
 using Fenratro.Actor;
 using Fenratro.Data;
-using Fenratro.FSM.Event;
 using Fenratro.FSM.NPC;
 using Fenratro.Utility;
 using Fenratro.Components;

@@ -1,5 +1,4 @@
 using Artemis;
-using DigitalRuby.RainMaker;
 using Fenratro.Actor;
 using Fenratro.Data;
 using Fenratro.FSM.NPC;
@@ -9,7 +8,6 @@ using Fenratro.Features;
 using Fenratro.Features.Wearing;
 using System.Threading.Tasks;
 using UnityEngine;
-using Fenratro.FSM.Location;
 
 namespace Fenratro.Creator
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Fenratro.Data.Converter;
-using Fenratro.Logging;
 using Fenratro.Utility;
 using MessagePack;
 

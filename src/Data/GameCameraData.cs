@@ -1,10 +1,8 @@
 using System;
 using Fenratro.Components;
-using Fenratro.Framework;
 using Fenratro.Utility;
 using MessagePack;
 using Newtonsoft.Json;
-using TriggerHappy;
 using UnityEngine;
 
 namespace Fenratro.Data

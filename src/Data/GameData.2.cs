@@ -1,3 +1,4 @@
+using MessagePack;
 using MessagePack.Formatters;
 
 using System;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Fenratro.Utility;
-using DarkTonic.MasterAudio;
 
 namespace Fenratro.Events
 {

@@ -6,8 +6,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Fenratro.FSM.Player;
 using Fenratro.FSM.NPC;
-using UnityEngine.Assertions.Must;
-using UnityEngine.Assertions;
 using System;
 
 namespace Fenratro.Events

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BehaviourMachine;
-using Fenratro.Audio;
 using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.Flow;

@@ -59,7 +59,7 @@ namespace Fenratro.FSM.Battle
             fsm.WinLose.CheckWinLose(Data.BattleEventToggleTime.EndTurn);
 
             // A decided result skips the end-of-turn check and sends ENDTURN straight away.
-            if (fsm.WinLose.Type != BattleResult.None)
+            if (fsm.WinLose.Type != WinLoseType.None)
             {
                 SendEvent("ENDTURN");
                 return;

@@ -57,7 +57,7 @@ namespace Fenratro.FSM.Battle
 
             fsm.WinLose.CheckWinLose(fsm.Time);
 
-            if (fsm.WinLose.Type != BattleResult.None)
+            if (fsm.WinLose.Type != WinLoseType.None)
             {
                 SendEvent("ENDBATTLE");
                 return;

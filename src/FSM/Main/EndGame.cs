@@ -1,6 +1,5 @@
 using BehaviourMachine;
 using DG.Tweening;
-using Fenratro.Brain;
 using Fenratro.Controller;
 using Fenratro.Components;
 using Fenratro.Creator;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using BehaviourMachine;
-using Fenratro.Brain;
 using Fenratro.Components;
 using Fenratro.Data;
 using Fenratro.Features;

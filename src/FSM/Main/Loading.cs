@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BehaviourMachine;
-using Fenratro.Brain;
 using Fenratro.Controller;
 using Fenratro.Creator;
 using Fenratro.Data;

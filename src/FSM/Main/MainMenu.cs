@@ -1,6 +1,5 @@
 using Fenratro.Components;
 using Fenratro.Data;
-using Fenratro.Logic;
 using Fenratro.UI;
 using System;
 using System.Diagnostics;

@@ -1,6 +1,4 @@
 using BehaviourMachine;
-using Fenratro.Art;
-using Fenratro.Brain;
 using Fenratro.Components;
 using Fenratro.Controller;
 using Fenratro.Creator;

@@ -1,5 +1,4 @@
 using BehaviourMachine;
-using DigitalRuby.SimpleLUT;
 using Fenratro.Flow;
 using Fenratro.Manager;
 using Fenratro.UI;

@@ -1,5 +1,4 @@
 using Fenratro.FSM.Battle;
-using Fenratro.FSM.GameState;
 using Fenratro.UI;
 using Fenratro.Utility;
 using System;

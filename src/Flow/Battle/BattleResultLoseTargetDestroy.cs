@@ -1,5 +1,4 @@
 using Fenratro.Data;
-using Fenratro.FlowCanvas;
 using System.ComponentModel;
 
 namespace Fenratro.Flow.Battle

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Fenratro.Actor
+{
+    public class EventTrack
+    {
+        public List<object> EventList { get; set; }
+    }
+}

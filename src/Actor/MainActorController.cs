@@ -1,0 +1,11 @@
+using System;
+using Fenratro.Data;
+
+namespace Fenratro.Actor
+{
+    public class MainActorController : ActorController
+    {
+        public void OverrideDefault(CharacterExteriorData exterior, string arg)
+        { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenratro.Animation
+{
+    public enum AnimalAttachPoint
+    {
+        None,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenratro.Animation
+{
+    public class EffectEventNode
+    {
+        public string prefabName;
+    }
+}

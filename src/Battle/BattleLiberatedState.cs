@@ -1,0 +1,8 @@
+namespace Fenratro.Battle
+{
+    public enum BattleLiberatedState
+    {
+        InfiniteAction,
+        One_Shot,
+    }
+}

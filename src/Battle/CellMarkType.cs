@@ -1,0 +1,10 @@
+namespace Fenratro.Battle
+{
+    public enum CellMarkType
+    {
+        Highlighted,
+        WalkPath,
+        AbilityRange,
+        AbilityTarget,
+    }
+}

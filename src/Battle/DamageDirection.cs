@@ -1,0 +1,7 @@
+namespace Fenratro.Battle
+{
+    public enum DamageDirection
+    {
+        None,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fenratro.Battle
+{
+    public class ElementTable
+    {
+    }
+}

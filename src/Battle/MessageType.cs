@@ -1,0 +1,8 @@
+namespace Fenratro.Battle
+{
+    public enum MessageType
+    {
+        Recovery,
+        Damage,
+    }
+}

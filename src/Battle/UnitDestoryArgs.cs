@@ -1,0 +1,9 @@
+using System;
+
+namespace Fenratro.Battle
+{
+    public class UnitDestoryArgs : EventArgs
+    {
+        public bool isDead;
+    }
+}

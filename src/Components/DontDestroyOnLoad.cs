@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Fenratro.Components
+{
+    public class DontDestroyOnLoad : MonoBehaviour
+    {
+    }
+}

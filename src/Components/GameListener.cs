@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Fenratro.Components
+{
+    public class GameListener : MonoBehaviour
+    {
+        public Transform target;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fenratro.Components
+{
+    public class UpdaterFrame
+    {
+    }
+}

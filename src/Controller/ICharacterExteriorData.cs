@@ -1,0 +1,6 @@
+namespace Fenratro.Controller
+{
+    public interface ICharacterExteriorData
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenratro.Controller
+{
+    public enum InputType
+    {
+        Joystick,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fenratro.Controller
+{
+    public enum Key
+    {
+        Cancel,
+        Submit,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fenratro.Creator
+{
+    public enum PoolInflationType
+    {
+        INCREMENT,
+        DOUBLE,
+    }
+}

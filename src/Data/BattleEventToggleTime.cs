@@ -1,0 +1,16 @@
+using Fenratro.FSM.Battle;
+
+namespace Fenratro.Data
+{
+    public enum BattleEventToggleTime
+    {
+        BeginBattle,
+        BeginTurn,
+        BeginUnit,
+        EndMove,
+        EndUnit,
+        EndTurn,
+        EndAITurn,
+        EndBattle,
+    }
+}

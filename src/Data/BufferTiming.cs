@@ -1,0 +1,9 @@
+using Fenratro.FSM.Battle;
+
+namespace Fenratro.Data
+{
+    public enum BufferTiming
+    {
+        EndUnit,
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Fenratro.Data
+{
+    public class Community : Dictionary<string, CommunityData>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenratro.Data
+{
+    public class CommunityData
+    {
+        public CommunityData(bool flag)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using FileHelpers;
+
+namespace Fenratro.Data.Converter
+{
+    public class JsonConverter<T> : ConverterBase
+    {
+        public override object StringToField(string from)
+        { throw new NotImplementedException(); }
+    }
+}

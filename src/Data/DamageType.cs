@@ -1,0 +1,9 @@
+namespace Fenratro.Data
+{
+    public enum DamageType
+    {
+        ChangeElement,
+        Heal,
+        Throwing,
+    }
+}

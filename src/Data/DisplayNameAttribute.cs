@@ -1,0 +1,14 @@
+using System;
+
+namespace Fenratro.Data
+{
+    public class DisplayNameAttribute : Attribute
+    {
+        public DisplayNameAttribute(string displayName)
+        {
+            DisplayName = displayName;
+        }
+
+        public string DisplayName { get; }
+    }
+}

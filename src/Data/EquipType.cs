@@ -1,0 +1,9 @@
+namespace Fenratro.Data
+{
+    public enum EquipType
+    {
+        Weapon,
+        Cloth,
+        Jewelry,
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Fenratro.Data
+{
+    public class EventCubeManager
+    {
+        public EventCubeData this[string id]
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+    }
+}

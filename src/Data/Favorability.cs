@@ -1,0 +1,7 @@
+namespace Fenratro.Data
+{
+    public class Favorability : Item
+    {
+        public string Description { get; set; }
+    }
+}

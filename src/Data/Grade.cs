@@ -1,0 +1,7 @@
+namespace Fenratro.Data
+{
+    public enum Grade
+    {
+        None,
+    }
+}

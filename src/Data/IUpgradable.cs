@@ -1,0 +1,6 @@
+namespace Fenratro.Data
+{
+    public interface IUpgradable
+    {
+    }
+}

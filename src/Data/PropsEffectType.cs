@@ -1,0 +1,16 @@
+using Fenratro.Battle;
+
+namespace Fenratro.Data
+{
+    public enum PropsEffectType
+    {
+        UpgradableProperty,
+        BattleProperty,
+        Favorable,
+        Talent,
+        BattleBuffer,
+        Hp,
+        Mp,
+        BattleClearBuffer,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenratro.Data
+{
+    public enum TalkType
+    {
+        None,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fenratro.Data
+{
+    public enum TargetArea
+    {
+        Line,
+        LineGroup,
+        LineCharge,
+        Fan,
+        Ring,
+        RingGroup,
+    }
+}

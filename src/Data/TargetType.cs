@@ -1,0 +1,10 @@
+namespace Fenratro.Data
+{
+    public enum TargetType
+    {
+        Friendly,
+        Hostile,
+        AllUnits,
+        Tile,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenratro.Data
+{
+    public class TraitData : TableData<Trait>
+    {
+        public TraitData(string id)
+        {
+        }
+    }
+}

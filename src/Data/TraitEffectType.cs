@@ -1,0 +1,14 @@
+namespace Fenratro.Data
+{
+    public enum TraitEffectType
+    {
+        Simple,
+        UpgradableProperty,
+        PropertyMaxLevel,
+        SkillQuicken,
+        MantraQuicken,
+        WorkMoney,
+        StoreDiscount,
+        SelfBuffer,
+    }
+}

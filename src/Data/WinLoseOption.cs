@@ -1,0 +1,12 @@
+namespace Fenratro.Data
+{
+    public enum WinLoseOption
+    {
+        None,
+        CharacterExit,
+        FactionExit,
+        FactionDefeat,
+        TargetDestroy,
+        Turn,
+    }
+}

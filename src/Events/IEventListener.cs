@@ -1,0 +1,15 @@
+using System;
+using Fenratro.FSM.Battle;
+
+namespace Fenratro.Events
+{
+    public interface IEventListener
+    {
+        void OnEvent(EventArgs e);
+    }
+
+    public interface IEventListener<T> where T : EventArgs
+    {
+        void OnEvent(T e);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Fenratro.FSM.Battle
+{
+    public class InitBattleEventArgs : EventArgs
+    {
+        public bool IsEditor;
+        public string BattleID;
+    }
+}

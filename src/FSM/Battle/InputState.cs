@@ -1,0 +1,6 @@
+namespace Fenratro.FSM.Battle
+{
+    public class InputState : BattleState
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenratro.FSM.Main
+{
+    public enum LoadType
+    {
+        Default,
+        Custom,
+        UnChange,
+    }
+}

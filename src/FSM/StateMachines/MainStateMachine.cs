@@ -1,0 +1,6 @@
+namespace Fenratro.FSM.StateMachines
+{
+    public class MainStateMachine : GameStateMachine
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Fenratro.Components;
+
+namespace Fenratro.Features
+{
+    public class CinematicComponent : SchedulerComponent
+    {
+        public CinematicComponent(UpdaterFrame frame)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fenratro.Features
+{
+    public class CullingComponent
+    {
+        public CullingComponent()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fenratro.Features
+{
+    public enum EntityType
+    {
+        NPC,
+        EVENTCUBE,
+    }
+}

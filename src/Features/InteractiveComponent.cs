@@ -1,0 +1,10 @@
+using Fenratro.Flow;
+namespace Fenratro.Features
+{
+    public class InteractiveComponent
+    {
+        public InteractiveComponent(BaseFlowGraph interactiveEvent)
+        {
+        }
+    }
+}

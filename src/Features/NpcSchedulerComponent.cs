@@ -1,0 +1,11 @@
+using Fenratro.Components;
+
+namespace Fenratro.Features
+{
+    public class NpcSchedulerComponent : SchedulerComponent
+    {
+        public NpcSchedulerComponent(UpdaterFrame frame)
+        {
+        }
+    }
+}

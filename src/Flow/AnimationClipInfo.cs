@@ -1,0 +1,7 @@
+namespace Fenratro.Flow
+{
+    public class AnimationClipInfo
+    {
+        public string ClipName;
+    }
+}

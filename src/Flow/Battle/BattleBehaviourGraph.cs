@@ -1,0 +1,6 @@
+namespace Fenratro.Flow.Battle
+{
+    public class BattleBehaviourGraph
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Fenratro.Flow
+{
+    public class FilterAttribute : Attribute
+    {
+    }
+}

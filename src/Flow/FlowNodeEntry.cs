@@ -1,0 +1,7 @@
+namespace Fenratro.Flow
+{
+    public class FlowNodeEntry
+    {
+        public object Node { get; set; }
+    }
+}

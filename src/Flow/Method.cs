@@ -1,0 +1,11 @@
+namespace Fenratro.Flow
+{
+    public enum Method
+    {
+        Assign,
+        Add,
+        Sub,
+        Clear,
+        Multiply,
+    }
+}

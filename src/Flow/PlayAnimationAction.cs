@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Fenratro.Flow
+{
+    public class PlayAnimationAction
+    {
+        public List<AnimationClipInfo> animationClipInfos;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Fenratro.Flow
+{
+    public class RewardAction
+    {
+        public string Rewardid;
+        public Status GetValue()
+        { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Fenratro.Flow
+{
+    public class SetPlayerMantra
+    {
+        public Method method;
+        public string value;
+        public Status GetValue()
+        { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fenratro.Flow
+{
+    public enum Status
+    {
+        Success,
+        Error,
+    }
+}

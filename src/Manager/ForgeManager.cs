@@ -1,0 +1,6 @@
+namespace Fenratro.Manager
+{
+    public class ForgeManager
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Fenratro.Manager
+{
+    public enum TimeStage
+    {
+        Default,
+        Begin,
+        Force,
+        Free,
+        End,
+    }
+}

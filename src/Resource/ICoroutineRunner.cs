@@ -1,0 +1,6 @@
+namespace Fenratro.Resource
+{
+    public interface ICoroutineRunner
+    {
+    }
+}

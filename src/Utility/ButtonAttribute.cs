@@ -1,0 +1,8 @@
+using System;
+
+namespace Fenratro.Utility
+{
+    public class ButtonAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenratro.Utility
+{
+    public interface IRecoverable<T>
+    {
+        void Revert(T item);
+    }
+}
