@@ -33,6 +33,16 @@ namespace UnityEngine
         }
     }
 
+    public sealed class TextAsset : Object
+    {
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
+        public string text { get; }
+    }
+
     public sealed class Sprite : Object
     {
     }

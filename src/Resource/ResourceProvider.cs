@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+namespace Fenratro.Resource
+{
+    /// <summary>
+    /// Loads assets by their path under GameConfig.AssetBundlePath next to the program. Text files
+    /// there are TextAssets; the prefabs that BuiltInPrefabs builds are made in code; any other
+    /// path that the asset sheet lists is a blank placeholder (art, sound, video), and a path it
+    /// does not list is missing (null).
+    /// </summary>
+    public class ResourceProvider : IResourceProvider
+    {
+        private readonly string root;
+        private readonly HashSet<string> sheet = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        public ResourceProvider()
+        {
+            root = Path.Combine(AppContext.BaseDirectory, GameConfig.AssetBundlePath);
+            string sheetPath = Path.Combine(AppContext.BaseDirectory, GameConfig.AssetBundleSheet);
+            if (File.Exists(sheetPath))
+            {
+                foreach (string line in File.ReadAllLines(sheetPath))
+                {
+                    if (line.Trim().Length > 0)
+                        sheet.Add(line.Trim());
+                }
+            }
+        }
+
+        public T Load<T>(string path) where T : Object
+        {
+            if (string.IsNullOrEmpty(path))
+                return null;
+            string key = typeof(T).Name + ":" + path;
+            if (cache.TryGetValue(key, out Object cached) && cached != null)
+                return cached as T;
+
+            Object asset = null;
+            string file = Path.Combine(root, path);
+            if (typeof(T) == typeof(GameObject) && BuiltInPrefabs.Builders.TryGetValue(path, out Func<GameObject> build))
+                asset = build();
+            else if (typeof(T) == typeof(TextAsset) && File.Exists(file))
+                asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(path) };
+            else if (sheet.Contains(path))
+                asset = Placeholder<T>(Path.GetFileNameWithoutExtension(path));
+
+            if (asset != null)
+                cache[key] = asset;
+            return asset as T;
+        }
+
+        public Task<T> LoadAsync<T>(string path) where T : Object
+        {
+            return Task.FromResult(Load<T>(path));
+        }
+
+        /// <summary>
+        /// Scenes are the engine's: the stand-in loads an empty scene of the file's name.
+        /// </summary>
+        public Task LoadSceneAsync(string path)
+        {
+            var done = new TaskCompletionSource<bool>();
+            AsyncOperation operation = SceneManager.LoadSceneAsync(Path.GetFileNameWithoutExtension(path));
+            operation.completed += _ => done.TrySetResult(true);
+            return done.Task;
+        }
+
+        private static Object Placeholder<T>(string name) where T : Object
+        {
+            if (typeof(T) == typeof(GameObject))
+                return GameObject.CreatePrefab(name);
+            if (typeof(T) == typeof(AudioClip))
+                return AudioClip.Create(name, 0, 1, 44100, false);
+            if (typeof(T) == typeof(Texture2D))
+                return new Texture2D(1, 1) { name = name };
+            Object asset = (Object)Activator.CreateInstance(typeof(T), true);
+            asset.name = name;
+            return asset;
+        }
+    }
+}
