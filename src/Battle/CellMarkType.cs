@@ -4,6 +4,7 @@ namespace Fenratro.Battle
     {
         Highlighted,
         WalkPath,
+        MoveRange,
         AbilityRange,
         AbilityTarget,
     }

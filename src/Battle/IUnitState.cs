@@ -2,5 +2,8 @@ namespace Fenratro.Battle
 {
     public interface IUnitState
     {
+        void OnEnable();
+        void OnDisable();
+        void Update();
     }
 }

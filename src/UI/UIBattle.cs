@@ -7,34 +7,127 @@ using UnityEngine;
 
 namespace Fenratro.UI
 {
+    /// <summary>
+    /// The battle screen: loading cover, turn counter, unit bars, the acting unit's menu and info,
+    /// and the result. Its menu's callbacks are what a click calls.
+    /// </summary>
     public class UIBattle : MonoBehaviour
     {
-        public UIBattleRound battle_round;
-        public UIBillboard billborard;
+        /// <summary>
+        /// Seconds the result is shown before the battle goes on.
+        /// </summary>
+        public const float ResultTime = 2f;
+
+        public UIBattleRound battle_round = new UIBattleRound();
+        public UIBillboard billborard = new UIBillboard();
+        private BattleStateMachine fsm;
+
+        public bool IsLoading { get; private set; }
+
+        /// <summary>
+        /// The unit whose menu is open; null when it is closed.
+        /// </summary>
+        public WuxiaUnit MenuUnit { get; private set; }
+
+        /// <summary>
+        /// The unit whose info is shown; null when none is.
+        /// </summary>
+        public WuxiaUnit InfoUnit { get; private set; }
+
+        public WinLoseType Result { get; private set; }
+
         public void Initialize(BattleStateMachine fsm)
-        { throw new NotImplementedException(); }
+        {
+            this.fsm = fsm;
+            battle_round = new UIBattleRound();
+            billborard = new UIBillboard();
+            MenuUnit = InfoUnit = null;
+            Result = WinLoseType.None;
+        }
+
         public void ShowLoading()
-        { throw new NotImplementedException(); }
+        {
+            IsLoading = true;
+            Debug.Log("UIBattle: 戰鬥載入中");
+        }
+
         public void HideLoading()
-        { throw new NotImplementedException(); }
+        {
+            IsLoading = false;
+            Debug.Log("UIBattle: 戰鬥開始");
+        }
+
         public void SendBillborard(BillborardArg arg)
-        { throw new NotImplementedException(); }
-        public void SetWinLose(WinLoseType type, Action onFinish, List<string> dropProps = null)
-        { throw new NotImplementedException(); }
+        {
+            billborard.Show(arg);
+        }
+
+        /// <summary>
+        /// Shows the result with the drops, then calls onFinish.
+        /// </summary>
+        public async void SetWinLose(WinLoseType type, Action onFinish, List<string> dropProps = null)
+        {
+            Result = type;
+            Debug.Log($"UIBattle: {type} {string.Join(", ", dropProps ?? new List<string>())}");
+            await ResultTime;
+            onFinish?.Invoke();
+        }
+
+        public void OpenUnitMenu(WuxiaUnit unit)
+        {
+            MenuUnit = unit;
+            Debug.Log($"UIBattle: {unit.name} 的選單");
+        }
+
         public void CloseMenu()
-        { throw new NotImplementedException(); }
+        {
+            MenuUnit = null;
+        }
+
+        public void OpenUnitInfo(WuxiaUnit unit)
+        {
+            InfoUnit = unit;
+        }
+
         public void CloseUnitInfo()
-        { throw new NotImplementedException(); }
+        {
+            InfoUnit = null;
+        }
+
         public void CloseAttackInfo()
         { throw new NotImplementedException(); }
+
         public void CloseHealInfo()
         { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Closes the unit menu if it is open; true when it was.
+        /// </summary>
         public bool CheckUnitMenu()
-        { throw new NotImplementedException(); }
+        {
+            if (MenuUnit == null)
+                return false;
+            CloseMenu();
+            return true;
+        }
+
+        /// <summary>
+        /// The menu's rest: the unit ends its action.
+        /// </summary>
+        public void OnRest()
+        {
+            if (MenuUnit == null)
+                return;
+            CloseMenu();
+            fsm.SendEvent(BattleStateMachine.ENDUNIT);
+        }
+
         public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
         { throw new NotImplementedException(); }
+
         public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
         { throw new NotImplementedException(); }
+
         public void OpenAttributeList(Element current, Action<int> onSelect, Action onCancel)
         { throw new NotImplementedException(); }
     }

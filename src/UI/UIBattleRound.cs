@@ -1,10 +1,19 @@
-using System;
+using UnityEngine;
 
 namespace Fenratro.UI
 {
+    /// <summary>
+    /// The battle screen's turn counter.
+    /// </summary>
     public class UIBattleRound
     {
+        public int Round { get; private set; }
+
         public void UpdateRound(int round)
-        { throw new NotImplementedException(); }
+        {
+            Round = round;
+            if (round > 0)
+                Debug.Log($"UIBattle: 第 {round} 回合");
+        }
     }
 }

@@ -8,38 +8,118 @@ using UnityEngine.EventSystems;
 
 namespace Fenratro.FSM.Battle
 {
+    /// <summary>
+    /// A state of the battle machine, with what the states share: the battle, the selected unit
+    /// and cell, and the input handlers. By default the direction pads move the cursor over the
+    /// grid and everything else is ignored.
+    /// </summary>
     public class BattleState : GameState<BattleStateMachine>
     {
-        protected WuxiaBattleManager Manager { get; }
-        protected GameCamera BattleCamera { get; }
-        protected WuxiaCell SelectedCell { get; }
-        protected WuxiaUnit SelectedUnit { get; set; }
-        protected List<WuxiaCell> SelectedUnitWalkPath { get; }
-        protected WuxiaUnit FindNext(bool flag)
-        { throw new NotImplementedException(); }
+        protected WuxiaBattleManager Manager => fsm.BattleManager;
+        protected GameCamera BattleCamera => Game.MainCamera;
+        protected WuxiaCell SelectedCell => fsm.SelectedCell;
+
+        protected WuxiaUnit SelectedUnit
+        {
+            get => fsm.NowSelectedUnit;
+            set => fsm.NowSelectedUnit = value;
+        }
+
+        protected List<WuxiaCell> SelectedUnitWalkPath => fsm.SelectedUnitWalkPath;
+
+        /// <summary>
+        /// The next unit of the current faction, after the selected one in the battle's order
+        /// (before it when reverse), that has not ended; null when none has.
+        /// </summary>
+        protected WuxiaUnit FindNext(bool reverse)
+        {
+            List<WuxiaUnit> units = fsm[fsm.CurrentFaction];
+            int start = units.IndexOf(SelectedUnit);
+            for (int i = 1; i <= units.Count; i++)
+            {
+                int index = ((reverse ? start - i : start + i) % units.Count + units.Count) % units.Count;
+                if (!units[index].IsEndUnit)
+                    return units[index];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Selects the current faction's first unit that has not ended.
+        /// </summary>
         protected void FirstUnitSelect()
-        { throw new NotImplementedException(); }
-        protected void MarkCells(List<WuxiaCell> cells, CellMarkType type, object arg3)
-        { throw new NotImplementedException(); }
+        {
+            SelectedUnit = fsm[fsm.CurrentFaction].Find(unit => !unit.IsEndUnit);
+        }
+
+        /// <summary>
+        /// Marks the cells, only those passing the filter when one is given.
+        /// </summary>
+        protected void MarkCells(List<WuxiaCell> cells, CellMarkType type, Func<WuxiaCell, bool> filter)
+        {
+            foreach (WuxiaCell cell in cells)
+            {
+                if (filter == null || filter(cell))
+                    cell.Mark(type);
+            }
+        }
+
         public virtual void OnCellSelected(WuxiaCell cell)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnCellDeselected(WuxiaCell cell)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnCellClicked(WuxiaCell cell, PointerEventData.InputButton btn)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnKeyUp(Key key)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnKeyDown(Key key)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnKeyHeld(Key key)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnRightAxisMove(Vector2 axis)
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public virtual void OnLeftAxisMove(Vector2 axis)
-        { throw new NotImplementedException(); }
+        {
+            MoveCursor(axis);
+        }
+
         public virtual void OnDPadAxisMove(Vector2 axis)
-        { throw new NotImplementedException(); }
+        {
+            MoveCursor(axis);
+        }
+
         public virtual void OnThirdAxisMove(float axis)
-        { throw new NotImplementedException(); }
+        {
+        }
+
+        /// <summary>
+        /// Moves the cursor from the selected cell (or the selected unit's) to its neighbour in
+        /// the hex direction nearest to the axis (right is 0, counted counterclockwise).
+        /// </summary>
+        private void MoveCursor(Vector2 axis)
+        {
+            if (axis == Vector2.zero)
+                return;
+            WuxiaCell from = SelectedCell ?? SelectedUnit?.Cell;
+            double angle = Math.Atan2(axis.y, axis.x) * 180 / Math.PI;
+            int direction = ((int)Math.Round(angle / 60) + 6) % 6;
+            WuxiaCell to = Manager.GridGenerator.GetNeighborByDir(from, direction);
+            if (to != null)
+                fsm.OnCursorSelected(to);
+        }
     }
 }

@@ -1,6 +1,9 @@
 namespace Fenratro.Flow.Battle
 {
-    public class BattleBehaviourGraph
+    /// <summary>
+    /// A battle schedule's flow graph.
+    /// </summary>
+    public class BattleBehaviourGraph : BaseFlowGraph
     {
     }
 }
