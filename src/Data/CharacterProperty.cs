@@ -1,10 +1,21 @@
 namespace Fenratro.Data
 {
+    /// <summary>
+    /// The battle properties of a character, in Battle.BattleProperty's order.
+    /// </summary>
     public enum CharacterProperty
     {
-        HP,
-        MP,
         Max_HP,
+        HP,
         Max_MP,
+        MP,
+        Attack,
+        Defense,
+        Hit,
+        Move,
+        Counter,
+        Dodge,
+        Critical,
+        Parry,
     }
 }

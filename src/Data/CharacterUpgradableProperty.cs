@@ -1,7 +1,13 @@
 namespace Fenratro.Data
 {
+    /// <summary>
+    /// The four upgradable properties that nurturance, growth and rewards raise.
+    /// </summary>
     public enum CharacterUpgradableProperty
     {
-        None,
+        Str,
+        Vit,
+        Dex,
+        Spi,
     }
 }

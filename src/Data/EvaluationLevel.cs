@@ -1,7 +1,12 @@
 namespace Fenratro.Data
 {
+    /// <summary>
+    /// The grades of an evaluation, best first.
+    /// </summary>
     public enum EvaluationLevel
     {
-        None,
+        A,
+        B,
+        C,
     }
 }

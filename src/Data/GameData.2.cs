@@ -77,7 +77,8 @@ namespace Fenratro.Data
 
     /// <summary>
     /// Tries the resolvers in order and uses the first one that returns a formatter, so DateTime
-    /// uses the native format and every other type falls back to the contractless resolver.
+    /// uses the native format, the engine's vectors and colours their own, and every other type
+    /// falls back to the contractless resolver.
     /// </summary>
     public class FenratroResolver : IFormatterResolver
     {
@@ -86,6 +87,7 @@ namespace Fenratro.Data
         private static readonly IFormatterResolver[] resolvers = new IFormatterResolver[]
         {
             MessagePack.Resolvers.NativeDateTimeResolver.Instance,
+            Converter.UnityResolver.Instance,
             MessagePack.Resolvers.ContractlessStandardResolver.Instance
         };
 

@@ -3,5 +3,6 @@ namespace Fenratro.Data
     public enum Gender
     {
         Male,
+        Female,
     }
 }

@@ -3,5 +3,7 @@ namespace Fenratro.Data
     public enum Size
     {
         S,
+        M,
+        L,
     }
 }

@@ -2,8 +2,13 @@ namespace Fenratro.Data
 {
     public class TraitData : TableData<Trait>
     {
+        public TraitData()
+        {
+        }
+
         public TraitData(string id)
         {
+            Id = id;
         }
     }
 }

@@ -3,5 +3,7 @@ namespace Fenratro.Data
     public enum WeatherType
     {
         Sunny,
+        Cloudy,
+        Rainy,
     }
 }

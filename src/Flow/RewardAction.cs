@@ -1,11 +1,41 @@
-using System;
+using Fenratro.Data;
 
 namespace Fenratro.Flow
 {
-    public class RewardAction
+    /// <summary>
+    /// Gives the player the Reward row Rewardid: its props, money and properties.
+    /// </summary>
+    public class RewardAction : FlowAction
     {
         public string Rewardid;
-        public Status GetValue()
-        { throw new NotImplementedException(); }
+
+        public override Status GetValue()
+        {
+            Reward reward = Game.Data.Get<Reward>(Rewardid);
+            if (reward == null)
+            {
+                Logger.LogError($"請檢查{nameof(Reward)}.txt 是否有該ID : {Rewardid}");
+                return Status.Error;
+            }
+            GameData data = Game.GameData;
+            foreach (string propsId in reward.Props)
+                data.Inventory.Add(propsId);
+            foreach (NurturanceReward item in reward.Rewards)
+            {
+                switch (item)
+                {
+                    case NurturanceRewardMoney money:
+                        data.Money += money.Value;
+                        break;
+                    case NurturanceRewardUpgradableProperty property:
+                        data.Character[GameConfig.Player].AddUpgradeablePropertyExp(property.Prop, property.Value);
+                        break;
+                    case NurturanceRewardCharacterProperty property:
+                        data.Character[GameConfig.Player].Property[property.Prop].Base += property.Value;
+                        break;
+                }
+            }
+            return Status.Success;
+        }
     }
 }

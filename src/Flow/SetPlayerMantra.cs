@@ -1,12 +1,25 @@
-using System;
+using Fenratro.Data;
 
 namespace Fenratro.Flow
 {
-    public class SetPlayerMantra
+    /// <summary>
+    /// Add or Assign teaches the player the mantra value; any other method forgets it.
+    /// </summary>
+    public class SetPlayerMantra : FlowAction
     {
         public Method method;
         public string value;
-        public Status GetValue()
-        { throw new NotImplementedException(); }
+
+        public override Status GetValue()
+        {
+            if (Game.Data.Get<Mantra>(value) == null)
+                return Status.Error;
+            CharacterInfoData player = Game.GameData.Character[GameConfig.Player];
+            if (method == Method.Add || method == Method.Assign)
+                player.LearnMantra(value);
+            else
+                player.Mantra.Remove(value);
+            return Status.Success;
+        }
     }
 }

@@ -1,11 +1,21 @@
-using System;
 using FileHelpers;
+using Fenratro.Flow;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// The cell is the graph JSON (see BaseFlowGraph).
+    /// </summary>
     public class BaseFlowGraphConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return BaseFlowGraph.FromJson<BaseFlowGraph>(from);
+        }
+
+        public override string FieldToString(object from)
+        {
+            return ((BaseFlowGraph)from).ToJson();
+        }
     }
 }

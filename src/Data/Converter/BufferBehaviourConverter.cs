@@ -1,11 +1,14 @@
-using System;
 using FileHelpers;
+using Fenratro.Flow;
+using Fenratro.Flow.Battle;
 
 namespace Fenratro.Data.Converter
 {
     public class BufferBehaviourConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return BaseFlowGraph.FromJson<BufferBehaviourGraph>(from);
+        }
     }
 }

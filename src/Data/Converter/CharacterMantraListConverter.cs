@@ -1,11 +1,18 @@
-using System;
+using System.Linq;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// Groups of (mantra id, level[, running]).
+    /// </summary>
     public class CharacterMantraListConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Groups(from)
+                .Select(g => new CharacterMantra { Id = g[0], Level = CellText.Int(g[1]), IsWork = g.Length > 2 && bool.Parse(g[2]) })
+                .ToList();
+        }
     }
 }

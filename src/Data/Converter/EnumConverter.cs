@@ -3,9 +3,14 @@ using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
-    public class EnumConverter<T> : ConverterBase
+    /// <summary>
+    /// A member name (any case) or its number.
+    /// </summary>
+    public class EnumConverter<T> : ConverterBase where T : struct, Enum
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Enum<T>(from);
+        }
     }
 }

@@ -3,9 +3,14 @@ using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
-    public class EnumIntArrayConverter<T> : ConverterBase
+    /// <summary>
+    /// One number per slot in enum order: "100, 20, 5".
+    /// </summary>
+    public class EnumIntArrayConverter<T> : ConverterBase where T : struct, Enum
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.ToEnumArray<T, int>(CellText.Parts(from), CellText.Int);
+        }
     }
 }

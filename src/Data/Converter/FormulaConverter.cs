@@ -1,11 +1,20 @@
-using System;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// The cell is the Lua expression itself.
+    /// </summary>
     public class FormulaConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return new Formula(from.Trim());
+        }
+
+        public override string FieldToString(object from)
+        {
+            return ((Formula)from).Expression;
+        }
     }
 }

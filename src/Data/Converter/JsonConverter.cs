@@ -1,11 +1,21 @@
-using System;
 using FileHelpers;
+using Newtonsoft.Json;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// The cell is the value as JSON.
+    /// </summary>
     public class JsonConverter<T> : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return JsonConvert.DeserializeObject<T>(from);
+        }
+
+        public override string FieldToString(object from)
+        {
+            return JsonConvert.SerializeObject(from);
+        }
     }
 }

@@ -1,11 +1,24 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// Groups of (level, buffer id).
+    /// </summary>
     public class MantraBufferEffectListConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Groups(from)
+                .Select(g => new MantraBufferEffect { MartraLevel = CellText.Int(g[0]), BufferId = g[1] })
+                .ToList();
+        }
+
+        public override string FieldToString(object from)
+        {
+            return string.Concat(((List<MantraBufferEffect>)from).Select(e => e.ToText()));
+        }
     }
 }

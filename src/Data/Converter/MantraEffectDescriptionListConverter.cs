@@ -1,11 +1,24 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// Groups of (level, description); the description may hold commas.
+    /// </summary>
     public class MantraEffectDescriptionListConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Groups(from, 2)
+                .Select(g => new MantraEffectDescription { MartraLevel = CellText.Int(g[0]), EffectDescription = g[1] })
+                .ToList();
+        }
+
+        public override string FieldToString(object from)
+        {
+            return string.Concat(((List<MantraEffectDescription>)from).Select(e => e.ToText()));
+        }
     }
 }

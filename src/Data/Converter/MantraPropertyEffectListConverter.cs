@@ -1,11 +1,32 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Flow;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// Groups of (level, battle property, method, value at the top level).
+    /// </summary>
     public class MantraPropertyEffectListConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Groups(from)
+                .Select(g => new MantraPropertyEffect
+                {
+                    MartraLevel = CellText.Int(g[0]),
+                    Property = CellText.Enum<BattleProperty>(g[1]),
+                    Method = CellText.Enum<Method>(g[2]),
+                    MaxValue = CellText.Int(g[3]),
+                })
+                .ToList();
+        }
+
+        public override string FieldToString(object from)
+        {
+            return string.Concat(((List<MantraPropertyEffect>)from).Select(e => e.ToText()));
+        }
     }
 }

@@ -1,15 +1,20 @@
-using System;
-using Newtonsoft.Json;
+using UnityEngine;
 
 namespace Fenratro.Data.Converter
 {
-    public class ShortColorConverter : JsonConverter
+    /// <summary>
+    /// "r,g,b[,a]" with parts from 0 to 1; alpha is 1 when left out.
+    /// </summary>
+    public class ShortColorConverter : FloatsJsonConverter<Color>
     {
-        public override bool CanConvert(Type objectType)
-        { throw new NotImplementedException(); }
-        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
+        public ShortColorConverter() : base(true, "r", "g", "b", "a")
+        {
+        }
+
+        protected override float[] ToFloats(Color c) => new[] { c.r, c.g, c.b, c.a };
+
+        protected override float[] Defaults => new float[] { 0, 0, 0, 1 };
+
+        protected override Color FromFloats(float[] p) => new Color(p[0], p[1], p[2], p[3]);
     }
 }

@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
 using FileHelpers;
 
 namespace Fenratro.Data.Converter
@@ -6,6 +7,13 @@ namespace Fenratro.Data.Converter
     public class StringListConverter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            return CellText.Parts(from).Where(s => s.Length > 0).ToList();
+        }
+
+        public override string FieldToString(object from)
+        {
+            return string.Join(", ", (List<string>)from);
+        }
     }
 }

@@ -1,15 +1,15 @@
-using System;
-using Newtonsoft.Json;
+using UnityEngine;
 
 namespace Fenratro.Data.Converter
 {
-    public class Vector2JsonConverter : JsonConverter
+    public class Vector2JsonConverter : FloatsJsonConverter<Vector2>
     {
-        public override bool CanConvert(Type objectType)
-        { throw new NotImplementedException(); }
-        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
+        public Vector2JsonConverter() : base(false, "x", "y")
+        {
+        }
+
+        protected override float[] ToFloats(Vector2 v) => new[] { v.x, v.y };
+
+        protected override Vector2 FromFloats(float[] p) => new Vector2(p[0], p[1]);
     }
 }

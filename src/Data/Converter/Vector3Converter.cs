@@ -1,11 +1,17 @@
-using System;
 using FileHelpers;
+using UnityEngine;
 
 namespace Fenratro.Data.Converter
 {
+    /// <summary>
+    /// "x, y, z".
+    /// </summary>
     public class Vector3Converter : ConverterBase
     {
         public override object StringToField(string from)
-        { throw new NotImplementedException(); }
+        {
+            string[] p = CellText.Parts(from);
+            return new Vector3(CellText.Float(p[0]), CellText.Float(p[1]), CellText.Float(p[2]));
+        }
     }
 }

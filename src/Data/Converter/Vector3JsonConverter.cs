@@ -1,15 +1,15 @@
-using System;
-using Newtonsoft.Json;
+using UnityEngine;
 
 namespace Fenratro.Data.Converter
 {
-    public class Vector3JsonConverter : JsonConverter
+    public class Vector3JsonConverter : FloatsJsonConverter<Vector3>
     {
-        public override bool CanConvert(Type objectType)
-        { throw new NotImplementedException(); }
-        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
-        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-        { throw new NotImplementedException(); }
+        public Vector3JsonConverter() : base(false, "x", "y", "z")
+        {
+        }
+
+        protected override float[] ToFloats(Vector3 v) => new[] { v.x, v.y, v.z };
+
+        protected override Vector3 FromFloats(float[] p) => new Vector3(p[0], p[1], p[2]);
     }
 }

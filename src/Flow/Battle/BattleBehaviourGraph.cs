@@ -1,6 +1,9 @@
 namespace Fenratro.Flow.Battle
 {
-    public class BattleBehaviourGraph
+    /// <summary>
+    /// A battle schedule graph (BattleSchedule table), in the same JSON form as BaseFlowGraph.
+    /// </summary>
+    public class BattleBehaviourGraph : BaseFlowGraph
     {
     }
 }

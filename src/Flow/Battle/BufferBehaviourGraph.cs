@@ -1,6 +1,9 @@
 namespace Fenratro.Flow.Battle
 {
-    public class BufferBehaviourGraph
+    /// <summary>
+    /// A buffer's effect graph (Buffer table), in the same JSON form as BaseFlowGraph.
+    /// </summary>
+    public class BufferBehaviourGraph : BaseFlowGraph
     {
     }
 }
