@@ -9,8 +9,8 @@ namespace Fenratro.Data
     /// One character's state, made from its CharacterInfo row. Battle properties are Base (from the
     /// row and permanent gains) plus the equipment bonus (AttachEquipEffect) plus the bonus of the
     /// upgradable properties (UpgradeProperty, through the GameFormula rows "Property_&lt;name&gt;"
-    /// whose variables are the upgradable property names). Traits add flat amounts to upgradable
-    /// properties and quicken experience.
+    /// whose variables are the upgradable property names). Traits raise upgradable properties by a
+    /// percent of their level and quicken experience.
     /// </summary>
     public class CharacterInfoData
     {
@@ -151,25 +151,23 @@ namespace Fenratro.Data
         }
 
         /// <summary>
-        /// Sets each upgradable property's Extra to its traits' flat amount, then updates the
-        /// battle properties.
+        /// Sets each upgradable property's Extra to its traits' percent of its level, then updates
+        /// the battle properties.
         /// </summary>
         public void AttachTraitEffect()
         {
             for (int i = 0; i < UpgradeableProperty.Count; i++)
-                UpgradeableProperty[i].Extra = Trait.GetTraitEffect(CharacterUpgradeablePropertyData.Keys[i]);
+            {
+                float rate = Trait.GetTraitEffect(TraitEffectType.UpgradableProperty, CharacterUpgradeablePropertyData.Keys[i]);
+                UpgradeableProperty[i].Extra = (int)(UpgradeableProperty[i].Level * (rate - 1));
+            }
             UpgradeProperty(false);
         }
 
-        /// <summary>
-        /// Gains are raised by the traits' percent for the property.
-        /// </summary>
         public void AddUpgradeablePropertyExp(CharacterUpgradableProperty property, int exp)
         {
-            if (exp > 0)
-                exp = (int)(exp * Trait.GetTraitEffect(TraitEffectType.UpgradableProperty, property));
             UpgradeableProperty[property].AddExp(exp);
-            UpgradeProperty(false);
+            AttachTraitEffect();
         }
 
         /// <summary>
