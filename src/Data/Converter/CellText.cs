@@ -41,17 +41,14 @@ namespace Fenratro.Data.Converter
         public static T Enum<T>(string text) where T : struct, System.Enum => System.Enum.Parse<T>(text.Trim(), true);
 
         /// <summary>
-        /// Fills the slots in enum order; missing or empty values leave a slot at its default.
+        /// Fills the slots in enum order; slots without a value keep their default.
         /// </summary>
         public static EnumArray<TEnum, TValue> ToEnumArray<TEnum, TValue>(IList<string> values, Func<string, TValue> parse)
             where TEnum : struct, System.Enum
         {
             var array = new EnumArray<TEnum, TValue>();
             for (int i = 0; i < array.Count && i < values.Count; i++)
-            {
-                if (values[i].Length > 0)
-                    array[i] = parse(values[i]);
-            }
+                array[i] = parse(values[i]);
             return array;
         }
 
