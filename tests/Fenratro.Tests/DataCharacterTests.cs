@@ -52,8 +52,12 @@ namespace Fenratro.Tests
             data.Inventory.UseProps("it030001", Player);
             Assert.Equal((7, 0), (Player.Property[CharacterProperty.Defense].Base, Player.Property[CharacterProperty.Defense].Equip_Attach));
 
+            data.Inventory.UseProps("it060001", Player);
+            Assert.Equal((11, 50), (Player.UpgradeableProperty[CharacterUpgradableProperty.Vit].Level, Player.UpgradeableProperty[CharacterUpgradableProperty.Vit].Exp));
+            Assert.Equal((175, 175), (Player.Property[CharacterProperty.Max_HP].Value, Player.HP));
+
             data.Inventory.UseProps("it999999", Player);
-            Assert.Equal(5, DataTestHelper.Sent.Count);
+            Assert.Equal(6, DataTestHelper.Sent.Count);
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Fenratro.Tests
             data.Character[GameConfig.Player].Trait.AddTrait("tr0003");
             data.Character[GameConfig.Player].HP = 70;
             data.Round.NextReoud(TimeType.Day);
-            data.Quest.CurrentQuestId = "q0001";
+            data.EventCube["ec0001"].Position = new UnityEngine.Vector3(5, 0, 5);
 
             GameData loaded = GameDataHepler.LoadFile(GameDataHepler.SaveFile(data));
             Game.GameData = loaded;
@@ -68,6 +68,8 @@ namespace Fenratro.Tests
             Assert.Equal(new UnityEngine.Vector3(1, 2, 3), loaded.PlayerPostioion);
             Assert.Equal(2, loaded.Inventory.PropsCount("it010002"));
             Assert.Equal(2, loaded.Round.CurrentRound);
+            Assert.Equal((new UnityEngine.Vector3(5, 0, 5), new UnityEngine.Vector3(0, 90, 0)), (loaded.EventCube["ec0001"].Position, loaded.EventCube["ec0001"].Rotation));
+            Assert.Null(loaded.EventCube["ec0999"]);
             Assert.Equal(data.Exterior[GameConfig.Player].Id, loaded.Exterior[GameConfig.Player].Id);
             CharacterInfoData player = loaded.Character[GameConfig.Player];
             Assert.Equal(new[] { "tr0001", "tr0003", "tr0004" }, player.Trait.Keys.OrderBy(k => k));

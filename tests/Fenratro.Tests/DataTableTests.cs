@@ -63,7 +63,7 @@ namespace Fenratro.Tests
 
             Assert.Null(data.Get<Props>("it999999"));
             Assert.Null(data.Get<Props>(null));
-            Assert.Equal(9, data.Get<Props>().Count);
+            Assert.Equal(10, data.Get<Props>().Count);
             Assert.Same(data.Get<Props>(), data.Get<Props>());
         }
 
