@@ -68,6 +68,22 @@ namespace Fenratro.Tests
         }
 
         [Fact]
+        public void VectorsAndColoursInTheirJsonForms()
+        {
+            var cells = (List<CellData>)new CellDataConverter().StringToField("[{\"Pos\":{\"x\":1,\"z\":2},\"Coord\":{\"x\":3,\"y\":-1},\"Element\":\"Fire\"}]");
+            Assert.Equal((new Vector3(1, 0, 2), "3,-1,-2", Element.Fire, true), (cells[0].Pos, cells[0].GetKey(), cells[0].Element, cells[0].Walkable));
+
+            var color = (ColorChannel)new JsonConverter<ColorChannel>().StringToField("{\"Channel_1\":\"1,0,0\",\"Channel_2\":\"0,0,1,0.5\",\"Opacity\":0.5}");
+            Assert.Equal((1f, 0f, 1f), (color.Channel_1.r, color.Channel_1.g, color.Channel_1.a));
+            Assert.Equal((0.5f, 1f, 0.5f), (color.Channel_2.a, color.Channel_3.g, color.Opacity));
+            Assert.Contains("\"Channel_2\":\"0,0,1,0.5\"", new JsonConverter<ColorChannel>().FieldToString(color));
+
+            string camera = Newtonsoft.Json.JsonConvert.SerializeObject(new GameCameraData { AnchorPoint = new Vector3(1, 2.5f, 3) });
+            Assert.Contains("\"AnchorPoint\":\"1,2.5,3\"", camera);
+            Assert.Equal(new Vector3(1, 2.5f, 3), Newtonsoft.Json.JsonConvert.DeserializeObject<GameCameraData>(camera).AnchorPoint);
+        }
+
+        [Fact]
         public void AMissingTableLogsAndIsEmpty()
         {
             TextWriter console = Console.Out;
