@@ -23,6 +23,7 @@ namespace Fenratro.Tests
         public void Dispose()
         {
             Directory.SetCurrentDirectory(directory);
+            Directory.Delete(folder, true);
             GameData.ScreenShot = null;
         }
 
