@@ -87,13 +87,14 @@ namespace Fenratro.Battle
         public event Action<WuxiaUnit> Changed;
 
         /// <summary>
-        /// Takes the character's properties (a battle property reads the character property of
-        /// its name) and stands the unit on the cell.
+        /// Takes the character's element and properties (a battle property reads the character
+        /// property of its name) and stands the unit on the cell.
         /// </summary>
         public void Initialize(CharacterInfoData info, Faction faction, WuxiaCell cell)
         {
             this.info = info;
             this.faction = faction;
+            Element = info.Element;
             foreach (BattleProperty property in Enum.GetValues(typeof(BattleProperty)))
             {
                 int value;
@@ -101,10 +102,8 @@ namespace Fenratro.Battle
                     value = info.HP;
                 else if (property == BattleProperty.MP)
                     value = info.MP;
-                else if (Enum.TryParse(property.ToString(), out CharacterProperty source) && Enum.IsDefined(source))
-                    value = info.Property[source].Value;
                 else
-                    value = 0;
+                    value = info.Property[Enum.Parse<CharacterProperty>(property.ToString())].Value;
                 baseProperties[(int)property] = properties[(int)property] = value;
             }
             Cell = cell;

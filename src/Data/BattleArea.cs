@@ -53,7 +53,7 @@ namespace Fenratro.Data
         [DisplayName("掉落道具")]
         [FieldOrder(70)]
         [FieldConverter(typeof(StringListConverter))]
-        public List<string> DropProps { get; set; }
+        public List<string> DropProps { get; set; } = new List<string>();
 
         [DisplayName("勝利後影片")]
         [FieldOrder(80)]
@@ -77,8 +77,14 @@ namespace Fenratro.Data
 
         public List<WinLoseData> GetLoseNodes() => Parse(LoseNodes, ToNode);
 
+        /// <summary>
+        /// Puts one of each drop into the player's inventory.
+        /// </summary>
         public void AddDropProps()
-        { throw new NotImplementedException(); }
+        {
+            foreach (string id in DropProps)
+                Game.GameData.Inventory.Add(id);
+        }
 
         private static WinLoseData ToNode(string[] parts)
         {

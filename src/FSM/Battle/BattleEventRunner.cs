@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.Flow;
 using Fenratro.Flow.Battle;
@@ -50,12 +51,9 @@ namespace Fenratro.FSM.Battle
 
         private async void Run(List<FlowNodeEntry> due)
         {
-            foreach (FlowNodeEntry entry in due)
-            {
-                if (entry.Node is BattleResultWinLose node)
-                    node.WuxiaBattleManager = fsm.BattleManager;
-            }
-            new BaseFlowGraph { List = due }.GetValue();
+            var graph = new BattleBehaviourGraph { List = due };
+            graph.SetVariable(nameof(WuxiaBattleManager), fsm.BattleManager);
+            graph.GetValue();
             await Task.Yield();
             (fsm.CurrentState as OnEvent)?.OnEventFinish();
         }

@@ -1,7 +1,7 @@
 namespace Fenratro.Flow.Battle
 {
     /// <summary>
-    /// A battle schedule's flow graph.
+    /// A battle schedule graph (BattleSchedule table), in the same JSON form as BaseFlowGraph.
     /// </summary>
     public class BattleBehaviourGraph : BaseFlowGraph
     {

@@ -8,7 +8,7 @@ namespace Fenratro.Flow.Battle
     /// </summary>
     [System.Serializable]
     [Description("事件/戰鬥時機")]
-    public class BattleEventToggle
+    public class BattleEventToggle : FlowNode<Status>
     {
         [InputField("時機")]
         public BattleEventToggleTime Time;
@@ -21,7 +21,7 @@ namespace Fenratro.Flow.Battle
             return Time == time && (Turn <= 0 || Turn == turn);
         }
 
-        public Status GetValue()
+        public override Status GetValue()
         {
             return Status.Success;
         }

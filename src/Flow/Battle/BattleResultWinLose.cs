@@ -1,19 +1,24 @@
 using Fenratro.Battle;
+using Newtonsoft.Json;
 
 namespace Fenratro.Flow.Battle
 {
     /// <summary>
-    /// Base of the schedule nodes that change the win and lose nodes of WuxiaBattleManager's
-    /// battle: the node with id WinLoseID.
+    /// Base of the schedule nodes that change the win and lose nodes of a battle: the node with
+    /// id WinLoseID, on the battle that the graph's variable "WuxiaBattleManager" holds unless one
+    /// is given.
     /// </summary>
-    public class BattleResultWinLose
+    public abstract class BattleResultWinLose : FlowNode<Status>
     {
-        public string WinLoseID;
-        public WuxiaBattleManager WuxiaBattleManager { get; set; }
+        private WuxiaBattleManager manager;
 
-        public virtual Status GetValue()
+        public string WinLoseID;
+
+        [JsonIgnore]
+        public WuxiaBattleManager WuxiaBattleManager
         {
-            return Status.Success;
+            get => manager != null ? manager : Graph?.GetVariable<WuxiaBattleManager>(nameof(WuxiaBattleManager));
+            set => manager = value;
         }
     }
 }
