@@ -24,8 +24,9 @@ namespace Fenratro.Battle
         public event Action<WuxiaUnit> UpdateUnit;
 
         /// <summary>
-        /// One unit per placement on a cell of the grid. The player's side are the game's own
-        /// characters; enemies are made afresh from their table row for this battle.
+        /// One unit per placement on an empty cell of the grid. The player's side are the game's
+        /// own characters ("Player" is the player); enemies are made afresh from their table row
+        /// for this battle.
         /// </summary>
         public void Generate(List<BattleUnitPlacement> placements, WuxiaBattleGrid grid)
         {
@@ -33,15 +34,14 @@ namespace Fenratro.Battle
             foreach (BattleUnitPlacement placement in placements)
             {
                 WuxiaCell cell = grid.HexInfoList.TryGetValue(placement.Cell, out WuxiaCell c) ? c : null;
-                CharacterInfo row = Game.Data.Get<CharacterInfo>(placement.CharacterId);
-                if (cell == null || cell.Unit != null || row == null)
+                CharacterInfoData info = placement.Faction == Faction.Enemy
+                    ? EnemyInfo(placement.CharacterId)
+                    : Game.GameData.Character[placement.CharacterId];
+                if (cell == null || cell.Unit != null || info?.Id == null)
                 {
                     Logger.LogError($"戰鬥單位 {placement.CharacterId} 無法放在格子 {placement.Cell}");
                     continue;
                 }
-                CharacterInfoData info = placement.Faction == Faction.Enemy
-                    ? new CharacterInfoData(row)
-                    : Game.GameData.Character[placement.CharacterId];
                 var go = new GameObject(placement.CharacterId);
                 go.transform.SetParent(transform, false);
                 var unit = go.AddComponent<WuxiaUnit>();
@@ -54,6 +54,12 @@ namespace Fenratro.Battle
             var factions = new HashSet<Faction>();
             WuxiaUnits.ForEach(unit => factions.Add(unit.faction));
             NumberOfFaction = factions.Count;
+        }
+
+        private static CharacterInfoData EnemyInfo(string id)
+        {
+            CharacterInfo row = Game.Data.Get<CharacterInfo>(id);
+            return row == null ? null : new CharacterInfoData(row);
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace Fenratro.Resource
     {
         public static readonly Dictionary<string, Func<GameObject>> Builders = new Dictionary<string, Func<GameObject>>
         {
+            { GameConfig.BattleManager, BuildBattleManager },
         };
     }
 }

@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Data;
+using Fenratro.Hexagon;
+using Fenratro.Resource;
+using Fenratro.Utility;
+using UnityEngine;
+using Xunit;
+using MessageType = Fenratro.Battle.MessageType;
+
+namespace Fenratro.Tests
+{
+    /// <summary>
+    /// The rules of the battle bt0001 (a hex of radius 2 with (0,-1) unwalkable, the player at
+    /// (-2,0), the enemy at (2,0), an exit at (2,-2)), built from its rows by the manager prefab.
+    /// </summary>
+    public class BattleRuleTests
+    {
+        private readonly WuxiaBattleManager manager;
+
+        public BattleRuleTests()
+        {
+            DataTestHelper.NewGame();
+            manager = new ResourceProvider().Load<GameObject>(GameConfig.BattleManager).Instantiate().GetComponent<WuxiaBattleManager>();
+            BattleArea area = Game.Data.Get<BattleArea>("bt0001");
+            manager.Initialize(area, Game.Data.Get<BattleGrid>(area.BattleMap));
+        }
+
+        private WuxiaCell Cell(int q, int r) => manager.GridGenerator[new HexCoord(q, r)];
+        private WuxiaUnit Player => manager.UnitGenerator[Faction.Player].Single();
+        private WuxiaUnit Enemy => manager.UnitGenerator[Faction.Enemy].Single();
+
+        private static List<(int, int)> Coords(IEnumerable<WuxiaCell> cells) =>
+            cells.Select(c => (c.Coord.q, c.Coord.r)).OrderBy(c => c).ToList();
+
+        [Fact]
+        public void TheAreaPutsItsUnitsOnTheGridWithTheirCharactersProperties()
+        {
+            Assert.Equal(19, manager.GridGenerator.HexInfoList.Count);
+            Assert.Equal((Cell(-2, 0), Cell(2, 0)), (Player.Cell, Enemy.Cell));
+            Assert.Equal((Player, Enemy), (Cell(-2, 0).Unit, Cell(2, 0).Unit));
+            Assert.Same(Game.GameData.Character[GameConfig.Player], Player.info);
+            Assert.Equal((Player.info.HP, 4, Element.Fire, Enemy.info.Property[CharacterProperty.Max_HP].Value, 3),
+                (Player.HP, Player[BattleProperty.Move], Enemy.Element, Enemy[BattleProperty.Max_HP], Enemy[BattleProperty.Move]));
+            Assert.Equal(2, manager.UnitGenerator.NumberOfFaction);
+            Assert.Equal(new Vector3(Mathf.Sqrt(3f) * 2f, 0f, 10f), Enemy.transform.position);
+        }
+
+        [Fact]
+        public void RangesOnTheHexGrid()
+        {
+            WuxiaBattleGrid grid = manager.GridGenerator;
+            Assert.Equal(7, grid.GetRingRange(Cell(0, 0), 0, 1).Count);
+            Assert.Equal(12, grid.GetRingRange(Cell(0, 0), 2, 2).Count);
+
+            Assert.Empty(grid.GetLineRange(Cell(0, -2), 1, 4, true, HexDirtion.downRight));
+            Assert.Equal(new List<(int, int)> { (0, -1), (0, 0), (0, 1), (0, 2) }, Coords(grid.GetLineRange(Cell(0, -2), 1, 4, false, HexDirtion.downRight)));
+            Assert.Equal(new List<(int, int)> { (-2, 1), (-2, 2), (-1, -1), (-1, 0), (0, -2), (0, 0) }, Coords(grid.GetLineRange(Cell(-2, 0), 1, 2, true, HexDirtion.all)));
+
+            Player.Cell.Unit = null;
+            Cell(0, 0).Unit = Player;
+            Assert.Equal(new List<(int, int)> { (-1, 0), (0, 0) }, Coords(grid.GetLineRange(Cell(-2, 0), 1, 4, true, HexDirtion.right)));
+
+            Assert.Equal(new List<(int, int)> { (1, 0), (1, 1), (2, -1), (2, 0) }, Coords(grid.GetCone60Range(Cell(0, 0), Cell(2, 0), 2)));
+            Assert.Same(Cell(-1, 0), grid.GetNeighborByDir(Cell(-2, 0), 0));
+            Assert.Null(grid.GetNeighborByDir(Cell(-2, 0), 3));
+        }
+
+        [Fact]
+        public void AUnitWalksAroundUnwalkableCellsAndEnemies()
+        {
+            List<WuxiaCell> range = manager.GetMoveRange(Player);
+            Assert.Equal(16, range.Count);
+            Assert.DoesNotContain(Cell(0, -1), range);
+            Assert.DoesNotContain(Enemy.Cell, range);
+
+            List<WuxiaCell> path = manager.GetWalkPath(Player.Cell, Cell(2, -2), range, Faction.Player);
+            Assert.Equal(4, path.Count);
+            Assert.Same(Cell(2, -2), path[0]);
+            Assert.Equal(1, HexCoord.Distance(Player.Cell.Coord, path[3].Coord));
+            Assert.DoesNotContain(Cell(0, -1), path);
+            Assert.Empty(manager.GetWalkPath(Player.Cell, Cell(1, 1), new List<WuxiaCell>(), Faction.Player));
+
+            List<WuxiaCell> enemyRange = manager.GetMoveRange(Enemy);
+            Assert.DoesNotContain(Cell(-2, 0), enemyRange);
+            Assert.All(enemyRange, cell => Assert.True(HexCoord.Distance(cell.Coord, Enemy.Cell.Coord) <= 3));
+        }
+
+        [Fact]
+        public void WinAndLoseNodes()
+        {
+            WuxiaBattleWinLose winLose = manager.BattleWinLose;
+            winLose.AddLoseNode("turn", WinLoseOption.Turn, "1");
+            winLose.Turn = 2;
+            winLose.CheckWinLose(BattleEventToggleTime.EndUnit);
+            Assert.Equal(WinLoseType.None, winLose.Type);
+            winLose.RemoveLoseNode("turn");
+            winLose.CheckWinLose(BattleEventToggleTime.EndTurn);
+            Assert.Equal(WinLoseType.None, winLose.Type);
+
+            manager.UnitGenerator.OnUnitDestory(Enemy, true);
+            winLose.AddLoseNode("lose", WinLoseOption.None);
+            winLose.CheckWinLose(BattleEventToggleTime.EndUnit);
+            Assert.Equal(WinLoseType.Lose, winLose.Type);
+
+            winLose.Type = WinLoseType.None;
+            winLose.RemoveLoseNode("lose");
+            winLose.RemoveWinNode("win_enemy");
+            winLose.CheckWinLose(BattleEventToggleTime.EndUnit);
+            Assert.Equal(WinLoseType.None, winLose.Type);
+
+            Player.Cell.Unit = null;
+            Player.Cell = Cell(2, -2);
+            winLose.CheckWinLose(BattleEventToggleTime.EndMove);
+            Assert.Equal(WinLoseType.Win, winLose.Type);
+        }
+
+        [Fact]
+        public void DamageKeepsHpWithinItsBoundsAndAUnitAtZeroDies()
+        {
+            var dead = new List<bool>();
+            Enemy.UnitDestroyed += (sender, e) => dead.Add(e.isDead);
+            int max = Enemy[BattleProperty.Max_HP];
+            Enemy.Damage(50, MessageType.Recovery);
+            Assert.Equal(max, Enemy.HP);
+            Enemy.Damage(-30, MessageType.Damage);
+            Assert.Equal((max - 30, 0), (Enemy.HP, dead.Count));
+            Enemy.Damage(-max, MessageType.Damage);
+            Assert.Equal(0, Enemy.HP);
+            Assert.Equal(new List<bool> { true }, dead);
+        }
+    }
+}
