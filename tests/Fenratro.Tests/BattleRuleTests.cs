@@ -45,6 +45,8 @@ namespace Fenratro.Tests
                 (Player.HP, Player[BattleProperty.Move], Enemy.Element, Enemy[BattleProperty.Max_HP], Enemy[BattleProperty.Move]));
             Assert.Equal(2, manager.UnitGenerator.NumberOfFaction);
             Assert.Equal(new Vector3(Mathf.Sqrt(3f) * 2f, 0f, 10f), Enemy.transform.position);
+            ElementTable elements = manager.ElementTable;
+            Assert.Equal((1.2f, 0.8f, 1f), (elements[Element.Water, Element.Fire], elements[Element.Fire, Element.Water], elements[Element.None, Element.Fire]));
         }
 
         [Fact]
