@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Threading.Tasks;
+using Artemis;
 using Fenratro.Components;
 using Fenratro.Controller;
 using Fenratro.Creator;
@@ -10,14 +12,22 @@ using Fenratro.FSM.StateMachines;
 using Fenratro.Features;
 using Fenratro.Resource;
 using Fenratro.UI;
+using Fenratro.Utility;
 using Ninject;
 using UnityEngine;
 using UnityEngine.Audio;
 
 namespace Fenratro
 {
-    public static class Game
+    /// <summary>
+    /// The start: the component on the GameObject named GameConfig.MainGameObjectName. Its Awake
+    /// builds the services that the game reaches through these static properties, then the main
+    /// state machine, which it starts at InitGame.
+    /// </summary>
+    public class Game : MonoBehaviour
     {
+        private static EventRouter router;
+
         public static IKernel Kernel { get; set; }
         public static IDataProvider Data { get; set; }
         public static GameData GameData { get; set; }
@@ -37,9 +47,88 @@ namespace Fenratro
         public static GameWorldCreator WorldCreator { get; set; }
         public static GameWorldPool WorldPool { get; set; }
         public static GamePlatform Platform { get; set; }
+
+        private void Awake()
+        {
+            gameObject.AddComponentIfNotExist<DontDestroyOnLoad>();
+            MainCamera = null;
+            GameListener = null;
+            BattleStateMachine = null;
+
+            Kernel = new StandardKernel();
+            Kernel.Bind<IResourceProvider>().To<ResourceProvider>().InSingletonScope();
+            Kernel.Bind<IDataProvider>().To<DataProvider>().InSingletonScope();
+            Resource = Kernel.Get<IResourceProvider>();
+            Data = Kernel.Get<IDataProvider>();
+            Platform = new GamePlatform();
+
+            AudioMixer = new AudioMixer("Mixer", new[] { "Default" }, new[] { "Master", "Master/Music", "Master/Sound" });
+            Updater = gameObject.AddComponent<UpdaterManager>();
+            Input = gameObject.AddComponent<InputManager>();
+            UI = AddChild("UI").AddComponent<UIManager>();
+            MusicPlayer = new MusicPlayer(Resource, Updater);
+            router = new EventRouter(Resource, Updater, new EntityWorld());
+            Event = router;
+
+            WorldCreator = new GameWorldCreator();
+            WorldPool = new GameWorldPool();
+            EntityManager = GetImplementation<IEntityManager>();
+            Culler = GetImplementation<ICullingManager>();
+
+            GameData = GameData.GetDefault(Kernel);
+
+            FSM = AddChild("MainStateMachine").AddComponent<MainStateMachine>();
+            FSM.StartMachine();
+        }
+
+        /// <summary>
+        /// Buffered events go out once a frame.
+        /// </summary>
+        private void Update()
+        {
+            router.Update();
+        }
+
+        private GameObject AddChild(string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(transform);
+            return child;
+        }
+
+        /// <summary>
+        /// The one instance of the game's class that implements the service, made by the kernel
+        /// (so its constructor gets the bound services); null while there is no such class.
+        /// </summary>
+        private static T GetImplementation<T>() where T : class
+        {
+            Type type = Array.Find(typeof(Game).Assembly.GetTypes(), t => t.IsClass && !t.IsAbstract && typeof(T).IsAssignableFrom(t));
+            if (type == null)
+                return null;
+            Kernel.Bind<T>().To(type).InSingletonScope();
+            return Kernel.Get<T>();
+        }
+
+        /// <summary>
+        /// Starts over with a new game's data.
+        /// </summary>
         public static void ReBoot()
-        { throw new NotImplementedException(); }
-        public static Task SaveAsync(string filename)
-        { throw new NotImplementedException(); }
+        {
+            GameData = GameData.GetDefault(Kernel);
+        }
+
+        /// <summary>
+        /// Writes the game to GameConfig.SaveFilePath under the name. There is no screen to capture,
+        /// so the save's screenshot is blank.
+        /// </summary>
+        public static async Task SaveAsync(string filename)
+        {
+            GameData.ScreenShot ??= string.Empty;
+            byte[] buffer = await GameDataHepler.SaveFileAsync(GameData);
+            string path = string.Format(GameConfig.SaveFilePath, filename);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            File.WriteAllBytes(path, buffer);
+            Debug.Log("Saved " + path);
+        }
     }
 }

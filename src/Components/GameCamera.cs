@@ -1,19 +1,49 @@
-using System;
 using UnityEngine;
 
 namespace Fenratro.Components
 {
+    /// <summary>
+    /// The camera rig: it keeps its offset from the anchor point, which follows the target in the
+    /// follow and battle modes; in Custom mode a cinematic moves it. changeTime is how long a move
+    /// to a new anchor takes.
+    /// </summary>
     public class GameCamera : MonoBehaviour
     {
+        private static readonly Vector3 FollowOffset = new Vector3(0, 6, -8);
+        private static readonly Vector3 BattleOffset = new Vector3(0, 12, -9);
+        private Vector3 offset = FollowOffset;
+
         public GameCamera.CameraMode Mode { get; set; }
         public Vector3 anchorPoint;
         public float changeTime;
         public Camera Camera { get; set; }
         public Transform Target { get; set; }
+
+        /// <summary>
+        /// Takes the rig's camera and starts following.
+        /// </summary>
         public void Initialization()
-        { throw new NotImplementedException(); }
+        {
+            Camera = GetComponentInChildren<Camera>(true);
+            Mode = CameraMode.LimitFollow;
+            offset = FollowOffset;
+        }
+
         public void SetBattleCamera()
-        { throw new NotImplementedException(); }
+        {
+            offset = BattleOffset;
+        }
+
+        private void LateUpdate()
+        {
+            if (Mode == CameraMode.Custom)
+                return;
+            if (Target != null)
+                anchorPoint = Target.position;
+            Vector3 goal = anchorPoint + offset;
+            transform.position = changeTime > 0 ? Vector3.Lerp(transform.position, goal, Time.deltaTime / changeTime) : goal;
+        }
+
         public enum CameraMode
         {
             LimitFollow,

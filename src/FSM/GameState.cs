@@ -3,16 +3,38 @@ using BehaviourMachine;
 
 namespace Fenratro.FSM
 {
-    public class GameState<T> : InternalStateBehaviour
+    /// <summary>
+    /// A state of a GameStateMachine of type T, which it reaches through fsm.
+    /// </summary>
+    public class GameState<T> : InternalStateBehaviour where T : GameStateMachine
     {
         protected T fsm;
+
+        /// <summary>
+        /// States are added to their machine's GameObject, so the machine is known from the start.
+        /// </summary>
+        private void Awake()
+        {
+            fsm = GetComponent<T>();
+        }
+
         protected virtual void OnEnable()
-        { throw new NotImplementedException(); }
+        {
+            fsm = parent as T ?? fsm;
+        }
+
         protected virtual void OnDisable()
-        { throw new NotImplementedException(); }
+        {
+        }
+
         public void SendEvent(string eventName)
-        { throw new NotImplementedException(); }
+        {
+            fsm.SendEvent(eventName);
+        }
+
         public void SendEvent(string eventName, EventArgs args)
-        { throw new NotImplementedException(); }
+        {
+            fsm.SendEvent(eventName, args);
+        }
     }
 }

@@ -1,20 +1,30 @@
 using System;
 using BehaviourMachine;
-using UnityEngine;
 
 namespace Fenratro.FSM
 {
-    public class GameStateMachine : MonoBehaviour
+    /// <summary>
+    /// A state machine whose events may carry arguments: the state that an event enables reads
+    /// them from eventArgs. An event sent without arguments clears them.
+    /// </summary>
+    public class GameStateMachine : StateMachine
     {
         public const string FINISHED = "FINISHED";
         public EventArgs eventArgs;
-        public InternalStateBehaviour enabledState { get; }
-        public InternalStateBehaviour lastEnabledState { get; }
-        public void SendEvent(string eventName)
-        { throw new NotImplementedException(); }
-        public void SendEvent(string eventName, EventArgs args)
-        { throw new NotImplementedException(); }
+
+        public override bool SendEvent(string eventName)
+        {
+            return SendEvent(eventName, null);
+        }
+
+        public bool SendEvent(string eventName, EventArgs args)
+        {
+            eventArgs = args;
+            return base.SendEvent(eventName);
+        }
+
         public virtual void OnDestroy()
-        { throw new NotImplementedException(); }
+        {
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fenratro.Components;
 using UnityEngine;
 
 namespace Fenratro.Resource
@@ -12,6 +13,21 @@ namespace Fenratro.Resource
     {
         public static readonly Dictionary<string, Func<GameObject>> Builders = new Dictionary<string, Func<GameObject>>
         {
+            ["Resources/Camera/Camera Rig"] = CameraRig,
         };
+
+        /// <summary>
+        /// The rig with its GameCamera, and a child holding the camera and its audio listener.
+        /// </summary>
+        private static GameObject CameraRig()
+        {
+            GameObject rig = GameObject.CreatePrefab("Camera Rig");
+            var camera = new GameObject("Main Camera");
+            camera.transform.SetParent(rig.transform);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<AudioListener>();
+            rig.AddComponent<GameCamera>();
+            return rig;
+        }
     }
 }

@@ -67,8 +67,13 @@ namespace Fenratro.Resource
         public Task LoadSceneAsync(string path)
         {
             var done = new TaskCompletionSource<bool>();
-            AsyncOperation operation = SceneManager.LoadSceneAsync(Path.GetFileNameWithoutExtension(path));
-            operation.completed += _ => done.TrySetResult(true);
+            string name = Path.GetFileNameWithoutExtension(path);
+            AsyncOperation operation = SceneManager.LoadSceneAsync(name);
+            operation.completed += _ =>
+            {
+                Debug.Log("[Scene] " + name + " loaded");
+                done.TrySetResult(true);
+            };
             return done.Task;
         }
 

@@ -1,18 +1,33 @@
 using System;
-using UnityEngine;
+using System.Collections.Generic;
 
 namespace Fenratro.UI
 {
-    public class UIEnding : MonoBehaviour
+    /// <summary>
+    /// Shows the added endings one at a time with their music; NextEnding past the last calls
+    /// Finish.
+    /// </summary>
+    public class UIEnding : UIWindow
     {
+        private readonly Queue<(string ending, string music)> endings = new Queue<(string, string)>();
+
         public Action Finish;
-        public void Show()
-        { throw new NotImplementedException(); }
-        public void Hide()
-        { throw new NotImplementedException(); }
+
         public void AddEnding(string ending, string music)
-        { throw new NotImplementedException(); }
+        {
+            endings.Enqueue((ending, music));
+        }
+
         public void NextEnding()
-        { throw new NotImplementedException(); }
+        {
+            if (endings.Count == 0)
+            {
+                Finish?.Invoke();
+                return;
+            }
+            var (ending, music) = endings.Dequeue();
+            Log($"UIEnding shows ending {ending} with {music}, {endings.Count} more");
+            Game.MusicPlayer.ChangeMusic(music, 0);
+        }
     }
 }

@@ -1,20 +1,21 @@
 using System;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
-    public class UIMain : MonoBehaviour
+    /// <summary>
+    /// The main menu; each button calls its callback.
+    /// </summary>
+    public class UIMain : UIWindow
     {
         public Action NewGamePressed;
         public Action LoadGamePressed;
         public Action OptionPressed;
         public Action OuitGamePressed;
         public Action MemberListPressed;
-        public void Show()
-        { throw new NotImplementedException(); }
-        public void Hide()
-        { throw new NotImplementedException(); }
-        public void Close()
-        { throw new NotImplementedException(); }
+
+        private void OnEnable()
+        {
+            Log("UIMain shows the menu: NewGamePressed, LoadGamePressed, OptionPressed, MemberListPressed, OuitGamePressed");
+        }
     }
 }

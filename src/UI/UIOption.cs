@@ -1,12 +1,23 @@
 using System;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
-    public class UIOption : MonoBehaviour
+    /// <summary>
+    /// The options screen; its back button hides it and calls OnUIHide.
+    /// </summary>
+    public class UIOption : UIWindow
     {
         public Action OnUIHide;
-        public void Close()
-        { throw new NotImplementedException(); }
+
+        private void OnEnable()
+        {
+            Log($"UIOption shows the options: language {GameConfig.Language}, music volume {GameConfig.MusicVolume}, sound volume {GameConfig.SoundVolume}, {GameConfig.Resolution}, back");
+        }
+
+        public void Back()
+        {
+            Hide();
+            OnUIHide?.Invoke();
+        }
     }
 }

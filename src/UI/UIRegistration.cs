@@ -1,15 +1,18 @@
 using System;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
-    public class UIRegistration : MonoBehaviour
+    /// <summary>
+    /// The new-game registration; OnEnterGame starts the game, OnEnterMain goes back to the menu.
+    /// </summary>
+    public class UIRegistration : UIWindow
     {
         public Action OnEnterGame;
         public Action OnEnterMain;
-        public void Show()
-        { throw new NotImplementedException(); }
-        public void Close()
-        { throw new NotImplementedException(); }
+
+        private void OnEnable()
+        {
+            Log("UIRegistration shows the registration: OnEnterGame, OnEnterMain");
+        }
     }
 }

@@ -1,15 +1,35 @@
 using System;
+using System.Collections;
 using UnityEngine;
+using UnityEngine.Video;
 
 namespace Fenratro.UI
 {
-    public class UITheater : MonoBehaviour
+    /// <summary>
+    /// Plays a full-screen video from Video/ and calls back when it has run its length.
+    /// </summary>
+    public class UITheater : UIWindow
     {
-        public void Show()
-        { throw new NotImplementedException(); }
-        public void Hide()
-        { throw new NotImplementedException(); }
+        private const string VideoPath = "Video/{0}";
+        private Coroutine playing;
+
         public void PlayVideo(string movieId, Action onFinish)
-        { throw new NotImplementedException(); }
+        {
+            VideoClip clip = Game.Resource.Load<VideoClip>(string.Format(VideoPath, movieId));
+            if (clip == null)
+                Debug.LogError("[UI] UITheater finds no video " + movieId);
+            else
+                Log($"UITheater plays {movieId} ({clip.length:0.##} s)");
+            if (playing != null)
+                StopCoroutine(playing);
+            playing = StartCoroutine(Play(clip == null ? 0 : (float)clip.length, onFinish));
+        }
+
+        private IEnumerator Play(float seconds, Action onFinish)
+        {
+            yield return new WaitForSeconds(seconds);
+            playing = null;
+            onFinish?.Invoke();
+        }
     }
 }

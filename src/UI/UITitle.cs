@@ -1,14 +1,17 @@
 using System;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
-    public class UITitle : MonoBehaviour
+    /// <summary>
+    /// The title screen; OnFinish is its "press any key".
+    /// </summary>
+    public class UITitle : UIWindow
     {
         public Action OnFinish;
-        public void Show()
-        { throw new NotImplementedException(); }
-        public void Close()
-        { throw new NotImplementedException(); }
+
+        private void OnEnable()
+        {
+            Log("UITitle shows the title: press any key");
+        }
     }
 }
