@@ -114,7 +114,7 @@ namespace Fenratro.Tests
             Assert.Equal("Image/HeadProtrait/in0102_General_s.png", data.Get<Nurturance>("nu0002").Icon.name);
             Assert.Null(data.Get<Nurturance>("nu0001").Icon);
             Assert.Equal(new[] { "Image/Icon/bi0001.png", "Image/Icon/si010001.png" }, images.Loaded.Skip(images.Loaded.IndexOf("Image/Icon/bi0001.png")).Take(2));
-            Assert.Equal("第一行\\n第二行", data.Get<StringTable>("st0001").Text);
+            Assert.Equal(Application.isPlaying ? "第一行\n第二行" : "第一行\\n第二行", data.Get<StringTable>("st0001").Text);
             Assert.Equal("第一行\n第二行", Utility.StringTool.Replace(data.Get<StringTable>("st0001").Text, false));
         }
 

@@ -1,0 +1,69 @@
+using System;
+using Fenratro.Features;
+using Fenratro.UI;
+using UnityEngine;
+
+namespace Fenratro.Tests
+{
+    /// <summary>
+    /// Boots the real Game as the engine does, on a fresh frame loop, and steps it.
+    /// </summary>
+    internal static class GameHost
+    {
+        public const float Frame = 1 / 30f;
+
+        public static string State => Game.FSM.enabledState?.stateName;
+
+        /// <summary>
+        /// Makes the Game object on a fresh frame loop; its Awake starts the main state machine.
+        /// </summary>
+        public static void Start()
+        {
+            HostLoop.Reset();
+            new GameObject(GameConfig.MainGameObjectName).AddComponent<Game>();
+            // Until the game has its culling manager (the world issue), one that culls nothing.
+            Game.Culler ??= new NoCulling();
+        }
+
+        public static void Boot()
+        {
+            Start();
+            Run(1);
+        }
+
+        /// <summary>
+        /// Boots and leaves the title; the title movie (blank, so it has no length) ends at once.
+        /// </summary>
+        public static void BootToMenu()
+        {
+            Boot();
+            Game.UI.Get<UITitle>().OnFinish();
+            Run(1);
+        }
+
+        public static void Run(float seconds)
+        {
+            HostLoop.Run(seconds, Frame);
+        }
+
+        /// <summary>
+        /// The open (active) screen of type T, or null.
+        /// </summary>
+        public static T Shown<T>() where T : Component
+        {
+            T ui = Game.UI.Get<T>();
+            return ui != null && ui.gameObject.activeInHierarchy ? ui : null;
+        }
+
+        private class NoCulling : ICullingManager
+        {
+            public bool Enabled { get; set; }
+            public Transform ReferenceTransform { get; set; }
+            public Camera CullingCamera { get; set; }
+
+            public void Draw()
+            {
+            }
+        }
+    }
+}
