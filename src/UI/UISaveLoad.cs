@@ -4,45 +4,56 @@ using System.IO;
 using System.Linq;
 using Fenratro.Data;
 using Fenratro.FSM.Main;
+using Fenratro.Manager;
 using UnityEngine;
 
 namespace Fenratro.UI
 {
     /// <summary>
-    /// The save slots with their headers. Choosing a filled slot on the load screen loads that game
-    /// and takes the player to its map and place; on the save screen it saves there.
+    /// The save slots with their headers: the save screen lists the player's own slots, the load
+    /// screen those and the autosaves. Choosing a slot saves there, or loads its game and takes the
+    /// player to its map and place.
     /// </summary>
     public class UISaveLoad : UIWindow
     {
-        private const string FileFormat = "PathOfWuxia_{0:00}.{1}";
-        private const GameSaveType Type = GameSaveType.Auto;
+        private readonly Dictionary<GameSaveType, List<PathOfWuxiaSaveHeader>> headers = new Dictionary<GameSaveType, List<PathOfWuxiaSaveHeader>>();
         private bool isSave;
-        private List<PathOfWuxiaSaveHeader> headers = new List<PathOfWuxiaSaveHeader>();
 
         public Action OnEnterMain;
 
         public void SetSaveLoad(bool isSave)
         {
             this.isSave = isSave;
-            headers = Game.Platform.ListSaveHeaderFile(Type);
-            var filled = headers.Select((h, i) => h.HasData ? $"{i:00} {h.Name} year {h.Year} month {h.Month}" : null).Where(s => s != null).ToList();
-            Log($"UISaveLoad shows {headers.Count} {(isSave ? "save" : "load")} slots, filled: {(filled.Count == 0 ? "none" : string.Join(", ", filled))}");
+            headers.Clear();
+            var lists = new List<string>();
+            foreach (GameSaveType type in isSave ? new[] { GameSaveType.Manual } : Enum.GetValues<GameSaveType>())
+            {
+                headers[type] = Game.Platform.ListSaveHeaderFile(type);
+                var filled = headers[type].Select((h, i) => h.HasData ? $"{i:00} {h.Name} year {h.Year} month {h.Month}" : null).Where(s => s != null).ToList();
+                lists.Add($"{type} {headers[type].Count} slots, filled: {(filled.Count == 0 ? "none" : string.Join(", ", filled))}");
+            }
+            Log($"UISaveLoad shows the {(isSave ? "save" : "load")} slots: {string.Join("; ", lists)}");
         }
 
-        public async void Select(int slot)
+        public async void Select(int slot, GameSaveType type = GameSaveType.Manual)
         {
-            string path = string.Format(GameConfig.SaveFilePath, string.Format(FileFormat, slot, Type.ToString().ToLowerInvariant() + "save"));
+            if (!headers.TryGetValue(type, out var list) || slot < 0 || slot >= list.Count)
+            {
+                Log($"UISaveLoad has no {type} slot {slot}");
+                return;
+            }
             if (isSave)
             {
-                await Game.SaveAsync(Path.GetFileName(path));
+                await Game.SaveAsync(GamePlatform.SaveFileName(slot, type));
                 SetSaveLoad(true);
                 return;
             }
-            if (slot < 0 || slot >= headers.Count || !headers[slot].HasData)
+            if (!list[slot].HasData)
             {
-                Log($"UISaveLoad slot {slot:00} is empty");
+                Log($"UISaveLoad: {type} slot {slot:00} is empty");
                 return;
             }
+            string path = string.Format(GameConfig.SaveFilePath, GamePlatform.SaveFileName(slot, type));
             GameData data = GameDataHepler.LoadFile(File.ReadAllBytes(path));
             if (data == null)
             {
@@ -51,18 +62,17 @@ namespace Fenratro.UI
             }
             Game.GameData = data;
             data.Initialize();
-            Log($"UISaveLoad loads slot {slot:00}: map {data.MapId}");
-            var args = new LoadingEventArgs
+            Log($"UISaveLoad loads {type} slot {slot:00}: map {data.MapId}");
+            Game.FSM.SendEvent("LOADING", new LoadingEventArgs
             {
                 MapId = data.MapId,
                 PlayerPosition = data.PlayerPostioion,
                 PlayerForward = data.PlayerForward,
                 LoadType = LoadType.Custom,
-                TimeStage = Manager.TimeStage.Default,
+                TimeStage = TimeStage.Default,
                 IsForceLoadMap = true,
                 IsLoadNpcAndEventCube = true,
-            };
-            Game.FSM.SendEvent("LOADING", args);
+            });
         }
 
         public void Back()

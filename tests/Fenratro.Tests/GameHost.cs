@@ -1,4 +1,6 @@
-using System;
+using System.Diagnostics;
+using System.Threading;
+using System.Threading.Tasks;
 using Fenratro.Features;
 using Fenratro.UI;
 using UnityEngine;
@@ -44,6 +46,19 @@ namespace Fenratro.Tests
         public static void Run(float seconds)
         {
             HostLoop.Run(seconds, Frame);
+        }
+
+        /// <summary>
+        /// Runs frames while the task (whose work may be on another thread) is not done.
+        /// </summary>
+        public static void Await(Task task)
+        {
+            for (var clock = Stopwatch.StartNew(); !task.IsCompleted && clock.Elapsed.TotalSeconds < 10;)
+            {
+                Thread.Sleep(1);
+                HostLoop.Step(Frame);
+            }
+            task.GetAwaiter().GetResult();
         }
 
         /// <summary>
