@@ -68,12 +68,9 @@ namespace Fenratro.Resource
         {
             var done = new TaskCompletionSource<bool>();
             string name = Path.GetFileNameWithoutExtension(path);
+            Debug.Log("[Scene] " + name + " loads");
             AsyncOperation operation = SceneManager.LoadSceneAsync(name);
-            operation.completed += _ =>
-            {
-                Debug.Log("[Scene] " + name + " loaded");
-                done.TrySetResult(true);
-            };
+            operation.completed += _ => done.TrySetResult(true);
             return done.Task;
         }
 
