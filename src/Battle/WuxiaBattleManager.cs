@@ -10,7 +10,7 @@ namespace Fenratro.Battle
     /// <summary>
     /// Holds a battle: its area, grid, units and win/lose nodes.
     /// </summary>
-    public class WuxiaBattleManager : MonoBehaviour
+    public partial class WuxiaBattleManager : MonoBehaviour
     {
         public WuxiaBattleWinLose BattleWinLose { get; set; }
         public WuxiaBattleGrid GridGenerator { get; set; }
@@ -94,12 +94,6 @@ namespace Fenratro.Battle
             return path;
         }
 
-        public bool CheckSkillUnit(WuxiaCell cell, SkillData skill, WuxiaUnit attacker)
-        { throw new NotImplementedException(); }
-
-        public void CretaeChangeElementEvent(WuxiaUnit unit, int element, SkillData skill)
-        { throw new NotImplementedException(); }
-
         /// <summary>
         /// Turns the unit toward the nearest of its enemies, if it has any.
         /// </summary>
@@ -121,9 +115,6 @@ namespace Fenratro.Battle
             if (nearest != null)
                 unit.FaceTo(nearest.transform.position);
         }
-
-        public Task Process()
-        { throw new NotImplementedException(); }
 
         private IEnumerable<WuxiaCell> Neighbors(WuxiaCell cell)
         {

@@ -14,7 +14,7 @@ namespace Fenratro.Battle
     /// A character on the battle grid. Its battle properties start from its character's and
     /// change only for this battle.
     /// </summary>
-    public class WuxiaUnit : MonoBehaviour
+    public partial class WuxiaUnit : MonoBehaviour
     {
         /// <summary>
         /// Seconds a unit takes to walk one cell.
@@ -123,9 +123,6 @@ namespace Fenratro.Battle
         {
             return baseProperties[(int)property];
         }
-
-        public List<SkillData> GetAvailablieSkills()
-        { throw new NotImplementedException(); }
 
         /// <summary>
         /// Adds value to HP (negative hurts) within 0 and Max_HP and shows it; at 0 HP the unit

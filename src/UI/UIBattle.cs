@@ -11,7 +11,7 @@ namespace Fenratro.UI
     /// The battle screen: loading cover, turn counter, unit bars, the acting unit's menu and info,
     /// and the result. Its menu's callbacks are what a click calls.
     /// </summary>
-    public class UIBattle : MonoBehaviour
+    public partial class UIBattle : MonoBehaviour
     {
         /// <summary>
         /// Seconds the result is shown before the battle goes on.
@@ -94,12 +94,6 @@ namespace Fenratro.UI
             InfoUnit = null;
         }
 
-        public void CloseAttackInfo()
-        { throw new NotImplementedException(); }
-
-        public void CloseHealInfo()
-        { throw new NotImplementedException(); }
-
         /// <summary>
         /// Closes the unit menu if it is open; true when it was.
         /// </summary>
@@ -121,14 +115,5 @@ namespace Fenratro.UI
             CloseMenu();
             fsm.SendEvent(BattleStateMachine.ENDUNIT);
         }
-
-        public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
-        { throw new NotImplementedException(); }
-
-        public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
-        { throw new NotImplementedException(); }
-
-        public void OpenAttributeList(Element current, Action<int> onSelect, Action onCancel)
-        { throw new NotImplementedException(); }
     }
 }

@@ -390,6 +390,9 @@ namespace Fenratro.FSM.Battle
                             value = value,
                         }.GetValue();
                     }
+                    mod_RewardsRandomBattle();
+                    if (fsm.BattleManager.BattleArea.Id.Contains("modShilian_bt_"))
+                        mod_RewardsShilian();
 
                     break;
 
@@ -564,7 +567,7 @@ namespace Fenratro.FSM.Battle
         {
             var iconLevel = Convert.ToInt32(Game.GameData.Exterior[GameConfig.Player].Protrait.Split('_')[1]);//圖示等級
 
-            if (fsm.BattleManager.BattleArea.Id.Contains("modRandomBattle_bt_"))
+            if (fsm.BattleManager.BattleArea.Id.Contains("modShilian_bt_"))
             {
                 if (UnityEngine.Random.Range(0, 1f) < (((iconLevel * iconLevel) + ((GameConfig.mod_ShilianLayer * GameConfig.mod_ShilianLayer)))) / 500f)
                 {

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Fenratro.Data;
+using Fenratro.FSM.Battle;
+using Fenratro.Hexagon;
+using Fenratro.Utility;
+
+namespace Fenratro.Battle
+{
+    /// <summary>
+    /// Plays a unit whose reaching an exit loses the battle for the other side: it walks to the
+    /// cell of its range nearest the nearest exit (the first such cell on ties).
+    /// </summary>
+    public class EscapeAI : BattleAI
+    {
+        public EscapeAI(BattleStateMachine fsm) : base(fsm)
+        {
+        }
+
+        public override bool GetUseCondition(WuxiaUnit unit, List<WuxiaUnit> enemyList)
+        {
+            return fsm.BattleManager.BattleWinLose.Lose.Exists(node =>
+                (node.Type == WinLoseOption.CharacterExit && node.Value1 == unit.info.Id)
+                || (node.Type == WinLoseOption.FactionExit && (Faction)(int)node.Value1 == unit.faction));
+        }
+
+        public override AICheckInfo Evaluate(List<WuxiaCell> moveRange)
+        {
+            WuxiaCell exit = GetNearestExit();
+            if (exit == null || !moveRange.HasData())
+                return null;
+            WuxiaCell target = moveRange[0];
+            foreach (WuxiaCell cell in moveRange)
+            {
+                if (HexCoord.Distance(cell.Coord, exit.Coord) < HexCoord.Distance(target.Coord, exit.Coord))
+                    target = cell;
+            }
+            return new AICheckInfo
+            {
+                moveEnd = target,
+                path = fsm.BattleManager.GetWalkPath(current.Cell, target, moveRange, current.faction),
+            };
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Data;
+using Fenratro.FSM.Battle;
+using UnityEngine;
+
+namespace Fenratro.UI
+{
+    /// <summary>
+    /// The battle screen's skill parts: the menu's skills, the attack and heal previews and the
+    /// element list of an element-change skill.
+    /// </summary>
+    public partial class UIBattle
+    {
+        public record SkillInfo(int HitRate, int CriticalRate, int Value, DamageDirection Direction, bool IsElementAdvantage, WuxiaUnit Target);
+
+        /// <summary>
+        /// The element list's clicks, set while it is open: pick an element's number, or cancel.
+        /// </summary>
+        public Action<int> OnAttributeSelect;
+        public Action OnAttributeCancel;
+
+        /// <summary>
+        /// The shown attack preview; null when closed.
+        /// </summary>
+        public SkillInfo AttackInfo { get; private set; }
+
+        /// <summary>
+        /// The shown heal preview; null when closed.
+        /// </summary>
+        public SkillInfo HealInfo { get; private set; }
+
+        /// <summary>
+        /// The elements the open list offers; null when closed.
+        /// </summary>
+        public List<Element> Attributes { get; private set; }
+
+        /// <summary>
+        /// The menu's skill: the unit whose menu is open aims the skill, if it is one of its
+        /// available skills.
+        /// </summary>
+        public void OnSkill(string skillId)
+        {
+            WuxiaUnit unit = MenuUnit;
+            SkillData skill = unit?.GetAvailablieSkills().Find(s => s.Id == skillId);
+            if (skill == null)
+            {
+                Debug.Log($"UIBattle: 不能使用 {skillId}");
+                return;
+            }
+            CloseMenu();
+            fsm.SendEvent(BattleStateMachine.ABILITYRANGE, new UnitAbilityRangeEventArgs { selectedUnit = unit, skill = skill });
+        }
+
+        public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
+        {
+            AttackInfo = new SkillInfo(hitRate, criticalRate, damage, direction, isElementAdvantage, target);
+            Debug.Log($"UIBattle: {target.name} 命中 {hitRate}% 暴擊 {criticalRate}% 傷害 {damage} {direction}{(isElementAdvantage ? " 屬性優勢" : "")}");
+        }
+
+        public void CloseAttackInfo()
+        {
+            AttackInfo = null;
+        }
+
+        public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
+        {
+            HealInfo = new SkillInfo(hitRate, criticalRate, heal, DamageDirection.None, isElementAdvantage, target);
+            Debug.Log($"UIBattle: {target.name} 治療 {heal}");
+        }
+
+        public void CloseHealInfo()
+        {
+            HealInfo = null;
+        }
+
+        /// <summary>
+        /// Lists the elements other than the current one; a pick or cancel closes the list first.
+        /// </summary>
+        public void OpenAttributeList(Element current, Action<int> onSelect, Action onCancel)
+        {
+            Attributes = Enum.GetValues<Element>().Where(e => e != Element.None && e != current).ToList();
+            OnAttributeSelect = element =>
+            {
+                CloseAttributeList();
+                onSelect(element);
+            };
+            OnAttributeCancel = () =>
+            {
+                CloseAttributeList();
+                onCancel();
+            };
+            Debug.Log($"UIBattle: 屬性 {string.Join(", ", Attributes.Select(e => $"{(int)e} {e}"))}");
+        }
+
+        private void CloseAttributeList()
+        {
+            Attributes = null;
+            OnAttributeSelect = null;
+            OnAttributeCancel = null;
+        }
+    }
+}
