@@ -13,7 +13,7 @@ namespace Fenratro.UI
         {
             Round = round;
             if (round > 0)
-                Debug.Log($"UIBattle: 第 {round} 回合");
+                Debug.Log($"[UI] UIBattle turn {round}");
         }
     }
 }
