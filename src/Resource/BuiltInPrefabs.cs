@@ -13,8 +13,9 @@ namespace Fenratro.Resource
     {
         public static readonly Dictionary<string, Func<GameObject>> Builders = new Dictionary<string, Func<GameObject>>
         {
-            [GameConfig.BattleManager] = BuildBattleManager,
             ["Resources/Camera/Camera Rig"] = CameraRig,
+            [GameConfig.BattleFSMPath] = BuildBattleStateMachine,
+            [GameConfig.BattleManager] = BuildBattleManager,
         };
 
         /// <summary>

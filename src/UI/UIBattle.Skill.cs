@@ -4,7 +4,6 @@ using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
@@ -47,7 +46,7 @@ namespace Fenratro.UI
             SkillData skill = unit?.GetAvailablieSkills().Find(s => s.Id == skillId);
             if (skill == null)
             {
-                Debug.Log($"UIBattle: 不能使用 {skillId}");
+                Log($"UIBattle 不能使用 {skillId}");
                 return;
             }
             CloseMenu();
@@ -57,7 +56,7 @@ namespace Fenratro.UI
         public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
         {
             AttackInfo = new SkillInfo(hitRate, criticalRate, damage, direction, isElementAdvantage, target);
-            Debug.Log($"UIBattle: {target.name} 命中 {hitRate}% 暴擊 {criticalRate}% 傷害 {damage} {direction}{(isElementAdvantage ? " 屬性優勢" : "")}");
+            Log($"UIBattle {target.name} 命中 {hitRate}% 暴擊 {criticalRate}% 傷害 {damage} {direction}{(isElementAdvantage ? " 屬性優勢" : "")}");
         }
 
         public void CloseAttackInfo()
@@ -68,7 +67,7 @@ namespace Fenratro.UI
         public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
         {
             HealInfo = new SkillInfo(hitRate, criticalRate, heal, DamageDirection.None, isElementAdvantage, target);
-            Debug.Log($"UIBattle: {target.name} 治療 {heal}");
+            Log($"UIBattle {target.name} 治療 {heal}");
         }
 
         public void CloseHealInfo()
@@ -92,7 +91,7 @@ namespace Fenratro.UI
                 CloseAttributeList();
                 onCancel();
             };
-            Debug.Log($"UIBattle: 屬性 {string.Join(", ", Attributes.Select(e => $"{(int)e} {e}"))}");
+            Log($"UIBattle 屬性 {string.Join(", ", Attributes.Select(e => $"{(int)e} {e}"))}");
         }
 
         private void CloseAttributeList()

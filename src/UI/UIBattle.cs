@@ -3,15 +3,16 @@ using System.Collections.Generic;
 using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
-using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Fenratro.UI
 {
     /// <summary>
     /// The battle screen: loading cover, turn counter, unit bars, the acting unit's menu and info,
-    /// and the result. Its menu's callbacks are what a click calls.
+    /// and the result. Its menu's callbacks and ClickCell (a click on a cell of the grid) are what
+    /// a click calls.
     /// </summary>
-    public partial class UIBattle : MonoBehaviour
+    public partial class UIBattle : UIWindow
     {
         /// <summary>
         /// Seconds the result is shown before the battle goes on.
@@ -36,6 +37,11 @@ namespace Fenratro.UI
 
         public WinLoseType Result { get; private set; }
 
+        private void OnEnable()
+        {
+            Log("UIBattle shows the battle");
+        }
+
         public void Initialize(BattleStateMachine fsm)
         {
             this.fsm = fsm;
@@ -48,13 +54,13 @@ namespace Fenratro.UI
         public void ShowLoading()
         {
             IsLoading = true;
-            Debug.Log("UIBattle: 戰鬥載入中");
+            Log("UIBattle loading the battle");
         }
 
         public void HideLoading()
         {
             IsLoading = false;
-            Debug.Log("UIBattle: 戰鬥開始");
+            Log("UIBattle battle begins");
         }
 
         public void SendBillborard(BillborardArg arg)
@@ -68,7 +74,7 @@ namespace Fenratro.UI
         public async void SetWinLose(WinLoseType type, Action onFinish, List<string> dropProps = null)
         {
             Result = type;
-            Debug.Log($"UIBattle: {type} {string.Join(", ", dropProps ?? new List<string>())}");
+            Log($"UIBattle result: {type} {string.Join(", ", dropProps ?? new List<string>())}");
             await ResultTime;
             onFinish?.Invoke();
         }
@@ -76,7 +82,7 @@ namespace Fenratro.UI
         public void OpenUnitMenu(WuxiaUnit unit)
         {
             MenuUnit = unit;
-            Debug.Log($"UIBattle: {unit.name} 的選單");
+            Log($"UIBattle menu of {unit.name}: OnRest");
         }
 
         public void CloseMenu()
@@ -103,6 +109,17 @@ namespace Fenratro.UI
                 return false;
             CloseMenu();
             return true;
+        }
+
+        /// <summary>
+        /// A click on the grid's cell of that key ("x,y,z").
+        /// </summary>
+        public void ClickCell(string key)
+        {
+            if (!fsm.WuxiaCells.TryGetValue(key, out WuxiaCell cell))
+                return;
+            fsm.OnCursorSelected(cell);
+            fsm.CurrentState?.OnCellClicked(cell, PointerEventData.InputButton.Left);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Fenratro.UI
         public void Show(BillborardArg arg)
         {
             string text = arg.Text ?? $"{(arg.Value > 0 ? "+" : "")}{arg.Value} ({arg.Type})";
-            Debug.Log($"UIBattle: {arg.Unit?.name} {text}");
+            Debug.Log($"[UI] UIBattle {arg.Unit?.name} {text}");
         }
     }
 }
