@@ -1,0 +1,184 @@
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Data;
+using Fenratro.Controller;
+using UnityEngine;
+using Xunit;
+using static Fenratro.Tests.BattleSkillHost;
+
+namespace Fenratro.Tests
+{
+    /// <summary>
+    /// B4 on the battle bt0003: the player at (0,0), its teammate at (-1,1), enemies at (1,0) and
+    /// (2,-1), each facing its nearest foe.
+    /// </summary>
+    public class BattleSkillTests
+    {
+        private static List<WuxiaUnit> Enemies => Fsm[Faction.Enemy];
+        private static WuxiaUnit Teammate => Fsm[Faction.Teamofplayer][0];
+
+        [Fact]
+        public void ALineSkillAimedAtAnEnemyInRangeHitsItAndEndsTheUnit()
+        {
+            Start("bt0003");
+            Assert.Equal("WaitInput", State);
+            WuxiaUnit enemy = Enemies[0];
+            Player[BattleProperty.Hit] = 200;
+
+            Aim(Player, "ma010101");
+            Assert.Equal("UnitAbilityRange", State);
+            Assert.Equal(CellMarkType.AbilityRange, Cell(1, 0).MarkType);
+            Hover(0);
+            Assert.Equal((100, 0, enemy), (Screen.AttackInfo.HitRate, Screen.AttackInfo.CriticalRate, Screen.AttackInfo.Target));
+            int damage = Screen.AttackInfo.Value;
+            Click(1, 0);
+            Assert.Equal("PlayAbility", State);
+
+            GameHost.Run(0.6f);
+            Assert.Equal(enemy[BattleProperty.Max_HP] - damage, enemy.HP);
+            Assert.Equal(Player.info.MP - 5, Player.MP);
+            Assert.True(Player.IsEndUnit);
+            Assert.NotEqual("PlayAbility", State);
+        }
+
+        [Fact]
+        public void AHostileSkillAimedWhereNoEnemyStandsKeepsTheUnitAimingWithTheTablesMessage()
+        {
+            Start("bt0003");
+            Aim(Player, "ma010101");
+
+            string output = Output(() => Click(0, 1));
+            Assert.Contains("[UI] message: 範圍內無可選目標", output);
+            Assert.Equal("UnitAbilityRange", State);
+            Assert.False(Player.IsEndUnit);
+            Assert.Equal(Player.info.MP, Player.MP);
+        }
+
+        [Fact]
+        public void LineGroupFanAndRingGroupAreas()
+        {
+            Start("bt0003");
+            Player.info.LearnSkill("ma010102", false, true);
+            Player.info.LearnSkill("ma010103", false, true);
+            Player.info.LearnSkill("ma030101", false, true);
+
+            Aim(Player, "ma010102");
+            Assert.Equal(new List<(int, int)> { (-2, 0), (-1, 0), (-1, 1), (0, 1), (0, 2), (1, -1), (1, 0), (2, -2) }, Marked(CellMarkType.AbilityRange));
+            Hover(0);
+            Assert.Equal(new List<(int, int)> { (1, 0) }, Marked(CellMarkType.AbilityTarget));
+            Fsm.CurrentState.OnKeyDown(Key.Cancel);
+            Assert.Equal("WaitInput", State);
+
+            Aim(Player, "ma010103");
+            Hover(0);
+            Assert.Equal(new List<(int, int)> { (1, 0), (1, 1), (2, -1), (2, 0) }, Marked(CellMarkType.AbilityTarget));
+            Fsm.CurrentState.OnKeyDown(Key.Cancel);
+
+            Aim(Player, "ma030101");
+            Hover(5);
+            Assert.Equal(18, Marked(CellMarkType.AbilityTarget).Count);
+            Player[BattleProperty.Hit] = 200;
+            int teammateHp = Teammate.HP;
+            Click(0, 1);
+            GameHost.Run(1.1f);
+            Assert.All(Enemies, enemy => Assert.True(enemy.HP < enemy[BattleProperty.Max_HP]));
+            Assert.Equal(teammateHp, Teammate.HP);
+        }
+
+        [Fact]
+        public void AHealShowsItsPreviewOnlyOnAlliesAndHealsOnlyThem()
+        {
+            Start("bt0003");
+            Player.info.LearnSkill("ma040101", false, true);
+            Teammate.HP = 10;
+
+            Aim(Player, "ma040101");
+            Hover(0);
+            Assert.Null(Screen.HealInfo);
+            string output = Output(() => Click(1, 0));
+            Assert.Contains("[UI] message: 範圍內無可選目標", output);
+
+            Hover(3);
+            Hover(4);
+            Assert.Null(Screen.AttackInfo);
+            Assert.Equal((100, Teammate), (Screen.HealInfo.HitRate, Screen.HealInfo.Target));
+            int heal = Screen.HealInfo.Value;
+            Assert.Equal(Player[BattleProperty.Attack] * 2, heal);
+            Click(-1, 1);
+            GameHost.Run(0.6f);
+            Assert.Equal(10 + heal, Teammate.HP);
+            Assert.Equal(Player.info.MP - 10, Player.MP);
+        }
+
+        [Fact]
+        public void TheAttackPreviewReadsTheSideHitTheElementsAndOneShot()
+        {
+            Start("bt0003");
+            WuxiaUnit enemy = Enemies[0];
+            Aim(Player, "ma010101");
+            float basic = Mathf.Max(1f, Player[BattleProperty.Attack] * 1.5f - enemy[BattleProperty.Defense]);
+            int hit = Player[BattleProperty.Hit] - enemy[BattleProperty.Dodge];
+
+            Hover(0);
+            Assert.Equal((hit, DamageDirection.Front, false, Mathf.RoundToInt(basic)),
+                (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction, Screen.AttackInfo.IsElementAdvantage, Screen.AttackInfo.Value));
+
+            Hover(3);
+            enemy.FaceTo(enemy.transform.position + Vector3.forward);
+            Hover(0);
+            Assert.Equal((hit + 10, DamageDirection.Side), (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction));
+
+            Hover(3);
+            enemy.FaceTo(enemy.transform.position + (enemy.transform.position - Player.transform.position));
+            Player.Element = Element.Water;
+            Hover(0);
+            Assert.Equal((hit + 20, DamageDirection.Back, true, Mathf.RoundToInt(basic * 1.2f * 1.2f)),
+                (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction, Screen.AttackInfo.IsElementAdvantage, Screen.AttackInfo.Value));
+
+            Hover(3);
+            Player[BattleLiberatedState.One_Shot] = 1;
+            Hover(0);
+            Assert.Equal(enemy.HP, Screen.AttackInfo.Value);
+        }
+
+        [Fact]
+        public void AnElementChangeSkillPicksFromTheOtherElementsOrCancels()
+        {
+            Start("bt0003");
+            Player.info.LearnSkill("ma050101", false, true);
+
+            Aim(Player, "ma050101");
+            Assert.Equal(new List<Element> { Element.Metal, Element.Wood, Element.Water, Element.Fire, Element.Earth }, Screen.Attributes);
+            Screen.OnAttributeCancel();
+            Assert.Equal(("WaitInput", Element.None), (State, Player.Element));
+
+            Aim(Player, "ma050101");
+            Screen.OnAttributeSelect((int)Element.Water);
+            Assert.Equal(("WaitInput", Element.Water, Player.info.MP - 5), (State, Player.Element, Player.MP));
+            Assert.Null(Screen.Attributes);
+            Assert.False(Player.IsEndUnit);
+        }
+
+        [Fact]
+        public void OnlySkillsWithTheirMpAndPastTheirCoolDownCanBeUsed()
+        {
+            Start("bt0003");
+            Player.info.LearnSkill("ma030101", false, true);
+            Player.info.LearnSkill("ma010102", false, false);
+            Assert.Equal(new[] { "ma010101", "ma030101" }, Player.GetAvailablieSkills().Select(s => s.Id));
+
+            Aim(Player, "ma030101");
+            Click(0, 1);
+            GameHost.Run(1.1f);
+            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
+            Fsm.Turn = 2;
+            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
+            Fsm.Turn = 3;
+            Assert.Contains(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
+
+            Player.MP = 4;
+            Assert.Empty(Player.GetAvailablieSkills());
+        }
+    }
+}
