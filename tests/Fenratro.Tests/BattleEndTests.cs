@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Data;
+using Fenratro.UI;
+using Xunit;
+using static Fenratro.Tests.BattleSkillHost;
+
+namespace Fenratro.Tests
+{
+    /// <summary>
+    /// B7: battles won by a one-shot skill, and lost.
+    /// </summary>
+    public class BattleEndTests : IDisposable
+    {
+        public void Dispose()
+        {
+            GameConfig.mod_ShilianLayer = 1;
+        }
+
+        /// <summary>
+        /// The acting player's one-shot skill aimed at the cell.
+        /// </summary>
+        private static void OneShot(string skillId, int q, int r)
+        {
+            Player[BattleLiberatedState.One_Shot] = 1;
+            Player[BattleProperty.Hit] = 200;
+            Aim(Player, skillId);
+            Click(q, r);
+        }
+
+        [Fact]
+        public void AWonBattleAddsTheDropsToTheInventoryAndEnds()
+        {
+            Start("bt0003");
+            Player.info.LearnSkill("ma030101", false, true);
+            Inventory inventory = Game.GameData.Inventory;
+            int drops = inventory.PropsCount("it040001") + inventory.PropsCount("it040002");
+
+            OneShot("ma030101", 0, 1);
+            GameHost.Run(1.5f);
+            Assert.Empty(Fsm[Faction.Enemy]);
+            Assert.Equal("EndBattle", State);
+            Assert.Equal(WinLoseType.Win, Screen.Result);
+            Assert.Equal(drops + 2, inventory.PropsCount("it040001") + inventory.PropsCount("it040002"));
+
+            Player.HP -= 7;
+            GameHost.Run(2.5f);
+            Assert.False(Fsm.BattleManager.InBattle);
+            Assert.Null(GameHost.Shown<UIBattle>());
+            Assert.Equal(Player.HP, Game.GameData.Character[GameConfig.Player].HP);
+        }
+
+        [Fact]
+        public void AWonTrialBattleGivesTheModsRewards()
+        {
+            GameConfig.mod_ShilianLayer = 50;
+            Start("modShilian_bt_0001");
+            CharacterInfoData player = Player.info;
+            int exp = player.Skill.Values.Sum(s => s.Level * 1000 + s.Exp) + player.Mantra.Values.Sum(m => m.Level * 1000 + m.Exp);
+
+            Click(1, 0);
+            GameHost.Run(1);
+            OneShot("ma010101", 2, 0);
+            GameHost.Run(1.5f);
+            Assert.Equal(WinLoseType.Win, Screen.Result);
+            Assert.Equal(1, Game.GameData.Inventory.PropsCount("it101099"));
+            Assert.True(player.Skill.Values.Sum(s => s.Level * 1000 + s.Exp) + player.Mantra.Values.Sum(m => m.Level * 1000 + m.Exp) > exp);
+        }
+    }
+}
