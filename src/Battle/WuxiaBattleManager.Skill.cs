@@ -138,7 +138,7 @@ namespace Fenratro.Battle
         /// <summary>
         /// The numbers of the skill's hit on the defender, with hit and critical rolled.
         /// </summary>
-        public Damage Calculate(WuxiaUnit attacker, WuxiaUnit defender, SkillData skill)
+        private Damage Calculate(WuxiaUnit attacker, WuxiaUnit defender, SkillData skill)
         {
             BattleComputer computer = BattleComputer.Instantiate;
             var damage = new Damage(attacker, defender);
