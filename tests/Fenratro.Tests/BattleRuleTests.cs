@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Data;
+using Fenratro.Flow;
+using Fenratro.Flow.Battle;
 using Fenratro.Hexagon;
 using Fenratro.Resource;
 using Fenratro.Utility;
@@ -116,6 +118,27 @@ namespace Fenratro.Tests
             Player.Cell = Cell(2, -2);
             winLose.CheckWinLose(BattleEventToggleTime.EndMove);
             Assert.Equal(WinLoseType.Win, winLose.Type);
+        }
+
+        [Fact]
+        public void ScheduleNodesAddAndRemoveTheBattlesNodes()
+        {
+            var graph = BaseFlowGraph.FromJson<BattleBehaviourGraph>(
+                "[{\"$type\":\"Fenratro.Flow.Battle.BattleResultLoseFaction, Fenratro\",\"WinLoseID\":\"allies\",\"Faction\":\"Teamofplayer\"}," +
+                "{\"$type\":\"Fenratro.Flow.Battle.BattleResultLoseCharacterExit, Fenratro\",\"WinLoseID\":\"-2,2,0\",\"TargetID\":\"en0101\"}," +
+                "{\"$type\":\"Fenratro.Flow.Battle.BattleResultWinRemove, Fenratro\",\"WinLoseID\":\"2,-2,0\"}," +
+                "{\"$type\":\"Fenratro.Flow.Battle.BattleResultLoseRemove, Fenratro\",\"WinLoseID\":\"lose_player\"}]");
+            Assert.Equal(Status.Error, graph.GetValue<Status>());
+
+            graph.SetVariable(nameof(WuxiaBattleManager), manager);
+            Assert.Equal(Status.Success, graph.GetValue<Status>());
+            WuxiaBattleWinLose winLose = manager.BattleWinLose;
+            Assert.Equal(new[] { ("allies", WinLoseOption.FactionDefeat, "2"), ("-2,2,0", WinLoseOption.CharacterExit, "en0101") },
+                winLose.Lose.Select(n => (n.ID, n.Type, (string)n.Value1)));
+            Assert.Equal(new[] { "win_enemy" }, winLose.Win.Select(n => n.ID));
+
+            winLose.CheckWinLose(BattleEventToggleTime.BeginTurn);
+            Assert.Equal(WinLoseType.Lose, winLose.Type);
         }
 
         [Fact]
