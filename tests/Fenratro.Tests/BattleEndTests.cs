@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Data;
+using Fenratro.FSM.Battle;
+using Fenratro.FSM.Main;
 using Fenratro.UI;
 using Xunit;
 using static Fenratro.Tests.BattleSkillHost;
@@ -66,6 +68,18 @@ namespace Fenratro.Tests
             Assert.Equal(WinLoseType.Win, Screen.Result);
             Assert.Equal(1, Game.GameData.Inventory.PropsCount("it101099"));
             Assert.True(player.Skill.Values.Sum(s => s.Level * 1000 + s.Exp) + player.Mantra.Values.Sum(m => m.Level * 1000 + m.Exp) > exp);
+        }
+
+        [Fact]
+        public void ABattleEndedToTheMenuLeavesWithoutAResult()
+        {
+            Start("bt0003");
+
+            Fsm.SendEvent(BattleStateMachine.ENDBATTLE, new EndBattleEventArgs { ReturnMainMenu = true });
+            Assert.Equal(WinLoseType.None, Screen.Result);
+            Assert.False(Fsm.BattleManager.InBattle);
+            Assert.Equal("Loading", GameHost.State);
+            Assert.True(Assert.IsType<LoadingEventArgs>(Game.FSM.eventArgs).IsReturnMain);
         }
     }
 }
