@@ -1,18 +1,158 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Animation;
+using Fenratro.Data;
+using Fenratro.Flow;
 using Fenratro.Resource;
+using Fenratro.Utility;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Fenratro.Actor
 {
+    /// <summary>
+    /// Plays a model's animation clips by name and fires the events of each clip's event track
+    /// (Config/Effect/&lt;clip&gt;.json) as the clip reaches their times.
+    /// </summary>
     public class ActorController : MonoBehaviour
     {
+        public const string DefaultStand = "stand";
+        private static readonly Dictionary<string, EventTrack> tracks = new Dictionary<string, EventTrack>();
+        private static readonly JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+
+        private readonly Queue<AnimationClipInfo> queue = new Queue<AnimationClipInfo>();
+        private AnimationClipInfo current;
+        private EventTrack track;
+        private float length;
+        private int nextEvent;
+
         public static void Initial(IResourceProvider resource)
         { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// The clip's track read once and kept; null when the clip has no track file.
+        /// </summary>
         public static EventTrack GetEventTrackByName(string name)
-        { throw new NotImplementedException(); }
+        {
+            if (name.IsNullOrEmpty())
+                return null;
+            if (!tracks.TryGetValue(name, out EventTrack eventTrack))
+            {
+                var text = Game.Resource.Load<TextAsset>(string.Format(GameConfig.EffectPathFormat, name));
+                if (text != null)
+                {
+                    eventTrack = JsonConvert.DeserializeObject<EventTrack>(text.text, settings);
+                    eventTrack.Name = name;
+                    eventTrack.EventList = eventTrack.EventList.OrderBy(x => (x as EventNode)?.time ?? 0).ToList();
+                }
+                tracks[name] = eventTrack;
+            }
+            return eventTrack;
+        }
+
         public WeaponAnimController[] WeaponAnimController { get; set; }
         public bool Move { get; set; }
+        public CharacterExteriorData Exterior { get; protected set; }
+        public string StandAnimation { get; protected set; } = DefaultStand;
+        public string CurrentAnimation => current?.ClipName;
+        public float AnimationTime { get; private set; }
+
+        /// <summary>
+        /// True while a clip asked for by a cinematic or a script plays instead of the stand clip.
+        /// </summary>
+        public bool IsCustom { get; private set; }
+
+        /// <summary>
+        /// The objects that on-target effects of the playing clip land on.
+        /// </summary>
+        public List<GameObject> Targets { get; } = new List<GameObject>();
+
+        protected void SetExterior(CharacterExteriorData exterior)
+        {
+            Exterior = exterior;
+            WeaponAnimController = GetComponentsInChildren<WeaponAnimController>(true);
+        }
+
+        /// <summary>
+        /// Plays the clips one after another; the last one goes back to standing unless it loops.
+        /// </summary>
+        public void PlayAnimations(IEnumerable<AnimationClipInfo> clips)
+        {
+            queue.Clear();
+            foreach (var clip in clips)
+                queue.Enqueue(clip);
+            PlayNext();
+        }
+
+        public void PlayAnimation(string clipName, bool isLoop = false)
+        {
+            PlayAnimations(new[] { new AnimationClipInfo { ClipName = clipName, Loop = isLoop } });
+        }
+
+        /// <summary>
+        /// Ends a custom clip and goes back to standing.
+        /// </summary>
         public void StopCustom()
-        { throw new NotImplementedException(); }
+        {
+            queue.Clear();
+            Play(new AnimationClipInfo { ClipName = StandAnimation, Loop = true }, false);
+        }
+
+        /// <summary>
+        /// The clip's own length, else its event track's.
+        /// </summary>
+        public static float GetLength(AnimationClipInfo clip)
+        {
+            return clip.Length > 0 ? clip.Length : GetEventTrackByName(clip.ClipName)?.Length ?? 0;
+        }
+
+        private void PlayNext()
+        {
+            if (queue.Count > 0)
+                Play(queue.Dequeue(), true);
+            else
+                Play(new AnimationClipInfo { ClipName = StandAnimation, Loop = true }, false);
+        }
+
+        private void Play(AnimationClipInfo clip, bool isCustom)
+        {
+            current = clip;
+            length = GetLength(clip);
+            AnimationTime = 0;
+            nextEvent = 0;
+            IsCustom = isCustom;
+            track = GetEventTrackByName(clip.ClipName);
+            FireEvents();
+        }
+
+        private void Update()
+        {
+            if (current == null)
+                return;
+            AnimationTime += Time.deltaTime;
+            FireEvents();
+            if (AnimationTime < length || (current.Loop && length <= 0))
+                return;
+            if (current.Loop)
+            {
+                AnimationTime -= length;
+                nextEvent = 0;
+                FireEvents();
+            }
+            else
+            {
+                PlayNext();
+            }
+        }
+
+        private void FireEvents()
+        {
+            while (track != null && nextEvent < track.EventList.Count
+                && ((track.EventList[nextEvent] as EventNode)?.time ?? 0) <= AnimationTime)
+            {
+                (track.EventList[nextEvent++] as EventNode)?.Fire(this);
+            }
+        }
     }
 }

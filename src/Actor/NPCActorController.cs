@@ -1,4 +1,3 @@
-using System;
 using Fenratro.Data;
 
 namespace Fenratro.Actor
@@ -6,8 +5,19 @@ namespace Fenratro.Actor
     public class NPCActorController : ActorController
     {
         public void OverrideDefault(CharacterExteriorData exterior)
-        { throw new NotImplementedException(); }
+        {
+            SetExterior(exterior);
+            StandAnimation = DefaultStand;
+            StopCustom();
+        }
+
+        /// <summary>
+        /// Replaces the stand clip, for NPCs that idle in a pose of their own.
+        /// </summary>
         public void OverrideStand(string animation)
-        { throw new NotImplementedException(); }
+        {
+            StandAnimation = animation;
+            StopCustom();
+        }
     }
 }

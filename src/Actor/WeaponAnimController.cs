@@ -1,11 +1,17 @@
-using System;
 using UnityEngine;
 
 namespace Fenratro.Actor
 {
+    /// <summary>
+    /// A weapon on the model, unfolded to fight and folded away otherwise.
+    /// </summary>
     public class WeaponAnimController : MonoBehaviour
     {
+        public bool IsUnfolded { get; private set; }
+
         public void UnfoldingWeapons(bool isOpen)
-        { throw new NotImplementedException(); }
+        {
+            IsUnfolded = isOpen;
+        }
     }
 }

@@ -1,14 +1,19 @@
 using System;
-using Fenratro.FSM.Battle;
 
 namespace Fenratro.Events
 {
-    public class BattleCatahEventHander : IEventListener
+    /// <summary>
+    /// Forwards catch events unchanged to subscribers.
+    /// </summary>
+    public class BattleCatahEventHander : GlobalEventHandler<BattleCatahEventArgs>
     {
-        public BattleCatahEventHander(EventRouter router)
+        public event Action<BattleCatahEventArgs> BattleCatahPostProcess;
+
+        public BattleCatahEventHander(EventRouter router) : base(router) { }
+
+        public override void OnEvent(BattleCatahEventArgs e)
         {
+            BattleCatahPostProcess?.Invoke(e);
         }
-        public void OnEvent(EventArgs e)
-        { throw new NotImplementedException(); }
     }
 }

@@ -5,6 +5,10 @@ using UnityEngine;
 
 namespace Fenratro.Events
 {
+    /// <summary>
+    /// An effect prefab (under Effects/) to spawn on the source, on each target, or flying between
+    /// them; it lives Duration seconds.
+    /// </summary>
     public class EffectEventArgs : EventArgs
     {
         public string PrefabPath { get; set; }
@@ -23,6 +27,6 @@ namespace Fenratro.Events
         public float Duration { get; set; }
         public Vector3 Position { get; set; }
         public Vector3 Rotation { get; set; }
-        public Vector3 Scale { get; set; }
+        public Vector3 Scale { get; set; } = Vector3.one;
     }
 }

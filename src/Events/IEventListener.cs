@@ -1,5 +1,4 @@
 using System;
-using Fenratro.FSM.Battle;
 
 namespace Fenratro.Events
 {

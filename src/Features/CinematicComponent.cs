@@ -2,9 +2,12 @@ using Fenratro.Components;
 
 namespace Fenratro.Features
 {
+    /// <summary>
+    /// The schedule of a cinematic (Config/Cinematic/&lt;id&gt;.json).
+    /// </summary>
     public class CinematicComponent : SchedulerComponent
     {
-        public CinematicComponent(UpdaterFrame frame)
+        public CinematicComponent(UpdaterFrame frame) : base(frame)
         {
         }
     }

@@ -3,11 +3,13 @@ using UnityEngine;
 
 namespace Fenratro.Features
 {
-    public class EventCubeComponent
+    public class EventCubeComponent : ObjectComponent
     {
-        public EventCubeComponent(GameObject model, EventCube eventCube)
+        public EventCubeComponent(GameObject model, EventCube eventCube) : base(model)
         {
+            EventCube = eventCube;
         }
-        public GameObject Model { get; set; }
+
+        public EventCube EventCube { get; set; }
     }
 }

@@ -3,12 +3,18 @@ using UnityEngine;
 
 namespace Fenratro.Features
 {
-    public class NpcComponent
+    /// <summary>
+    /// An NPC's model with its table row and the behaviour it was built for.
+    /// </summary>
+    public class NpcComponent : ObjectComponent
     {
-        public NpcComponent(GameObject model, Npc npc, CharacterBehaviourData behaviour)
+        public NpcComponent(GameObject model, Npc npc, CharacterBehaviourData behaviour) : base(model)
         {
+            Npc = npc;
+            Behaviour = behaviour;
         }
-        public GameObject Model { get; set; }
+
+        public Npc Npc { get; set; }
         public CharacterBehaviourData Behaviour { get; set; }
     }
 }

@@ -1,26 +1,127 @@
 using System;
+using System.Collections.Generic;
+using Fenratro.Components;
 using Fenratro.Flow;
+using Newtonsoft.Json;
+using UnityEngine;
 
 namespace Fenratro.Features
 {
+    /// <summary>
+    /// Runs a schedule file (a flow graph in JSON) one node at a time on the frame updater. A
+    /// PlayAnimationAction that waits holds the next node for its clips' time.
+    /// </summary>
     public class SchedulerComponent
     {
         public BaseFlowGraph graph;
+
+        private readonly UpdaterFrame frame;
+        private Action onEnd;
+        private int index;
+        private float wait;
+        private bool complete;
+
+        public SchedulerComponent(UpdaterFrame frame)
+        {
+            this.frame = frame;
+        }
+
+        public string Path { get; private set; }
+        public bool IsRunning { get; private set; }
+        public bool IsPaused { get; private set; }
+
         public void SetScheduler(string path)
-        { throw new NotImplementedException(); }
+        {
+            SetScheduler(path, null);
+        }
+
+        /// <summary>
+        /// A missing file logs an error and leaves an empty schedule, which ends as soon as it runs.
+        /// </summary>
         public void SetScheduler(string path, Action onEnd)
-        { throw new NotImplementedException(); }
+        {
+            Stop();
+            Path = path;
+            this.onEnd = onEnd;
+            index = 0;
+            wait = 0;
+            complete = false;
+
+            var text = Game.Resource.Load<TextAsset>(path);
+            if (text == null)
+                Logger.LogError("找不到排程檔: " + path);
+            graph = text == null ? new BaseFlowGraph { List = new List<FlowNodeEntry>() } : Parse(text.text);
+        }
+
         public void Execute()
-        { throw new NotImplementedException(); }
+        {
+            IsRunning = true;
+            IsPaused = false;
+            frame.Add(Tick);
+            Tick(0);
+        }
+
         public void Pause()
-        { throw new NotImplementedException(); }
+        {
+            IsPaused = true;
+        }
+
         public void Resume()
-        { throw new NotImplementedException(); }
+        {
+            IsPaused = false;
+        }
+
+        /// <summary>
+        /// Stops where it is; Execute goes on from there.
+        /// </summary>
         public void Stop()
-        { throw new NotImplementedException(); }
+        {
+            frame.Remove(Tick);
+            IsRunning = false;
+            IsPaused = false;
+        }
+
+        /// <summary>
+        /// Stops for good without the end callback.
+        /// </summary>
         public void End()
-        { throw new NotImplementedException(); }
+        {
+            Stop();
+            complete = true;
+        }
+
         public bool IsComplete()
-        { throw new NotImplementedException(); }
+        {
+            return complete;
+        }
+
+        private void Tick(float deltaTime)
+        {
+            wait -= deltaTime;
+            while (IsRunning && !IsPaused && wait <= 0)
+            {
+                if (index >= graph.List.Count)
+                {
+                    End();
+                    onEnd?.Invoke();
+                    return;
+                }
+                wait += Run(graph.List[index++].Node);
+            }
+        }
+
+        /// <summary>
+        /// Runs the node's GetValue; returns the seconds to wait before the next node.
+        /// </summary>
+        private static float Run(object node)
+        {
+            node?.GetType().GetMethod("GetValue", Type.EmptyTypes)?.Invoke(node, null);
+            return node is PlayAnimationAction action ? action.Duration : 0;
+        }
+
+        private static BaseFlowGraph Parse(string json)
+        {
+            return JsonConvert.DeserializeObject<BaseFlowGraph>(json, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+        }
     }
 }

@@ -1,9 +1,34 @@
 using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Actor;
 
 namespace Fenratro.Flow
 {
+    /// <summary>
+    /// Plays clips on the actor of an entity (the player or an NPC id), showing its model. In a
+    /// schedule, isWait holds the next step until the clips that do not loop have played.
+    /// </summary>
     public class PlayAnimationAction
     {
+        public string actorId = GameConfig.Player;
         public List<AnimationClipInfo> animationClipInfos;
+        public bool isWait = true;
+
+        public float Duration => isWait && animationClipInfos != null
+            ? animationClipInfos.Where(x => x != null && !x.Loop).Sum(ActorController.GetLength)
+            : 0;
+
+        public Status GetValue()
+        {
+            var actor = Game.EntityManager.GetComponent<ActorController>(actorId);
+            if (actor == null || animationClipInfos == null)
+            {
+                Logger.LogError($"播放動作: 找不到角色 {actorId}");
+                return Status.Error;
+            }
+            actor.gameObject.SetActive(true);
+            actor.PlayAnimations(animationClipInfos.Where(x => x != null));
+            return Status.Success;
+        }
     }
 }

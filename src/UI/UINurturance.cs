@@ -1,21 +1,89 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Components;
+using Fenratro.Data;
 using UnityEngine;
 
 namespace Fenratro.UI
 {
+    /// <summary>
+    /// The nurturance screen of the player's room: the commands that may show, in order, and the
+    /// one chosen, whose rewards AddNurturanceReward grants.
+    /// </summary>
     public class UINurturance : MonoBehaviour
     {
+        public List<Nurturance> Orders { get; } = new List<Nurturance>();
+        public Nurturance Selected { get; private set; }
+        public bool IsTransitionIn { get; private set; }
+
         public void Show()
-        { throw new NotImplementedException(); }
+        {
+            gameObject.SetActive(true);
+            Debug.Log($"[UINurturance] {string.Join(", ", Orders.Select(x => x.Name))}");
+        }
+
         public void Hide()
-        { throw new NotImplementedException(); }
+        {
+            IsTransitionIn = false;
+            gameObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// True rebuilds the list from the table; false keeps the order and only drops commands
+        /// whose show condition no longer holds.
+        /// </summary>
         public void ResetNurturanceOrder(bool flag)
-        { throw new NotImplementedException(); }
+        {
+            if (flag)
+            {
+                Orders.Clear();
+                Orders.AddRange(Game.Data.Get<Nurturance>().Values.OrderBy(x => x.Id));
+            }
+            Orders.RemoveAll(x => x.ShowCondition != null && !x.ShowCondition.GetValue<bool>());
+        }
+
         public void ResetCameraMode()
-        { throw new NotImplementedException(); }
+        {
+            if (Game.MainCamera != null)
+                Game.MainCamera.Mode = GameCamera.CameraMode.LimitFollow;
+        }
+
         public void TransitionIn()
-        { throw new NotImplementedException(); }
+        {
+            IsTransitionIn = true;
+            Show();
+        }
+
+        /// <summary>
+        /// A click on a command.
+        /// </summary>
+        public void Choose(string nurturanceId)
+        {
+            Selected = Orders.Find(x => x.Id == nurturanceId);
+        }
+
         public void AddNurturanceReward()
-        { throw new NotImplementedException(); }
+        {
+            if (Selected == null)
+                return;
+
+            var player = Game.GameData.Character[GameConfig.Player];
+            foreach (var reward in Selected.Rewards)
+            {
+                switch (reward)
+                {
+                    case NurturanceRewardMoney money:
+                        Game.GameData.Money += money.Value;
+                        break;
+                    case NurturanceRewardUpgradableProperty upgradable:
+                        player.AddUpgradeablePropertyExp(upgradable.Prop, upgradable.Value);
+                        break;
+                    case NurturanceRewardCharacterProperty property:
+                        player.Property[property.Prop].Add(property.Value);
+                        break;
+                }
+            }
+            Selected = null;
+        }
     }
 }

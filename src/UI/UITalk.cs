@@ -4,9 +4,69 @@ using UnityEngine;
 
 namespace Fenratro.UI
 {
+    /// <summary>
+    /// The dialogue window. A line whose condition fails shows its fail line instead; each shown
+    /// line runs its behaviour. Next (a click) moves on, and after the last line the window hides.
+    /// </summary>
     public class UITalk : MonoBehaviour
     {
+        private Action onViewHide;
+        private bool onUIEnd;
+
+        public Talk Current { get; private set; }
+
         public void SetFirstTalk(Talk talk, Action onViewHide, bool onUIEnd)
-        { throw new NotImplementedException(); }
+        {
+            this.onViewHide = onViewHide;
+            this.onUIEnd = onUIEnd;
+            gameObject.SetActive(true);
+            ShowTalk(talk);
+        }
+
+        public void Next()
+        {
+            Choose(0);
+        }
+
+        /// <summary>
+        /// Moves on to the chosen one of the line's next lines.
+        /// </summary>
+        public void Choose(int option)
+        {
+            if (Current == null)
+                return;
+            var next = Current.NextTalk;
+            if (next == null || next.Count == 0)
+                End();
+            else
+                ShowTalk(next[Mathf.Clamp(option, 0, next.Count - 1)]);
+        }
+
+        private void ShowTalk(Talk talk)
+        {
+            while (talk != null && talk.Condition != null && !talk.Condition.GetValue<bool>())
+                talk = talk.FailTalk;
+            if (talk == null)
+            {
+                End();
+                return;
+            }
+
+            Current = talk;
+            Debug.Log($"[UITalk] {talk.TalkerId}: {talk.Message}");
+            talk.Behaviour?.GetValue();
+        }
+
+        /// <summary>
+        /// With onUIEnd the main flow is told the UI is done (UI_END).
+        /// </summary>
+        private void End()
+        {
+            Current = null;
+            gameObject.SetActive(false);
+            onViewHide?.Invoke();
+            if (onUIEnd)
+                Game.FSM.SendEvent("UI_END");
+        }
     }
 }

@@ -1,0 +1,63 @@
+using System.Linq;
+using Fenratro.Components;
+using UnityEngine;
+
+namespace Fenratro.Features
+{
+    /// <summary>
+    /// While enabled, shows each NPC and event-cube model that has a CullingComponent when it is
+    /// within the component's distance of the reference transform, and hides it otherwise.
+    /// </summary>
+    public class CullingManager : ICullingManager
+    {
+        private readonly UpdaterFrame frame = new UpdaterFrame();
+        private bool enabled;
+
+        public Transform ReferenceTransform { get; set; }
+        public Camera CullingCamera { get; set; }
+
+        public bool Enabled
+        {
+            get => enabled;
+            set
+            {
+                enabled = value;
+                if (enabled)
+                {
+                    frame.Add(Cull);
+                    Cull(0);
+                }
+                else
+                {
+                    frame.Remove(Cull);
+                }
+            }
+        }
+
+        private void Cull(float deltaTime)
+        {
+            if (ReferenceTransform == null)
+                return;
+
+            var entities = Game.EntityManager.GetEntities(EntityType.NPC).Concat(Game.EntityManager.GetEntities(EntityType.EVENTCUBE));
+            foreach (var entity in entities)
+            {
+                var culling = entity.GetComponent<CullingComponent>();
+                var model = entity.GetComponent<ObjectComponent>()?.Model;
+                if (culling == null || model == null)
+                    continue;
+
+                culling.IsVisible = Vector3.Distance(model.transform.position, ReferenceTransform.position) <= culling.Distance;
+                if (model.activeSelf != culling.IsVisible)
+                    model.SetActive(culling.IsVisible);
+            }
+        }
+
+        /// <summary>
+        /// Gizmos are drawn by the editor only; the stand-in has none to draw.
+        /// </summary>
+        public void Draw()
+        {
+        }
+    }
+}
