@@ -304,7 +304,8 @@ namespace Fenratro
 			source.volume = e.SoundVolume * GameConfig.SoundVolume;
 			if (e.Delay > 0)
 			{
-				// PlayDelayed plays the source's assigned clip, not the clip loaded above.
+				source.clip = clip;
+				source.loop = false;
 				source.PlayDelayed(e.Delay);
 			}
 			else
