@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using Fenratro.Components;
 using Fenratro.Flow;
-using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Fenratro.Features
@@ -50,7 +48,7 @@ namespace Fenratro.Features
             var text = Game.Resource.Load<TextAsset>(path);
             if (text == null)
                 Logger.LogError("找不到排程檔: " + path);
-            graph = text == null ? new BaseFlowGraph { List = new List<FlowNodeEntry>() } : Parse(text.text);
+            graph = text == null ? new BaseFlowGraph() : BaseFlowGraph.FromJson<BaseFlowGraph>(text.text);
         }
 
         public void Execute()
@@ -113,15 +111,12 @@ namespace Fenratro.Features
         /// <summary>
         /// Runs the node's GetValue; returns the seconds to wait before the next node.
         /// </summary>
-        private static float Run(object node)
+        private float Run(object node)
         {
-            node?.GetType().GetMethod("GetValue", Type.EmptyTypes)?.Invoke(node, null);
+            var flowNode = (IFlowNode)node;
+            flowNode.Graph = graph;
+            flowNode.GetValue();
             return node is PlayAnimationAction action ? action.Duration : 0;
-        }
-
-        private static BaseFlowGraph Parse(string json)
-        {
-            return JsonConvert.DeserializeObject<BaseFlowGraph>(json, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
         }
     }
 }

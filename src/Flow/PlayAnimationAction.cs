@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Actor;
+using Newtonsoft.Json;
 
 namespace Fenratro.Flow
 {
@@ -8,17 +9,18 @@ namespace Fenratro.Flow
     /// Plays clips on the actor of an entity (the player or an NPC id), showing its model. In a
     /// schedule, isWait holds the next step until the clips that do not loop have played.
     /// </summary>
-    public class PlayAnimationAction
+    public class PlayAnimationAction : FlowAction
     {
         public string actorId = GameConfig.Player;
         public List<AnimationClipInfo> animationClipInfos;
         public bool isWait = true;
 
+        [JsonIgnore]
         public float Duration => isWait && animationClipInfos != null
             ? animationClipInfos.Where(x => x != null && !x.Loop).Sum(ActorController.GetLength)
             : 0;
 
-        public Status GetValue()
+        public override Status GetValue()
         {
             var actor = Game.EntityManager.GetComponent<ActorController>(actorId);
             if (actor == null || animationClipInfos == null)

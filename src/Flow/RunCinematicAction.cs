@@ -6,11 +6,11 @@ namespace Fenratro.Flow
     /// <summary>
     /// Starts the cinematic through the main flow (CINEMATIC).
     /// </summary>
-    public class RunCinematicAction
+    public class RunCinematicAction : FlowAction
     {
         public string cinematicId;
 
-        public Status GetValue()
+        public override Status GetValue()
         {
             if (cinematicId.IsNullOrEmpty())
             {

@@ -11,9 +11,9 @@ namespace Fenratro.Flow
     /// an event may have changed: an NPC whose first true behaviour differs is built again, one
     /// with none is removed, and the NPCs that stay resume; event cubes appear or go likewise.
     /// </summary>
-    public class SortOutNpcAndEventCubeAction
+    public class SortOutNpcAndEventCubeAction : FlowAction
     {
-        public Status GetValue()
+        public override Status GetValue()
         {
             var entities = Game.EntityManager;
             if (GameConfig.IsLoadNpc)
