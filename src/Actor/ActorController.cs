@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Animation;
@@ -27,8 +26,15 @@ namespace Fenratro.Actor
         private float length;
         private int nextEvent;
 
+        /// <summary>
+        /// The provider that actors load their animation event tracks through.
+        /// </summary>
+        protected static IResourceProvider Resource { get; private set; }
+
         public static void Initial(IResourceProvider resource)
-        { throw new NotImplementedException(); }
+        {
+            Resource = resource;
+        }
 
         /// <summary>
         /// The clip's track read once and kept; null when the clip has no track file.
@@ -39,7 +45,7 @@ namespace Fenratro.Actor
                 return null;
             if (!tracks.TryGetValue(name, out EventTrack eventTrack))
             {
-                var text = Game.Resource.Load<TextAsset>(string.Format(GameConfig.EffectPathFormat, name));
+                var text = Resource.Load<TextAsset>(string.Format(GameConfig.EffectPathFormat, name));
                 if (text != null)
                 {
                     eventTrack = JsonConvert.DeserializeObject<EventTrack>(text.text, settings);

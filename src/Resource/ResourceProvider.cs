@@ -67,7 +67,9 @@ namespace Fenratro.Resource
         public Task LoadSceneAsync(string path)
         {
             var done = new TaskCompletionSource<bool>();
-            AsyncOperation operation = SceneManager.LoadSceneAsync(Path.GetFileNameWithoutExtension(path));
+            string name = Path.GetFileNameWithoutExtension(path);
+            Debug.Log("[Scene] " + name + " loads");
+            AsyncOperation operation = SceneManager.LoadSceneAsync(name);
             operation.completed += _ => done.TrySetResult(true);
             return done.Task;
         }
