@@ -88,6 +88,7 @@ namespace Fenratro.Actor
             queue.Clear();
             foreach (var clip in clips)
                 queue.Enqueue(clip);
+            Debug.Log($"[Actor] {name} plays {string.Join(", ", queue.Select(x => x.ClipName))}");
             PlayNext();
         }
 

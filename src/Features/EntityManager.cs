@@ -29,7 +29,11 @@ namespace Fenratro.Features
             CharacterExteriorData exterior = Game.GameData.Exterior[GameConfig.Player];
             Entity entity = World.CreateEntity();
             entity.Tag = GameConfig.Player;
-            Game.WorldCreator.AddCreater(new PlayerCreateInfo(LoadModel(exterior), entity, position, forward, exterior));
+            GameObject prefab = LoadModel(exterior);
+            // The player's model comes from a pool of its own, which PlayerCreateInfo expects.
+            if (prefab != null)
+                Game.WorldPool.InitPool(prefab.name, prefab, 1, PoolInflationType.INCREMENT);
+            Game.WorldCreator.AddCreater(new PlayerCreateInfo(prefab, entity, position, forward, exterior));
             return entity;
         }
 

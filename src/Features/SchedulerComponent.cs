@@ -53,6 +53,7 @@ namespace Fenratro.Features
 
         public void Execute()
         {
+            Debug.Log($"[Schedule] {Path} runs from step {index + 1} of {graph.List.Count}");
             IsRunning = true;
             IsPaused = false;
             frame.Add(Tick);
@@ -101,6 +102,7 @@ namespace Fenratro.Features
                 if (index >= graph.List.Count)
                 {
                     End();
+                    Debug.Log($"[Schedule] {Path} ends");
                     onEnd?.Invoke();
                     return;
                 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Components;
 using Fenratro.Data;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
@@ -10,22 +9,16 @@ namespace Fenratro.UI
     /// The nurturance screen of the player's room: the commands that may show, in order, and the
     /// one chosen, whose rewards AddNurturanceReward grants.
     /// </summary>
-    public class UINurturance : MonoBehaviour
+    public class UINurturance : UIWindow
     {
         public List<Nurturance> Orders { get; } = new List<Nurturance>();
         public Nurturance Selected { get; private set; }
         public bool IsTransitionIn { get; private set; }
 
-        public void Show()
-        {
-            gameObject.SetActive(true);
-            Debug.Log($"[UINurturance] {string.Join(", ", Orders.Select(x => x.Name))}");
-        }
-
-        public void Hide()
+        public override void Hide()
         {
             IsTransitionIn = false;
-            gameObject.SetActive(false);
+            base.Hide();
         }
 
         /// <summary>
@@ -52,6 +45,7 @@ namespace Fenratro.UI
         {
             IsTransitionIn = true;
             Show();
+            Log($"UINurturance shows the commands: {string.Join(", ", Orders.Select(x => x.Id + " " + x.Name))}");
         }
 
         /// <summary>

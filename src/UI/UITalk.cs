@@ -8,7 +8,7 @@ namespace Fenratro.UI
     /// The dialogue window. A line whose condition fails shows its fail line instead; each shown
     /// line runs its behaviour. Next (a click) moves on, and after the last line the window hides.
     /// </summary>
-    public class UITalk : MonoBehaviour
+    public class UITalk : UIWindow
     {
         private Action onViewHide;
         private bool onUIEnd;
@@ -19,7 +19,7 @@ namespace Fenratro.UI
         {
             this.onViewHide = onViewHide;
             this.onUIEnd = onUIEnd;
-            gameObject.SetActive(true);
+            Show();
             ShowTalk(talk);
         }
 
@@ -53,7 +53,7 @@ namespace Fenratro.UI
             }
 
             Current = talk;
-            Debug.Log($"[UITalk] {talk.TalkerId}: {talk.Message}");
+            Log($"UITalk {talk.TalkerId}: {talk.Message}");
             talk.Behaviour?.GetValue();
         }
 
@@ -63,7 +63,7 @@ namespace Fenratro.UI
         private void End()
         {
             Current = null;
-            gameObject.SetActive(false);
+            Hide();
             onViewHide?.Invoke();
             if (onUIEnd)
                 Game.FSM.SendEvent("UI_END");
