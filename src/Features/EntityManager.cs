@@ -29,11 +29,12 @@ namespace Fenratro.Features
             CharacterExteriorData exterior = Game.GameData.Exterior[GameConfig.Player];
             Entity entity = World.CreateEntity();
             entity.Tag = GameConfig.Player;
-            GameObject prefab = LoadModel(exterior);
+            string path = ModelPath(exterior);
+            GameObject prefab = Game.Resource.Load<GameObject>(path);
             // The player's model comes from a pool of its own, which PlayerCreateInfo expects.
             if (prefab != null)
                 Game.WorldPool.InitPool(prefab.name, prefab, 1, PoolInflationType.INCREMENT);
-            Game.WorldCreator.AddCreater(new PlayerCreateInfo(prefab, entity, position, forward, exterior));
+            Game.WorldCreator.AddCreater(new PlayerCreateInfo(path, entity, position, forward, exterior));
             return entity;
         }
 
@@ -50,7 +51,7 @@ namespace Fenratro.Features
                 case EntityType.NPC:
                     Npc npc = (Npc)args[0];
                     CharacterExteriorData exterior = Game.GameData.Exterior[npc.CharacterInfoId];
-                    Game.WorldCreator.AddCreater(new NpcCreateInfo(LoadModel(exterior), entity, exterior, npc, (string)args[1]));
+                    Game.WorldCreator.AddCreater(new NpcCreateInfo(ModelPath(exterior), entity, exterior, npc, (string)args[1]));
                     break;
                 case EntityType.EVENTCUBE:
                     EventCube cube = (EventCube)args[0];
@@ -84,12 +85,12 @@ namespace Fenratro.Features
         }
 
         /// <summary>
-        /// The exterior's model prefab, else the default model.
+        /// The exterior's model, else the default model.
         /// </summary>
-        private static GameObject LoadModel(CharacterExteriorData exterior)
+        private static string ModelPath(CharacterExteriorData exterior)
         {
             string path = string.Format(GameConfig.ModelPath, exterior.Gender, exterior.Size.ToString().ToLower(), exterior.Model);
-            return Game.Resource.Load<GameObject>(path) ?? Game.Resource.Load<GameObject>(GameConfig.DefaultModelPath);
+            return Game.Resource.Load<GameObject>(path) == null ? GameConfig.DefaultModelPath : path;
         }
     }
 }

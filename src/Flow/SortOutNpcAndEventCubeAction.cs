@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Artemis;
 using Fenratro.Data;
@@ -9,13 +11,14 @@ namespace Fenratro.Flow
     /// <summary>
     /// Brings the NPCs and event cubes in line with their create conditions, which a cinematic or
     /// an event may have changed: an NPC whose first true behaviour differs is built again, one
-    /// with none is removed, and the NPCs that stay resume; event cubes appear or go likewise.
+    /// with none is removed, and the NPCs resume; event cubes appear or go likewise.
     /// </summary>
     public class SortOutNpcAndEventCubeAction : FlowAction
     {
         public override Status GetValue()
         {
             var entities = Game.EntityManager;
+            var created = new List<Entity>();
             if (GameConfig.IsLoadNpc)
             {
                 var npcs = entities.GetEntities(EntityType.NPC).ToList();
@@ -31,7 +34,7 @@ namespace Fenratro.Flow
                     }
 
                     if (entity == null && behaviour != null)
-                        entities.CreateEntity(EntityType.NPC, npc.Id, npc, behaviourId);
+                        created.Add(entities.CreateEntity(EntityType.NPC, npc.Id, npc, behaviourId));
                     else if (entity != null)
                         Resume(entity);
                 }
@@ -49,6 +52,18 @@ namespace Fenratro.Flow
                     else if (entity == null && shown)
                         entities.CreateEntity(EntityType.EVENTCUBE, cube.Id, cube);
                 }
+            }
+
+            // New NPCs resume once the world creator has built them.
+            if (created.Count > 0)
+            {
+                Action resume = null;
+                resume = () =>
+                {
+                    Game.WorldCreator.Completed -= resume;
+                    created.ForEach(Resume);
+                };
+                Game.WorldCreator.Completed += resume;
             }
             return Status.Success;
         }

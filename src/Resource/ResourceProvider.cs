@@ -56,9 +56,13 @@ namespace Fenratro.Resource
             return asset as T;
         }
 
-        public Task<T> LoadAsync<T>(string path) where T : Object
+        /// <summary>
+        /// As the engine's asynchronous loads do, the asset comes on a later frame.
+        /// </summary>
+        public async Task<T> LoadAsync<T>(string path) where T : Object
         {
-            return Task.FromResult(Load<T>(path));
+            await Task.Yield();
+            return Load<T>(path);
         }
 
         /// <summary>
