@@ -96,6 +96,8 @@ namespace Fenratro.Features
 
         private void Tick(float deltaTime)
         {
+            if (IsPaused)
+                return;
             wait -= deltaTime;
             while (IsRunning && !IsPaused && wait <= 0)
             {
