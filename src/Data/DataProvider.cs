@@ -43,6 +43,7 @@ namespace Fenratro.Data
             }
             foreach (T row in TableReader.Read<T>(asset.text))
                 rows[row.Id] = row;
+            ItemLinks.Resolve(rows.Values, this);
             foreach (T row in rows.Values)
                 (row as IAfterItemParse)?.OnAfterItemParse(resource, this);
             return rows;
