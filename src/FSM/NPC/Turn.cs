@@ -1,4 +1,3 @@
-using BehaviourMachine;
 using Fenratro.Features;
 using Fenratro.FSM.Player;
 using UnityEngine;
@@ -7,7 +6,7 @@ namespace Fenratro.FSM.NPC
 {
     /// <summary>
     /// Turns the machine's model about the vertical axis toward TrunEventArgs.Direction at
-    /// Speed degrees a second, then calls OnCompleted and sends FINISHED. A paused machine holds.
+    /// Speed degrees a second, then sends FINISHED and calls OnCompleted. A paused machine holds.
     /// </summary>
     public class Turn : GameState<GameStateMachine>
     {
@@ -67,9 +66,5 @@ namespace Fenratro.FSM.NPC
             SendEvent(GameStateMachine.FINISHED);
             completed?.Invoke();
         }
-    }
-
-    public class Idle : GameState<GameStateMachine>
-    {
     }
 }
