@@ -85,8 +85,12 @@ namespace Fenratro.Tests
             var nurturance = GameHost.Shown<UINurturance>();
             Assert.Equal(new[] { "nu0001", "nu0002" }, nurturance.Orders.Select(x => x.Id));
             Assert.Equal(Game.GameData.Round.TotalTime, Game.GameData.AutoSaveTotalTime);
-            for (int i = 0; i < 100 && !Newest(8); i++)
-                GameHost.Run(0.1f);
+            // The save is written on another thread, so real time has to pass.
+            for (int i = 0; i < 500 && !Newest(8); i++)
+            {
+                Thread.Sleep(10);
+                HostLoop.Step(GameHost.Frame);
+            }
             Assert.True(Newest(8));
         }
 
