@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Threading.Tasks;
 using Artemis;
@@ -72,8 +71,8 @@ namespace Fenratro
 
             WorldCreator = new GameWorldCreator();
             WorldPool = new GameWorldPool();
-            EntityManager = GetImplementation<IEntityManager>();
-            Culler = GetImplementation<ICullingManager>();
+            EntityManager = new EntityManager();
+            Culler = new CullingManager();
 
             GameData = GameData.GetDefault(Kernel);
 
@@ -94,19 +93,6 @@ namespace Fenratro
             var child = new GameObject(name);
             child.transform.SetParent(transform);
             return child;
-        }
-
-        /// <summary>
-        /// The one instance of the game's class that implements the service, made by the kernel
-        /// (so its constructor gets the bound services); null while there is no such class.
-        /// </summary>
-        private static T GetImplementation<T>() where T : class
-        {
-            Type type = Array.Find(typeof(Game).Assembly.GetTypes(), t => t.IsClass && !t.IsAbstract && typeof(T).IsAssignableFrom(t));
-            if (type == null)
-                return null;
-            Kernel.Bind<T>().To(type).InSingletonScope();
-            return Kernel.Get<T>();
         }
 
         /// <summary>
