@@ -1,5 +1,3 @@
-using Fenratro.Battle;
-
 namespace Fenratro.Data
 {
     public enum PropsEffectType
