@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
-using Fenratro.Features;
 using Fenratro.UI;
 using UnityEngine;
 
@@ -23,8 +22,6 @@ namespace Fenratro.Tests
         {
             HostLoop.Reset();
             new GameObject(GameConfig.MainGameObjectName).AddComponent<Game>();
-            // Until the game has its culling manager (the world issue), one that culls nothing.
-            Game.Culler ??= new NoCulling();
         }
 
         public static void Boot()
@@ -68,17 +65,6 @@ namespace Fenratro.Tests
         {
             T ui = Game.UI.Get<T>();
             return ui != null && ui.gameObject.activeInHierarchy ? ui : null;
-        }
-
-        private class NoCulling : ICullingManager
-        {
-            public bool Enabled { get; set; }
-            public Transform ReferenceTransform { get; set; }
-            public Camera CullingCamera { get; set; }
-
-            public void Draw()
-            {
-            }
         }
     }
 }
