@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using System.Linq;
+using Fenratro.Battle;
+using Fenratro.Controller;
+using Fenratro.Data;
+using Fenratro.FSM.Battle;
+using Fenratro.Hexagon;
+using Fenratro.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Fenratro.Tests
+{
+    /// <summary>
+    /// B1-B3, B6: the battle bt0001 (its schedule adds a lose node at turn 1) run by the battle
+    /// machine that the prefab builds.
+    /// </summary>
+    public class BattleMachineTests
+    {
+        private BattleStateMachine fsm;
+
+        private string State => fsm.enabledState?.stateName;
+        private WuxiaUnit Player => fsm[Faction.Player].Single();
+        private WuxiaUnit Enemy => fsm[Faction.Enemy].Single();
+        private WuxiaCell Cell(int q, int r) => fsm.BattleManager.GridGenerator[new HexCoord(q, r)];
+
+        private void StartBattle(string id)
+        {
+            GameHost.Boot();
+            Game.UI.Open<UIBlackScreen>();
+            Game.GameListener = new GameObject("Listener").AddComponent<Fenratro.Components.GameListener>();
+            fsm = Object.Instantiate(Game.Resource.Load<GameObject>(GameConfig.BattleFSMPath)).GetComponent<BattleStateMachine>();
+            fsm.StartBattle(id);
+            Game.BattleStateMachine = fsm;
+        }
+
+        /// <summary>
+        /// Runs frames until the battle machine is in the state (at most 10 seconds).
+        /// </summary>
+        private void RunUntil(string state)
+        {
+            for (int i = 0; i < 300 && State != state; i++)
+                HostLoop.Step(GameHost.Frame);
+            Assert.Equal(state, State);
+        }
+
+        [Fact]
+        public void TheOpeningHoldsForTheScheduleThenFacesTheEnemiesAndGivesThePlayerTheFirstTurn()
+        {
+            StartBattle("bt0001");
+            WuxiaUnit selected = null;
+            fsm.UnitChange += unit => selected = unit;
+            Assert.Equal("OnEvent", State);
+            Assert.True(fsm.OnEvent);
+            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
+            Assert.Null(fsm.SelectedCell);
+
+            HostLoop.Step(GameHost.Frame);
+            Assert.Equal("BeginBattle", State);
+            Assert.Equal(new[] { "lose_turn" }, fsm.WinLose.Lose.Where(n => n.Type == WinLoseOption.Turn).Select(n => n.ID));
+
+            RunUntil("WaitInput");
+            Assert.Equal((1, Faction.Player), (fsm.Turn, fsm.CurrentFaction));
+            Assert.Same(Player, selected);
+            Assert.Same(Player.Cell, fsm.SelectedCell);
+            Assert.Equal(1f, Vector3.Dot(Player.transform.forward, Vector3.right), 3);
+            Assert.Equal(-1f, Vector3.Dot(Enemy.transform.forward, Vector3.right), 3);
+            UIBattle ui = GameHost.Shown<UIBattle>();
+            Assert.False(ui.IsLoading);
+            Assert.Equal(1, ui.battle_round.Round);
+            Assert.Equal(new[] { Player, Enemy }, ui.billborard.Units);
+            Assert.Equal(CellMarkType.MoveRange, Cell(2, -2).MarkType);
+        }
+
+        [Fact]
+        public void ATrialBattleBoostsItsEnemies()
+        {
+            StartBattle("modShilian_bt_0001");
+            int maxHp = Enemy.GetBaseProperty(BattleProperty.Max_HP);
+            RunUntil("WaitInput");
+            // Entered twice (the schedule's event comes back to BeginBattle): (1² + 1²)² twice.
+            Assert.Equal(maxHp + 8, Enemy[BattleProperty.Max_HP]);
+            Assert.Equal(Enemy[BattleProperty.Max_HP], Enemy.HP);
+            Assert.InRange(Enemy[BattleProperty.Move], 0, 1);
+            Assert.Equal(Player.GetBaseProperty(BattleProperty.Max_HP), Player[BattleProperty.Max_HP]);
+        }
+
+        [Fact]
+        public void TheCursorPicksACellAndTheUnitWalksThere()
+        {
+            StartBattle("bt0001");
+            RunUntil("WaitInput");
+            var times = new List<BattleEventToggleTime>();
+            fsm.BattleEvent += times.Add;
+
+            fsm.CurrentState.OnDPadAxisMove(new Vector2(0.5f, 0.87f));
+            Assert.Same(Cell(-1, -1), fsm.SelectedCell);
+            Assert.Equal(CellMarkType.Highlighted, Cell(-1, -1).MarkType);
+            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
+            Assert.Equal(CellMarkType.MoveRange, Cell(-1, -1).MarkType);
+            fsm.CurrentState.OnKeyDown(Key.Submit);
+            Assert.Equal("WaitInput", State);
+
+            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
+            fsm.CurrentState.OnKeyDown(Key.Submit);
+            Assert.Equal("UnitMove", State);
+            Assert.Equal(new[] { Cell(-1, 0), Cell(0, 0), Cell(1, -1) }, fsm.WuxiaCells.Values.Where(c => c.MarkType == CellMarkType.WalkPath));
+            RunUntil("WaitInput");
+            Assert.Equal((Cell(1, -1), Player), (Player.Cell, Cell(1, -1).Unit));
+            Assert.Null(Cell(-2, 0).Unit);
+            Assert.Equal(Cell(1, -1).transform.position, Player.transform.position);
+            Assert.Equal(new[] { BattleEventToggleTime.EndMove }, times);
+            Assert.Same(Player, GameHost.Shown<UIBattle>().MenuUnit);
+            Assert.Null(Cell(0, 0).MarkType);
+            Assert.Null(Cell(2, -2).MarkType);
+        }
+
+        [Fact]
+        public void TurnsPassFromFactionToFactionUntilTheTurnLimitLosesTheBattle()
+        {
+            StartBattle("bt0001");
+            RunUntil("WaitInput");
+            UIBattle ui = GameHost.Shown<UIBattle>();
+            Player[BattleLiberatedState.InfiniteAction] = 1;
+            ui.ClickCell(Player.Cell.Key);
+            ui.OnRest();
+
+            Assert.Equal("WaitInput", State);
+            Assert.Equal((false, 0, Faction.Player), (Player.IsEndUnit, Player[BattleLiberatedState.InfiniteAction], fsm.CurrentFaction));
+            ui.ClickCell(Player.Cell.Key);
+            ui.OnRest();
+
+            Assert.Equal("AIAction", State);
+            Assert.Equal((1, Faction.Enemy, true), (fsm.Turn, fsm.CurrentFaction, Player.IsEndUnit));
+            Assert.False(Enemy.IsEndUnit);
+            RunUntil("EndBattle");
+            Assert.Equal((2, WinLoseType.Lose), (fsm.Turn, fsm.WinLose.Type));
+            Assert.Equal(WinLoseType.Lose, ui.Result);
+        }
+    }
+}
