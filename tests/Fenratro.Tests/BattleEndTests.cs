@@ -34,8 +34,9 @@ namespace Fenratro.Tests
         [Fact]
         public void AWonBattleAddsTheDropsToTheInventoryAndEnds()
         {
-            Start("bt0003");
-            Player.info.LearnSkill("ma030101", false, true);
+            BattleStateMachine fsm = Start("bt0003");
+            WuxiaUnit player = Player;
+            player.info.LearnSkill("ma030101", false, true);
             Inventory inventory = Game.GameData.Inventory;
             int drops = inventory.PropsCount("it040001") + inventory.PropsCount("it040002");
 
@@ -46,11 +47,13 @@ namespace Fenratro.Tests
             Assert.Equal(WinLoseType.Win, Screen.Result);
             Assert.Equal(drops + 2, inventory.PropsCount("it040001") + inventory.PropsCount("it040002"));
 
-            Player.HP -= 7;
+            player.HP -= 7;
             GameHost.Run(2.5f);
-            Assert.False(Fsm.BattleManager.InBattle);
+            Assert.Equal("InGame", GameHost.State);
+            Assert.False(fsm.BattleManager.InBattle);
+            Assert.Null(Game.BattleStateMachine);
             Assert.Null(GameHost.Shown<UIBattle>());
-            Assert.Equal(Player.HP, Game.GameData.Character[GameConfig.Player].HP);
+            Assert.Equal(player.HP, Game.GameData.Character[GameConfig.Player].HP);
         }
 
         [Fact]
@@ -73,13 +76,29 @@ namespace Fenratro.Tests
         [Fact]
         public void ABattleEndedToTheMenuLeavesWithoutAResult()
         {
-            Start("bt0003");
+            BattleStateMachine fsm = Start("bt0003");
 
-            Fsm.SendEvent(BattleStateMachine.ENDBATTLE, new EndBattleEventArgs { ReturnMainMenu = true });
-            Assert.Equal(WinLoseType.None, Screen.Result);
-            Assert.False(Fsm.BattleManager.InBattle);
+            fsm.SendEvent(BattleStateMachine.ENDBATTLE, new EndBattleEventArgs { ReturnMainMenu = true });
+            Assert.Equal(WinLoseType.None, fsm.UI.Result);
+            Assert.False(fsm.BattleManager.InBattle);
             Assert.Equal("Loading", GameHost.State);
             Assert.True(Assert.IsType<LoadingEventArgs>(Game.FSM.eventArgs).IsReturnMain);
+        }
+
+        [Fact]
+        public void AnEnemyReachingItsExitLosesTheBattleAndTheLoseMoviePlays()
+        {
+            BattleStateMachine fsm = Start("bt0004");
+            Fsm[Faction.Enemy][0][BattleProperty.Move] = 6;
+
+            Rest(Player);
+            GameHost.Run(2f);
+            Assert.Equal(("EndBattle", WinLoseType.Lose), (fsm.enabledState.stateName, fsm.UI.Result));
+            Assert.Equal("-2,2,0", fsm[Faction.Enemy][0].Cell.Key);
+
+            GameHost.Run(2f);
+            Assert.Equal("InCinematic", GameHost.State);
+            Assert.Equal("bm0004_lose", Assert.IsType<CinematicEventArgs>(Game.FSM.eventArgs).CinematicId);
         }
     }
 }

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using Fenratro.Battle;
-using Fenratro.Components;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
+using Fenratro.FSM.Main;
 using Fenratro.Hexagon;
 using Fenratro.UI;
-using Fenratro.Utility;
 using UnityEngine;
 
 namespace Fenratro.Tests
@@ -24,18 +23,17 @@ namespace Fenratro.Tests
         public static UIBattle Screen => Fsm.UI;
         public static WuxiaUnit Player => Fsm[Faction.Player][0];
 
+        /// <summary>
+        /// A new game in play on S0605 enters the battle through the main machine's BATTLE event
+        /// and runs it to the first unit's turn.
+        /// </summary>
         public static BattleStateMachine Start(string battleId)
         {
-            GameHost.Boot();
-            // What the map's loading and InBattle's fade would have made.
-            Game.GameListener ??= new GameObject("Listener").AddComponent<GameListener>();
-            Game.UI.Open<UIBlackScreen>();
-            GameObject go = Game.Resource.Load<GameObject>(GameConfig.BattleFSMPath).Instantiate();
-            var fsm = go.GetComponent<BattleStateMachine>();
-            fsm.StartBattle(battleId);
-            Game.BattleStateMachine = fsm;
-            GameHost.Run(3);
-            return fsm;
+            WorldTestHelper.NewGameInPlay();
+            Game.FSM.SendEvent("BATTLE", new BattleEventArgs { BattleId = battleId });
+            for (float t = 0; t < 10 && Fsm?.enabledState?.stateName != "WaitInput"; t += GameHost.Frame)
+                HostLoop.Step(GameHost.Frame);
+            return Fsm;
         }
 
         public static WuxiaCell Cell(int q, int r) => Fsm.BattleManager.GridGenerator[new HexCoord(q, r)];
