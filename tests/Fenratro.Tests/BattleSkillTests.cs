@@ -35,8 +35,12 @@ namespace Fenratro.Tests
             Click(1, 0);
             Assert.Equal("PlayAbility", State);
 
+            Assert.True(damage >= enemy.HP);
             GameHost.Run(0.6f);
-            Assert.Equal(enemy[BattleProperty.Max_HP] - damage, enemy.HP);
+            Assert.Equal(0, enemy.HP);
+            Assert.DoesNotContain(enemy, Enemies);
+            Assert.Null(Cell(1, 0).Unit);
+            Assert.False(enemy.gameObject.activeSelf);
             Assert.Equal(Player.info.MP - 5, Player.MP);
             Assert.True(Player.IsEndUnit);
             Assert.NotEqual("PlayAbility", State);
@@ -82,7 +86,7 @@ namespace Fenratro.Tests
             int teammateHp = Teammate.HP;
             Click(0, 1);
             GameHost.Run(1.1f);
-            Assert.All(Enemies, enemy => Assert.True(enemy.HP < enemy[BattleProperty.Max_HP]));
+            Assert.Empty(Enemies);
             Assert.Equal(teammateHp, Teammate.HP);
         }
 
@@ -164,18 +168,18 @@ namespace Fenratro.Tests
         public void OnlySkillsWithTheirMpAndPastTheirCoolDownCanBeUsed()
         {
             Start("bt0003");
-            Player.info.LearnSkill("ma030101", false, true);
-            Player.info.LearnSkill("ma010102", false, false);
-            Assert.Equal(new[] { "ma010101", "ma030101" }, Player.GetAvailablieSkills().Select(s => s.Id));
+            Player.info.LearnSkill("ma010102", false, true);
+            Player.info.LearnSkill("ma030101", false, false);
+            Assert.Equal(new[] { "ma010101", "ma010102" }, Player.GetAvailablieSkills().Select(s => s.Id));
 
-            Aim(Player, "ma030101");
-            Click(0, 1);
-            GameHost.Run(1.1f);
-            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
-            Fsm.Turn = 2;
-            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
+            Aim(Player, "ma010102");
+            Click(1, 0);
+            GameHost.Run(0.6f);
+            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
             Fsm.Turn = 3;
-            Assert.Contains(Player.GetAvailablieSkills(), s => s.Id == "ma030101");
+            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
+            Fsm.Turn = 4;
+            Assert.Contains(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
 
             Player.MP = 4;
             Assert.Empty(Player.GetAvailablieSkills());
