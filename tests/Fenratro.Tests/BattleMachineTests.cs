@@ -4,6 +4,7 @@ using Fenratro.Battle;
 using Fenratro.Controller;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
+using Fenratro.FSM.Main;
 using Fenratro.Hexagon;
 using Fenratro.UI;
 using UnityEngine;
@@ -12,10 +13,11 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// B1-B3, B6: the battle bt0001 (its schedule adds a lose node at turn 1) run by the battle
-    /// machine that the prefab builds.
+    /// M9 and B1-B3, B6: battles entered through the main machine's BATTLE event after a new
+    /// game's opening on S0605. bt0001 is on S0605, bt0002 on S0202; their schedule adds a lose
+    /// node at turn 1 when the battle begins.
     /// </summary>
-    public class BattleMachineTests
+    public class BattleMachineTests : WorldTestHelper
     {
         private BattleStateMachine fsm;
 
@@ -24,20 +26,27 @@ namespace Fenratro.Tests
         private WuxiaUnit Enemy => fsm[Faction.Enemy].Single();
         private WuxiaCell Cell(int q, int r) => fsm.BattleManager.GridGenerator[new HexCoord(q, r)];
 
+        /// <summary>
+        /// Sends BATTLE and runs frames until the battle machine is made.
+        /// </summary>
         private void StartBattle(string id)
         {
-            GameHost.Boot();
-            Game.UI.Open<UIBlackScreen>();
-            Game.GameListener = new GameObject("Listener").AddComponent<Fenratro.Components.GameListener>();
-            fsm = Object.Instantiate(Game.Resource.Load<GameObject>(GameConfig.BattleFSMPath)).GetComponent<BattleStateMachine>();
-            fsm.StartBattle(id);
-            Game.BattleStateMachine = fsm;
+            NewGameInPlay();
+            Game.FSM.SendEvent("BATTLE", new BattleEventArgs { BattleId = id });
+            WaitForBattle();
+        }
+
+        private void WaitForBattle()
+        {
+            for (int i = 0; i < 300 && Game.BattleStateMachine == null; i++)
+                HostLoop.Step(GameHost.Frame);
+            fsm = Game.BattleStateMachine;
         }
 
         /// <summary>
         /// Runs frames until the battle machine is in the state (at most 10 seconds).
         /// </summary>
-        private void RunUntil(string state)
+        private void RunBattleUntil(string state)
         {
             for (int i = 0; i < 300 && State != state; i++)
                 HostLoop.Step(GameHost.Frame);
@@ -50,6 +59,7 @@ namespace Fenratro.Tests
             StartBattle("bt0001");
             WuxiaUnit selected = null;
             fsm.UnitChange += unit => selected = unit;
+            Assert.Equal(("InBattle", "S0605", false, true), (GameHost.State, Game.GameData.MapId, PlayerModel.activeSelf, Game.GameData.InBattle));
             Assert.Equal("OnEvent", State);
             Assert.True(fsm.OnEvent);
             fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
@@ -59,7 +69,7 @@ namespace Fenratro.Tests
             Assert.Equal("BeginBattle", State);
             Assert.Equal(new[] { "lose_turn" }, fsm.WinLose.Lose.Where(n => n.Type == WinLoseOption.Turn).Select(n => n.ID));
 
-            RunUntil("WaitInput");
+            RunBattleUntil("WaitInput");
             Assert.Equal((1, Faction.Player), (fsm.Turn, fsm.CurrentFaction));
             Assert.Same(Player, selected);
             Assert.Same(Player.Cell, fsm.SelectedCell);
@@ -77,7 +87,7 @@ namespace Fenratro.Tests
         {
             StartBattle("modShilian_bt_0001");
             int maxHp = Enemy.GetBaseProperty(BattleProperty.Max_HP);
-            RunUntil("WaitInput");
+            RunBattleUntil("WaitInput");
             // Entered twice (the schedule's event comes back to BeginBattle): (1² + 1²)² twice.
             Assert.Equal(maxHp + 8, Enemy[BattleProperty.Max_HP]);
             Assert.Equal(Enemy[BattleProperty.Max_HP], Enemy.HP);
@@ -89,7 +99,7 @@ namespace Fenratro.Tests
         public void TheCursorPicksACellAndTheUnitWalksThere()
         {
             StartBattle("bt0001");
-            RunUntil("WaitInput");
+            RunBattleUntil("WaitInput");
             var times = new List<BattleEventToggleTime>();
             fsm.BattleEvent += times.Add;
 
@@ -105,7 +115,7 @@ namespace Fenratro.Tests
             fsm.CurrentState.OnKeyDown(Key.Submit);
             Assert.Equal("UnitMove", State);
             Assert.Equal(new[] { Cell(-1, 0), Cell(0, 0), Cell(1, -1) }, fsm.WuxiaCells.Values.Where(c => c.MarkType == CellMarkType.WalkPath));
-            RunUntil("WaitInput");
+            RunBattleUntil("WaitInput");
             Assert.Equal((Cell(1, -1), Player), (Player.Cell, Cell(1, -1).Unit));
             Assert.Null(Cell(-2, 0).Unit);
             Assert.Equal(Cell(1, -1).transform.position, Player.transform.position);
@@ -119,7 +129,7 @@ namespace Fenratro.Tests
         public void TurnsPassFromFactionToFactionUntilTheTurnLimitLosesTheBattle()
         {
             StartBattle("bt0001");
-            RunUntil("WaitInput");
+            RunBattleUntil("WaitInput");
             UIBattle ui = GameHost.Shown<UIBattle>();
             Player[BattleLiberatedState.InfiniteAction] = 1;
             ui.ClickCell(Player.Cell.Key);
@@ -133,9 +143,43 @@ namespace Fenratro.Tests
             Assert.Equal("AIAction", State);
             Assert.Equal((1, Faction.Enemy, true), (fsm.Turn, fsm.CurrentFaction, Player.IsEndUnit));
             Assert.False(Enemy.IsEndUnit);
-            RunUntil("EndBattle");
+            RunBattleUntil("EndBattle");
             Assert.Equal((2, WinLoseType.Lose), (fsm.Turn, fsm.WinLose.Type));
             Assert.Equal(WinLoseType.Lose, ui.Result);
+
+            RunUntil("InGame", 5);
+            Assert.Equal((true, false, false), (PlayerModel.activeSelf, Game.GameData.InBattle, ui.gameObject.activeSelf));
+            Assert.Null(Game.BattleStateMachine);
+            GameHost.Run(1);
+            Assert.True(fsm == null);
+        }
+
+        [Fact]
+        public void ABattleOnAnotherMapLoadsThatMapFirst()
+        {
+            NewGameInPlay();
+            Game.FSM.SendEvent("BATTLE", new BattleEventArgs { BattleId = "bt0002" });
+            RunUntil("Loading", 2);
+            Assert.Equal("S0202", Assert.IsType<LoadingEventArgs>(Game.FSM.eventArgs).MapId);
+
+            WaitForBattle();
+            RunBattleUntil("WaitInput");
+            Assert.Equal(("S0202", false), (Game.GameData.MapId, PlayerModel.activeSelf));
+        }
+
+        [Fact]
+        public void ABattleWithoutAnIdOrAGridLogsAndEnds()
+        {
+            NewGameInPlay();
+            foreach (string id in new[] { "", "bt9999" })
+            {
+                Game.FSM.SendEvent("BATTLE", new BattleEventArgs { BattleId = id });
+                RunUntil("InGame", 2);
+                Assert.Null(Game.BattleStateMachine);
+                Assert.Equal((true, false), (PlayerModel.activeSelf, Game.GameData.InBattle));
+            }
+            Assert.Contains("進入戰鬥時出問題, 沒有戰鬥編號", output.ToString());
+            Assert.Contains("進入戰鬥時出問題, 沒有戰鬥場景編號", output.ToString());
         }
     }
 }

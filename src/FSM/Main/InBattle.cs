@@ -81,6 +81,7 @@ namespace Fenratro.FSM.Main
                         arg.MapId = grid.MapId;
                         arg.LoadType = LoadType.Default;
                         SendEvent("LOADING", arg);
+                        battleEnd = false; // OnDisable took the trip to the map for the battle's end
                     }
                 }
             }
