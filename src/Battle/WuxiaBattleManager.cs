@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using Fenratro.Data;
 using Fenratro.Hexagon;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Fenratro.Battle;
-using Fenratro.Data;
 using Fenratro.FSM.Battle;
 using UnityEngine.EventSystems;
 
