@@ -197,6 +197,7 @@ namespace Fenratro.Battle
         /// </summary>
         public void Move(WuxiaCell cell, List<WuxiaCell> path)
         {
+            Debug.Log($"[Battle] {name} walks to {cell.Key} ({path.Count} cells)");
             StartCoroutine(Walk(cell, path));
         }
 

@@ -45,6 +45,11 @@ namespace Fenratro.UI
         public void Initialize(BattleStateMachine fsm)
         {
             this.fsm = fsm;
+            fsm.UnitChange += unit =>
+            {
+                if (unit != null)
+                    Log($"UIBattle {unit.name} acts at {unit.Cell.Key}" + (unit.faction == Faction.Player ? ": ClickCell x,y,z walks, on the unit opens its menu" : ""));
+            };
             battle_round = new UIBattleRound();
             billborard = new UIBillboard();
             MenuUnit = InfoUnit = null;
@@ -60,7 +65,7 @@ namespace Fenratro.UI
         public void HideLoading()
         {
             IsLoading = false;
-            Log("UIBattle battle begins");
+            Log("UIBattle battle begins: " + string.Join(", ", billborard.Units.ConvertAll(u => $"{u.name} ({u.faction}) at {u.Cell.Key} HP {u.HP}")));
         }
 
         public void SendBillborard(BillborardArg arg)

@@ -155,5 +155,20 @@ namespace Fenratro.Tests
             Assert.Equal(0, Enemy.HP);
             Assert.Equal(new List<bool> { true }, dead);
         }
+
+        [Fact]
+        public void AnElixirOnABattleUnitClearsABadBufferAndGivesAGoodOneThatWearsOff()
+        {
+            Player.AddBuffer("bf0002", false);
+            Player.AddBuffer("bf9999", false);
+            Game.GameData.Inventory.Add("it040003");
+            Game.GameData.Inventory.UseProps("it040003", Player);
+            Assert.Equal(new Dictionary<string, int> { ["bf0001"] = 2 }, Player.Buffers);
+
+            Player.OnBufferEvent(BufferTiming.EndUnit);
+            Assert.Equal(1, Player.Buffers["bf0001"]);
+            Player.OnBufferEvent(BufferTiming.EndUnit);
+            Assert.Empty(Player.Buffers);
+        }
     }
 }
