@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Battle;
+using Fenratro.Components;
 using Fenratro.Controller;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
@@ -70,7 +71,7 @@ namespace Fenratro.Tests
             Assert.Equal(new[] { "lose_turn" }, fsm.WinLose.Lose.Where(n => n.Type == WinLoseOption.Turn).Select(n => n.ID));
 
             RunBattleUntil("WaitInput");
-            Assert.Equal((1, Faction.Player), (fsm.Turn, fsm.CurrentFaction));
+            Assert.Equal((1, Faction.Player, GameCamera.CameraMode.Battle), (fsm.Turn, fsm.CurrentFaction, Game.MainCamera.Mode));
             Assert.Same(Player, selected);
             Assert.Same(Player.Cell, fsm.SelectedCell);
             Assert.Equal(1f, Vector3.Dot(Player.transform.forward, Vector3.right), 3);
@@ -126,6 +127,17 @@ namespace Fenratro.Tests
         }
 
         [Fact]
+        public void WalkingOntoTheExitWinsTheBattleAtTheEndOfTheMove()
+        {
+            StartBattle("bt0001");
+            RunBattleUntil("WaitInput");
+            GameHost.Shown<UIBattle>().ClickCell("2,-2,0");
+            Assert.Equal(WinLoseType.None, fsm.WinLose.Type);
+            RunBattleUntil("EndBattle");
+            Assert.Equal((WinLoseType.Win, 1), (fsm.WinLose.Type, fsm.Turn));
+        }
+
+        [Fact]
         public void TurnsPassFromFactionToFactionUntilTheTurnLimitLosesTheBattle()
         {
             StartBattle("bt0001");
@@ -149,6 +161,7 @@ namespace Fenratro.Tests
 
             RunUntil("InGame", 5);
             Assert.Equal((true, false, false), (PlayerModel.activeSelf, Game.GameData.InBattle, ui.gameObject.activeSelf));
+            Assert.Equal(GameCamera.CameraMode.LimitFollow, Game.MainCamera.Mode);
             Assert.Null(Game.BattleStateMachine);
             GameHost.Run(1);
             Assert.True(fsm == null);
