@@ -14,6 +14,8 @@ namespace Fenratro.Resource
         public static readonly Dictionary<string, Func<GameObject>> Builders = new Dictionary<string, Func<GameObject>>
         {
             ["Resources/Camera/Camera Rig"] = CameraRig,
+            [GameConfig.BattleFSMPath] = BuildBattleStateMachine,
+            [GameConfig.BattleManager] = BuildBattleManager,
         };
 
         /// <summary>

@@ -1,13 +1,24 @@
-using System;
 using Fenratro.Battle;
+using Newtonsoft.Json;
 
 namespace Fenratro.Flow.Battle
 {
-    public class BattleResultWinLose
+    /// <summary>
+    /// Base of the schedule nodes that change the win and lose nodes of a battle: the node with
+    /// id WinLoseID, on the battle that the graph's variable "WuxiaBattleManager" holds unless one
+    /// is given.
+    /// </summary>
+    public abstract class BattleResultWinLose : FlowNode<Status>
     {
+        private WuxiaBattleManager manager;
+
         public string WinLoseID;
-        public WuxiaBattleManager WuxiaBattleManager { get; set; }
-        public virtual Status GetValue()
-        { throw new NotImplementedException(); }
+
+        [JsonIgnore]
+        public WuxiaBattleManager WuxiaBattleManager
+        {
+            get => manager != null ? manager : Graph?.GetVariable<WuxiaBattleManager>(nameof(WuxiaBattleManager));
+            set => manager = value;
+        }
     }
 }
