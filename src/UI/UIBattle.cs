@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Fenratro.Battle;
+using Fenratro.Data;
 using Fenratro.FSM.Battle;
 using UnityEngine.EventSystems;
 

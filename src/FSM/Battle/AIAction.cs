@@ -35,7 +35,6 @@ namespace Fenratro.FSM.Battle
 
             if (check != null && check.path.HasData())
             {
-                UnityEngine.Debug.Log($"{unit.name} 移動到 {check.moveEnd.Key}");
                 await Walk(unit, check.moveEnd, check.path);
                 fsm.OnBattleEvent(BattleEventToggleTime.EndMove);
                 if (fsm.WinLose.Type != WinLoseType.None)
