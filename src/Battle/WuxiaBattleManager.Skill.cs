@@ -184,7 +184,7 @@ namespace Fenratro.Battle
         /// </summary>
         private async Task PlaySkill(WuxiaUnit attacker, WuxiaCell point, SkillData skill, List<WuxiaUnit> defenders)
         {
-            UnityEngine.Debug.Log($"{attacker.name} 使用 {skill.Item.Name}");
+            UnityEngine.Debug.Log($"[Battle] {attacker.name} uses {skill.Item.Name}");
             attacker.FaceTo(point.transform.position);
             UseSkill(attacker, skill);
             for (int i = 0; i < defenders.Count; i++)

@@ -46,17 +46,18 @@ namespace Fenratro.UI
             SkillData skill = unit?.GetAvailablieSkills().Find(s => s.Id == skillId);
             if (skill == null)
             {
-                Log($"UIBattle 不能使用 {skillId}");
+                Log($"UIBattle cannot use {skillId}");
                 return;
             }
             CloseMenu();
+            Log($"UIBattle {unit.name} aims {skill.Item.Name}: ClickCell x,y,z uses it");
             fsm.SendEvent(BattleStateMachine.ABILITYRANGE, new UnitAbilityRangeEventArgs { selectedUnit = unit, skill = skill });
         }
 
         public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
         {
             AttackInfo = new SkillInfo(hitRate, criticalRate, damage, direction, isElementAdvantage, target);
-            Log($"UIBattle {target.name} 命中 {hitRate}% 暴擊 {criticalRate}% 傷害 {damage} {direction}{(isElementAdvantage ? " 屬性優勢" : "")}");
+            Log($"UIBattle attack on {target.name}: hit {hitRate}%, critical {criticalRate}%, damage {damage}, {direction}{(isElementAdvantage ? ", element advantage" : "")}");
         }
 
         public void CloseAttackInfo()
@@ -67,7 +68,7 @@ namespace Fenratro.UI
         public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
         {
             HealInfo = new SkillInfo(hitRate, criticalRate, heal, DamageDirection.None, isElementAdvantage, target);
-            Log($"UIBattle {target.name} 治療 {heal}");
+            Log($"UIBattle heal on {target.name}: {heal}");
         }
 
         public void CloseHealInfo()
@@ -91,7 +92,7 @@ namespace Fenratro.UI
                 CloseAttributeList();
                 onCancel();
             };
-            Log($"UIBattle 屬性 {string.Join(", ", Attributes.Select(e => $"{(int)e} {e}"))}");
+            Log($"UIBattle elements: {string.Join(", ", Attributes.Select(e => $"{(int)e} {e}"))}: OnAttributeSelect n, OnAttributeCancel");
         }
 
         private void CloseAttributeList()
