@@ -12,7 +12,7 @@ namespace Fenratro.UI
     /// and the result. Its menu's callbacks and ClickCell (a click on a cell of the grid) are what
     /// a click calls.
     /// </summary>
-    public class UIBattle : UIWindow
+    public partial class UIBattle : UIWindow
     {
         /// <summary>
         /// Seconds the result is shown before the battle goes on.
@@ -87,7 +87,7 @@ namespace Fenratro.UI
         public void OpenUnitMenu(WuxiaUnit unit)
         {
             MenuUnit = unit;
-            Log($"UIBattle menu of {unit.name}: OnRest");
+            Log($"UIBattle menu of {unit.name}: OnRest, OnSkill {string.Join(" ", unit.GetAvailablieSkills().ConvertAll(s => s.Id))}");
         }
 
         public void CloseMenu()
@@ -104,12 +104,6 @@ namespace Fenratro.UI
         {
             InfoUnit = null;
         }
-
-        public void CloseAttackInfo()
-        { throw new NotImplementedException(); }
-
-        public void CloseHealInfo()
-        { throw new NotImplementedException(); }
 
         /// <summary>
         /// Closes the unit menu if it is open; true when it was.
@@ -143,14 +137,5 @@ namespace Fenratro.UI
             CloseMenu();
             fsm.SendEvent(BattleStateMachine.ENDUNIT);
         }
-
-        public void OpenAttackInfo(int hitRate, int criticalRate, int damage, DamageDirection direction, bool isElementAdvantage, WuxiaUnit target)
-        { throw new NotImplementedException(); }
-
-        public void OpenHealInfo(int hitRate, int criticalRate, int heal, bool isElementAdvantage, WuxiaUnit target)
-        { throw new NotImplementedException(); }
-
-        public void OpenAttributeList(Element current, Action<int> onSelect, Action onCancel)
-        { throw new NotImplementedException(); }
     }
 }
