@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Animation;
-using Fenratro.Data;
 using Fenratro.Flow;
 using Fenratro.Resource;
 using Fenratro.Utility;
@@ -24,16 +23,13 @@ namespace Fenratro.Actor
         private AnimationClipInfo current;
         private EventTrack track;
         private float length;
+        private float time;
         private int nextEvent;
-
-        /// <summary>
-        /// The provider that actors load their animation event tracks through.
-        /// </summary>
-        protected static IResourceProvider Resource { get; private set; }
+        private static IResourceProvider resource;
 
         public static void Initial(IResourceProvider resource)
         {
-            Resource = resource;
+            ActorController.resource = resource;
         }
 
         /// <summary>
@@ -45,7 +41,7 @@ namespace Fenratro.Actor
                 return null;
             if (!tracks.TryGetValue(name, out EventTrack eventTrack))
             {
-                var text = Resource.Load<TextAsset>(string.Format(GameConfig.EffectPathFormat, name));
+                var text = resource.Load<TextAsset>(string.Format(GameConfig.EffectPathFormat, name));
                 if (text != null)
                 {
                     eventTrack = JsonConvert.DeserializeObject<EventTrack>(text.text, settings);
@@ -59,24 +55,11 @@ namespace Fenratro.Actor
 
         public WeaponAnimController[] WeaponAnimController { get; set; }
         public bool Move { get; set; }
-        public CharacterExteriorData Exterior { get; protected set; }
         public string StandAnimation { get; protected set; } = DefaultStand;
         public string CurrentAnimation => current?.ClipName;
-        public float AnimationTime { get; private set; }
 
-        /// <summary>
-        /// True while a clip asked for by a cinematic or a script plays instead of the stand clip.
-        /// </summary>
-        public bool IsCustom { get; private set; }
-
-        /// <summary>
-        /// The objects that on-target effects of the playing clip land on.
-        /// </summary>
-        public List<GameObject> Targets { get; } = new List<GameObject>();
-
-        protected void SetExterior(CharacterExteriorData exterior)
+        protected void FindWeapons()
         {
-            Exterior = exterior;
             WeaponAnimController = GetComponentsInChildren<WeaponAnimController>(true);
         }
 
@@ -92,18 +75,13 @@ namespace Fenratro.Actor
             PlayNext();
         }
 
-        public void PlayAnimation(string clipName, bool isLoop = false)
-        {
-            PlayAnimations(new[] { new AnimationClipInfo { ClipName = clipName, Loop = isLoop } });
-        }
-
         /// <summary>
         /// Ends a custom clip and goes back to standing.
         /// </summary>
         public void StopCustom()
         {
             queue.Clear();
-            Play(new AnimationClipInfo { ClipName = StandAnimation, Loop = true }, false);
+            PlayNext();
         }
 
         /// <summary>
@@ -116,20 +94,11 @@ namespace Fenratro.Actor
 
         private void PlayNext()
         {
-            if (queue.Count > 0)
-                Play(queue.Dequeue(), true);
-            else
-                Play(new AnimationClipInfo { ClipName = StandAnimation, Loop = true }, false);
-        }
-
-        private void Play(AnimationClipInfo clip, bool isCustom)
-        {
-            current = clip;
-            length = GetLength(clip);
-            AnimationTime = 0;
+            current = queue.Count > 0 ? queue.Dequeue() : new AnimationClipInfo { ClipName = StandAnimation, Loop = true };
+            length = GetLength(current);
+            time = 0;
             nextEvent = 0;
-            IsCustom = isCustom;
-            track = GetEventTrackByName(clip.ClipName);
+            track = GetEventTrackByName(current.ClipName);
             FireEvents();
         }
 
@@ -137,13 +106,13 @@ namespace Fenratro.Actor
         {
             if (current == null)
                 return;
-            AnimationTime += Time.deltaTime;
+            time += Time.deltaTime;
             FireEvents();
-            if (AnimationTime < length || (current.Loop && length <= 0))
+            if (time < length || (current.Loop && length <= 0))
                 return;
             if (current.Loop)
             {
-                AnimationTime -= length;
+                time -= length;
                 nextEvent = 0;
                 FireEvents();
             }
@@ -156,7 +125,7 @@ namespace Fenratro.Actor
         private void FireEvents()
         {
             while (track != null && nextEvent < track.EventList.Count
-                && ((track.EventList[nextEvent] as EventNode)?.time ?? 0) <= AnimationTime)
+                && ((track.EventList[nextEvent] as EventNode)?.time ?? 0) <= time)
             {
                 (track.EventList[nextEvent++] as EventNode)?.Fire(this);
             }

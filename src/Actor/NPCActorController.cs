@@ -6,7 +6,7 @@ namespace Fenratro.Actor
     {
         public void OverrideDefault(CharacterExteriorData exterior)
         {
-            SetExterior(exterior);
+            FindWeapons();
             StandAnimation = DefaultStand;
             StopCustom();
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Fenratro.Actor;
 using Fenratro.Events;
 using UnityEngine;
@@ -27,7 +26,6 @@ namespace Fenratro.Animation
             {
                 PrefabPath = prefabName,
                 Source = actor.gameObject,
-                Target = isOnTarget ? new List<GameObject>(actor.Targets) : null,
                 IsOnTarget = isOnTarget,
                 IgnoreParent = ignoreParent,
                 IgnoreParentRotation = ignoreParentRotation,

@@ -10,13 +10,8 @@ namespace Fenratro.Components
     /// </summary>
     public class GameEnvironmentSetting : MonoBehaviour
     {
-        public TimeType CurrentTime { get; private set; }
-        public WeatherType CurrentWeather { get; private set; }
-
         public void SetEnvironment(TimeType time, WeatherType weather)
         {
-            CurrentTime = time;
-            CurrentWeather = weather;
             foreach (Transform child in transform)
             {
                 if (Enum.IsDefined(typeof(TimeType), child.name))

@@ -27,8 +27,6 @@ namespace Fenratro.Creator
             Populate(size);
         }
 
-        public int Count => available.Count;
-
         private void Populate(int count)
         {
             for (int i = 0; i < count; i++)

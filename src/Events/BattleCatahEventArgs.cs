@@ -4,12 +4,10 @@ using UnityEngine;
 namespace Fenratro.Events
 {
     /// <summary>
-    /// A unit's animation catching (or letting go of) its target.
+    /// A unit's animation catching its target.
     /// </summary>
     public class BattleCatahEventArgs : EventArgs
     {
         public GameObject Catcher { get; set; }
-        public GameObject Target { get; set; }
-        public bool IsRelease { get; set; }
     }
 }

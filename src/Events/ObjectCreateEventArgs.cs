@@ -11,8 +11,6 @@ namespace Fenratro.Events
         public string PrefabPath { get; set; }
         public Transform Parent { get; set; }
         public Vector3 Position { get; set; }
-        public Vector3 Rotation { get; set; }
         public float Duration { get; set; }
-        public Action<GameObject> OnCreated { get; set; }
     }
 }

@@ -29,10 +29,8 @@ namespace Fenratro.Events
             if (e.Parent != null)
                 go.transform.SetParent(e.Parent, false);
             go.transform.localPosition = e.Position;
-            go.transform.localEulerAngles = e.Rotation;
             if (e.Duration > 0)
                 Object.Destroy(go, e.Duration);
-            e.OnCreated?.Invoke(go);
         }
     }
 }

@@ -6,6 +6,5 @@ namespace Fenratro.Features
     public class CullingComponent
     {
         public float Distance { get; set; } = 40f;
-        public bool IsVisible { get; set; }
     }
 }

@@ -47,9 +47,7 @@ namespace Fenratro.Features
                 if (culling == null || model == null)
                     continue;
 
-                culling.IsVisible = Vector3.Distance(model.transform.position, ReferenceTransform.position) <= culling.Distance;
-                if (model.activeSelf != culling.IsVisible)
-                    model.SetActive(culling.IsVisible);
+                model.SetActive(Vector3.Distance(model.transform.position, ReferenceTransform.position) <= culling.Distance);
             }
         }
 

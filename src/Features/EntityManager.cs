@@ -13,21 +13,21 @@ namespace Fenratro.Features
     /// </summary>
     public class EntityManager : IEntityManager
     {
-        public const string EventCubePrefabPath = "Prefabs/EventCube/{0}.prefab";
+        private const string EventCubePrefabPath = "Prefabs/EventCube/{0}.prefab";
 
         private readonly Dictionary<Entity, EntityType> types = new Dictionary<Entity, EntityType>();
 
-        public EntityWorld World { get; } = new EntityWorld();
+        private readonly EntityWorld world = new EntityWorld();
 
         public Entity GetPlayerEntity()
         {
-            return World.Entities.FirstOrDefault(e => e.Tag == GameConfig.Player && !types.ContainsKey(e));
+            return world.Entities.FirstOrDefault(e => e.Tag == GameConfig.Player && !types.ContainsKey(e));
         }
 
         public Entity CreatePlayerEntity(Vector3 position, Vector3 forward)
         {
             CharacterExteriorData exterior = Game.GameData.Exterior[GameConfig.Player];
-            Entity entity = World.CreateEntity();
+            Entity entity = world.CreateEntity();
             entity.Tag = GameConfig.Player;
             string path = ModelPath(exterior);
             GameObject prefab = Game.Resource.Load<GameObject>(path);
@@ -43,7 +43,7 @@ namespace Fenratro.Features
         /// </summary>
         public Entity CreateEntity(EntityType type, string id, params object[] args)
         {
-            Entity entity = World.CreateEntity();
+            Entity entity = world.CreateEntity();
             entity.Tag = id;
             types[entity] = type;
             switch (type)
@@ -69,7 +69,7 @@ namespace Fenratro.Features
         public void DeleteEntity(Entity entity)
         {
             types.Remove(entity);
-            World.DeleteEntity(entity);
+            world.DeleteEntity(entity);
         }
 
         public void DeleteEntities(EntityType type)
@@ -80,7 +80,7 @@ namespace Fenratro.Features
 
         public T GetComponent<T>(string entityId)
         {
-            Entity entity = entityId == GameConfig.Player ? GetPlayerEntity() : World.Entities.FirstOrDefault(e => e.Tag == entityId);
+            Entity entity = entityId == GameConfig.Player ? GetPlayerEntity() : world.Entities.FirstOrDefault(e => e.Tag == entityId);
             return entity == null ? default : entity.GetComponent<T>();
         }
 

@@ -1,4 +1,3 @@
-using Artemis;
 using Fenratro.Flow;
 
 namespace Fenratro.Features
@@ -14,17 +13,5 @@ namespace Fenratro.Features
         }
 
         public BaseFlowGraph InteractiveEvent { get; }
-
-        /// <summary>
-        /// Runs the graph with the owner bound as "Entity"; false when there is nothing to run.
-        /// </summary>
-        public bool Interact(Entity owner)
-        {
-            if (InteractiveEvent == null)
-                return false;
-            InteractiveEvent.SetVariable("Entity", owner);
-            InteractiveEvent.GetValue();
-            return true;
-        }
     }
 }

@@ -18,15 +18,15 @@ namespace Fenratro.Features
         private int index;
         private float wait;
         private bool complete;
+        private string path;
+        private bool paused;
 
         public SchedulerComponent(UpdaterFrame frame)
         {
             this.frame = frame;
         }
 
-        public string Path { get; private set; }
         public bool IsRunning { get; private set; }
-        public bool IsPaused { get; private set; }
 
         public void SetScheduler(string path)
         {
@@ -39,7 +39,7 @@ namespace Fenratro.Features
         public void SetScheduler(string path, Action onEnd)
         {
             Stop();
-            Path = path;
+            this.path = path;
             this.onEnd = onEnd;
             index = 0;
             wait = 0;
@@ -53,21 +53,21 @@ namespace Fenratro.Features
 
         public void Execute()
         {
-            Debug.Log($"[Schedule] {Path} runs from step {index + 1} of {graph.List.Count}");
+            Debug.Log($"[Schedule] {path} runs from step {index + 1} of {graph.List.Count}");
             IsRunning = true;
-            IsPaused = false;
+            paused = false;
             frame.Add(Tick);
             Tick(0);
         }
 
         public void Pause()
         {
-            IsPaused = true;
+            paused = true;
         }
 
         public void Resume()
         {
-            IsPaused = false;
+            paused = false;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Fenratro.Features
         {
             frame.Remove(Tick);
             IsRunning = false;
-            IsPaused = false;
+            paused = false;
         }
 
         /// <summary>
@@ -96,15 +96,15 @@ namespace Fenratro.Features
 
         private void Tick(float deltaTime)
         {
-            if (IsPaused)
+            if (paused)
                 return;
             wait -= deltaTime;
-            while (IsRunning && !IsPaused && wait <= 0)
+            while (IsRunning && !paused && wait <= 0)
             {
                 if (index >= graph.List.Count)
                 {
                     End();
-                    Debug.Log($"[Schedule] {Path} ends");
+                    Debug.Log($"[Schedule] {path} ends");
                     onEnd?.Invoke();
                     return;
                 }

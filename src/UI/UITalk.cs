@@ -1,6 +1,5 @@
 using System;
 using Fenratro.Data;
-using UnityEngine;
 
 namespace Fenratro.UI
 {
@@ -25,21 +24,13 @@ namespace Fenratro.UI
 
         public void Next()
         {
-            Choose(0);
-        }
-
-        /// <summary>
-        /// Moves on to the chosen one of the line's next lines.
-        /// </summary>
-        public void Choose(int option)
-        {
             if (Current == null)
                 return;
             var next = Current.NextTalk;
             if (next == null || next.Count == 0)
                 End();
             else
-                ShowTalk(next[Mathf.Clamp(option, 0, next.Count - 1)]);
+                ShowTalk(next[0]);
         }
 
         private void ShowTalk(Talk talk)

@@ -127,7 +127,7 @@ namespace Fenratro.Tests
         {
             GameHost.Boot();
             var actor = new GameObject("actor").AddComponent<NPCActorController>();
-            actor.PlayAnimation("test_cast");
+            actor.PlayAnimations(new[] { new Fenratro.Flow.AnimationClipInfo { ClipName = "test_cast" } });
             GameHost.Run(0.3f);
             Assert.NotNull(actor.transform.Find("fx_cast(Clone)"));
             Assert.DoesNotContain("fx_missing", output.ToString());
@@ -148,8 +148,8 @@ namespace Fenratro.Tests
             Game.Event.Send(new UnfoldingWeaponEventArgs { Source = model, IsOpen = true });
             Assert.True(weapon.IsUnfolded);
 
-            GameObject created = null;
-            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = Vector3.up, Duration = 0.5f, OnCreated = go => created = go });
+            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = Vector3.up, Duration = 0.5f });
+            var created = model.transform.Find("fx_cast(Clone)").gameObject;
             Assert.Equal((model.transform, Vector3.up), (created.transform.parent, created.transform.position));
             GameHost.Run(0.6f);
             Assert.True(created == null);

@@ -11,18 +11,9 @@ namespace Fenratro.FSM.Player
     /// </summary>
     public class PlayerStateMachine : GameStateMachine
     {
-        private ActorController actorController;
-
         public bool IsPause { get; set; }
 
-        /// <summary>
-        /// The player model's actor unless one was set.
-        /// </summary>
-        public ActorController ActorController
-        {
-            get => actorController != null ? actorController : Game.EntityManager.GetPlayerEntity()?.GetComponent<ActorController>();
-            set => actorController = value;
-        }
+        public ActorController ActorController => Game.EntityManager.GetPlayerEntity()?.GetComponent<ActorController>();
 
         public GameObject Model => Game.EntityManager.GetPlayerEntity()?.GetComponent<ObjectComponent>()?.Model;
 

@@ -1,12 +1,10 @@
 using Fenratro.Actor;
-using Fenratro.Data;
 using UnityEngine;
 
 namespace Fenratro.Features.Wearing
 {
     /// <summary>
-    /// Dresses a model in a character's exterior: which exterior it wears and whether its weapons
-    /// show.
+    /// Dresses a model in a character's exterior: whether its weapons show.
     /// </summary>
     public class AvatarComponent
     {
@@ -17,17 +15,11 @@ namespace Fenratro.Features.Wearing
             this.model = model;
         }
 
-        public string ExteriorId { get; private set; }
-        public string CharacterId { get; private set; }
-        public CharacterExteriorData Exterior { get; private set; }
-
         public void Apply(string exteriorId, string characterId)
         {
-            ExteriorId = exteriorId;
-            CharacterId = characterId;
-            Exterior = Game.GameData.Exterior[characterId];
+            bool weaponActive = Game.GameData.Exterior[characterId].IsWeaponActive;
             foreach (var weapon in model.GetComponentsInChildren<WeaponAnimController>(true))
-                weapon.gameObject.SetActive(Exterior.IsWeaponActive);
+                weapon.gameObject.SetActive(weaponActive);
         }
     }
 }
