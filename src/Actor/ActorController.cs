@@ -45,7 +45,6 @@ namespace Fenratro.Actor
                 if (text != null)
                 {
                     eventTrack = JsonConvert.DeserializeObject<EventTrack>(text.text, settings);
-                    eventTrack.Name = name;
                     eventTrack.EventList = eventTrack.EventList.OrderBy(x => (x as EventNode)?.time ?? 0).ToList();
                 }
                 tracks[name] = eventTrack;

@@ -7,7 +7,6 @@ namespace Fenratro.Actor
     /// </summary>
     public class EventTrack
     {
-        public string Name { get; set; }
         public float Length { get; set; }
         public List<object> EventList { get; set; } = new List<object>();
     }

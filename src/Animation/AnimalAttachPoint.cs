@@ -7,10 +7,5 @@ namespace Fenratro.Animation
     {
         None,
         Head,
-        Body,
-        LeftHand,
-        RightHand,
-        Foot,
-        Weapon,
     }
 }

@@ -1,12 +1,9 @@
-using Fenratro.Actor;
-using Fenratro.Events;
-
 namespace Fenratro.Animation
 {
     /// <summary>
-    /// Asks the battle to move the actor (toward its target or back to where it stood) and turn it.
+    /// Where a battle move event takes the actor and which way it turns it.
     /// </summary>
-    public class BattleMoveEventNode : EventNode
+    public class BattleMoveEventNode
     {
         public enum MoveTo
         {
@@ -20,22 +17,6 @@ namespace Fenratro.Animation
             None,
             Target,
             Origin,
-        }
-
-        public MoveTo move;
-        public FaceTo face;
-        public float moveTime;
-
-        public override void Fire(ActorController actor)
-        {
-            Game.Event.Send(new BattlMoveEventArgs
-            {
-                Mover = actor.gameObject,
-                MoveTime = moveTime,
-                Position = actor.transform.position,
-                Move = move,
-                Face = face,
-            });
         }
     }
 }

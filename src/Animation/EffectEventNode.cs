@@ -1,24 +1,16 @@
 using Fenratro.Actor;
 using Fenratro.Events;
-using UnityEngine;
 
 namespace Fenratro.Animation
 {
     /// <summary>
-    /// Spawns an effect on the actor (or on its targets) through the event router.
+    /// Spawns an effect on the actor's attach point through the event router.
     /// </summary>
     public class EffectEventNode : EventNode
     {
         public string prefabName;
-        public string parentPath;
         public AnimalAttachPoint attachPoint;
-        public bool isOnTarget;
-        public bool ignoreParent;
-        public bool ignoreParentRotation;
         public float duration = 1;
-        public Vector3 position;
-        public Vector3 rotation;
-        public Vector3 scale = Vector3.one;
 
         public override void Fire(ActorController actor)
         {
@@ -26,15 +18,8 @@ namespace Fenratro.Animation
             {
                 PrefabPath = prefabName,
                 Source = actor.gameObject,
-                IsOnTarget = isOnTarget,
-                IgnoreParent = ignoreParent,
-                IgnoreParentRotation = ignoreParentRotation,
-                ParentPath = parentPath,
                 ParentAttachPoint = attachPoint,
                 Duration = duration,
-                Position = position,
-                Rotation = rotation,
-                Scale = scale,
             });
         }
     }

@@ -1,5 +1,4 @@
 using System.Linq;
-using Fenratro.Components;
 using UnityEngine;
 
 namespace Fenratro.Features
@@ -10,7 +9,6 @@ namespace Fenratro.Features
     /// </summary>
     public class CullingManager : ICullingManager
     {
-        private readonly UpdaterFrame frame = new UpdaterFrame();
         private bool enabled;
 
         public Transform ReferenceTransform { get; set; }
@@ -24,12 +22,12 @@ namespace Fenratro.Features
                 enabled = value;
                 if (enabled)
                 {
-                    frame.Add(Cull);
+                    Game.Updater.Frame.Add(Cull);
                     Cull(0);
                 }
                 else
                 {
-                    frame.Remove(Cull);
+                    Game.Updater.Frame.Remove(Cull);
                 }
             }
         }

@@ -161,7 +161,7 @@ namespace Fenratro.Tests
             Router.BattleCatahEventHander.BattleCatahPostProcess += e => caught = e;
             Router.BattleMoveEventHander.BattleMovePostProcess += e => moved = e;
             Game.Event.Send(new BattleCatahEventArgs { Catcher = model });
-            new BattleMoveEventNode { move = BattleMoveEventNode.MoveTo.Target, moveTime = 0.4f }.Fire(model.GetComponent<ActorController>());
+            Game.Event.Send(new BattlMoveEventArgs { Mover = model, Move = BattleMoveEventNode.MoveTo.Target, MoveTime = 0.4f });
             Assert.Same(model, caught.Catcher);
             Assert.Equal((model, BattleMoveEventNode.MoveTo.Target, 0.4f), (moved.Mover, moved.Move, moved.MoveTime));
         }

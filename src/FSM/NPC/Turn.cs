@@ -10,7 +10,7 @@ namespace Fenratro.FSM.NPC
     /// </summary>
     public class Turn : GameState<GameStateMachine>
     {
-        public const float Speed = 720f;
+        private const float Speed = 720f;
         private TrunEventArgs args;
 
         /// <summary>
