@@ -7,18 +7,15 @@ namespace Fenratro.Flow
 {
     /// <summary>
     /// Plays clips on the actor of an entity (the player or an NPC id), showing its model. In a
-    /// schedule, isWait holds the next step until the clips that do not loop have played.
+    /// schedule, the next step waits until the clips that do not loop have played.
     /// </summary>
     public class PlayAnimationAction : FlowAction
     {
         public string actorId = GameConfig.Player;
         public List<AnimationClipInfo> animationClipInfos;
-        public bool isWait = true;
 
         [JsonIgnore]
-        public float Duration => isWait && animationClipInfos != null
-            ? animationClipInfos.Where(x => x != null && !x.Loop).Sum(ActorController.GetLength)
-            : 0;
+        public float Duration => animationClipInfos?.Where(x => x != null && !x.Loop).Sum(ActorController.GetLength) ?? 0;
 
         public override Status GetValue()
         {
