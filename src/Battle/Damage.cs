@@ -7,11 +7,9 @@ namespace Fenratro.Battle
     {
         public Damage(WuxiaUnit attacker, WuxiaUnit defender)
         {
-            Attacker = attacker;
             Defender = defender;
         }
 
-        public WuxiaUnit Attacker { get; set; }
         public WuxiaUnit Defender { get; set; }
         public bool IsHeal { get; set; }
         public bool IsHit { get; set; }

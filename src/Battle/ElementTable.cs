@@ -11,16 +11,13 @@ namespace Fenratro.Battle
     {
         private static readonly Element[] cycle = { Element.Metal, Element.Wood, Element.Earth, Element.Water, Element.Fire };
 
-        public float Advantage = 1.2f;
-        public float Disadvantage = 0.8f;
-
         /// <summary>
         /// The coefficient of an attack of the attacker's element on the defender's.
         /// </summary>
         public float this[Element attacker, Element defender] =>
-            Overcomes(attacker, defender) ? Advantage : Overcomes(defender, attacker) ? Disadvantage : 1f;
+            Overcomes(attacker, defender) ? 1.2f : Overcomes(defender, attacker) ? 0.8f : 1f;
 
-        public static bool Overcomes(Element a, Element b)
+        private static bool Overcomes(Element a, Element b)
         {
             int i = Array.IndexOf(cycle, a);
             return i >= 0 && cycle[(i + 1) % cycle.Length] == b;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
-using Fenratro.Hexagon;
-using Fenratro.Utility;
 
 namespace Fenratro.Battle
 {
@@ -26,19 +24,7 @@ namespace Fenratro.Battle
         public override AICheckInfo Evaluate(List<WuxiaCell> moveRange)
         {
             WuxiaCell exit = GetNearestExit();
-            if (exit == null || !moveRange.HasData())
-                return null;
-            WuxiaCell target = moveRange[0];
-            foreach (WuxiaCell cell in moveRange)
-            {
-                if (HexCoord.Distance(cell.Coord, exit.Coord) < HexCoord.Distance(target.Coord, exit.Coord))
-                    target = cell;
-            }
-            return new AICheckInfo
-            {
-                moveEnd = target,
-                path = fsm.BattleManager.GetWalkPath(current.Cell, target, moveRange, current.faction),
-            };
+            return exit == null ? null : SkillAI.WalkToward(fsm.BattleManager, current, moveRange, new[] { exit });
         }
     }
 }

@@ -2,8 +2,5 @@ namespace Fenratro.Battle
 {
     public interface IUnitState
     {
-        void OnEnable();
-        void OnDisable();
-        void Update();
     }
 }

@@ -61,21 +61,22 @@ namespace Fenratro.Battle
                     path = manager.GetWalkPath(current.Cell, best.moveCell, moveRange, current.faction),
                 };
             }
-            return Approach(moveRange);
+            return WalkToward(manager, current, moveRange, GetEnemyList().ConvertAll(enemy => enemy.Cell));
         }
 
         /// <summary>
-        /// The cell of the range nearest the nearest foe; null when it cannot move.
+        /// The unit's walk to the cell of its range nearest one of the goals (the first such cell
+        /// on ties); null when it cannot move or there is no goal.
         /// </summary>
-        private AICheckInfo Approach(List<WuxiaCell> moveRange)
+        internal static AICheckInfo WalkToward(WuxiaBattleManager manager, WuxiaUnit unit, List<WuxiaCell> moveRange, IEnumerable<WuxiaCell> goals)
         {
             WuxiaCell target = null;
             int nearest = int.MaxValue;
-            foreach (WuxiaUnit enemy in GetEnemyList())
+            foreach (WuxiaCell goal in goals)
             {
                 foreach (WuxiaCell cell in moveRange)
                 {
-                    int distance = HexCoord.Distance(cell.Coord, enemy.Cell.Coord);
+                    int distance = HexCoord.Distance(cell.Coord, goal.Coord);
                     if (distance < nearest)
                     {
                         target = cell;
@@ -88,7 +89,7 @@ namespace Fenratro.Battle
             return new AICheckInfo
             {
                 moveEnd = target,
-                path = fsm.BattleManager.GetWalkPath(current.Cell, target, moveRange, current.faction),
+                path = manager.GetWalkPath(unit.Cell, target, moveRange, unit.faction),
             };
         }
     }

@@ -16,9 +16,7 @@ namespace Fenratro.Battle
         public Dictionary<string, WuxiaCell> HexInfoList { get; set; } = new Dictionary<string, WuxiaCell>();
 
         public WuxiaCell this[HexCoord coord] =>
-            HexInfoList.TryGetValue(GetKey(coord), out WuxiaCell cell) ? cell : null;
-
-        public static string GetKey(HexCoord coord) => $"{coord.q},{coord.r},{coord.s}";
+            HexInfoList.TryGetValue($"{coord.q},{coord.r},{coord.s}", out WuxiaCell cell) ? cell : null;
 
         /// <summary>
         /// One child cell per shown CellData, at its position or, when it has none, where its
@@ -43,7 +41,6 @@ namespace Fenratro.Battle
                 cell.Coord = coord;
                 cell.Key = data.GetKey();
                 cell.Walkable = data.Walkable;
-                cell.Element = data.Element;
                 HexInfoList[cell.Key] = cell;
             }
         }

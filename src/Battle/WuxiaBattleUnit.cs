@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Fenratro.Actor;
 using Fenratro.Data;
 using UnityEngine;
@@ -51,9 +52,7 @@ namespace Fenratro.Battle
                 WuxiaUnits.Add(unit);
                 UnitAdd?.Invoke(unit);
             }
-            var factions = new HashSet<Faction>();
-            WuxiaUnits.ForEach(unit => factions.Add(unit.faction));
-            NumberOfFaction = factions.Count;
+            NumberOfFaction = WuxiaUnits.Select(unit => unit.faction).Distinct().Count();
         }
 
         private static CharacterInfoData EnemyInfo(string id)

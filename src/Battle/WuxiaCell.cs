@@ -1,4 +1,3 @@
-using Fenratro.Data;
 using Fenratro.Hexagon;
 using UnityEngine;
 
@@ -13,7 +12,6 @@ namespace Fenratro.Battle
         public WuxiaUnit Unit { get; set; }
         public string Key { get; set; }
         public bool Walkable { get; set; } = true;
-        public Element Element { get; set; }
 
         /// <summary>
         /// The mark shown on the cell; null when it shows none.

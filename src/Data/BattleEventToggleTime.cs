@@ -1,5 +1,3 @@
-using Fenratro.FSM.Battle;
-
 namespace Fenratro.Data
 {
     public enum BattleEventToggleTime

@@ -8,8 +8,8 @@ using UnityEngine.EventSystems;
 namespace Fenratro.UI
 {
     /// <summary>
-    /// The battle screen: loading cover, turn counter, unit bars, the acting unit's menu and info,
-    /// and the result. Its menu's callbacks and ClickCell (a click on a cell of the grid) are what
+    /// The battle screen: loading cover, turn counter, unit bars, the acting unit's menu and the
+    /// result. Its menu's callbacks and ClickCell (a click on a cell of the grid) are what
     /// a click calls.
     /// </summary>
     public partial class UIBattle : UIWindow
@@ -19,8 +19,8 @@ namespace Fenratro.UI
         /// </summary>
         public const float ResultTime = 2f;
 
-        public UIBattleRound battle_round = new UIBattleRound();
-        public UIBillboard billborard = new UIBillboard();
+        public UIBattleRound battle_round;
+        public UIBillboard billborard;
         private BattleStateMachine fsm;
 
         public bool IsLoading { get; private set; }
@@ -29,11 +29,6 @@ namespace Fenratro.UI
         /// The unit whose menu is open; null when it is closed.
         /// </summary>
         public WuxiaUnit MenuUnit { get; private set; }
-
-        /// <summary>
-        /// The unit whose info is shown; null when none is.
-        /// </summary>
-        public WuxiaUnit InfoUnit { get; private set; }
 
         public WinLoseType Result { get; private set; }
 
@@ -52,7 +47,7 @@ namespace Fenratro.UI
             };
             battle_round = new UIBattleRound();
             billborard = new UIBillboard();
-            MenuUnit = InfoUnit = null;
+            MenuUnit = null;
             Result = WinLoseType.None;
         }
 
@@ -95,14 +90,11 @@ namespace Fenratro.UI
             MenuUnit = null;
         }
 
-        public void OpenUnitInfo(WuxiaUnit unit)
-        {
-            InfoUnit = unit;
-        }
-
+        /// <summary>
+        /// Nothing to close: the screen keeps no unit info.
+        /// </summary>
         public void CloseUnitInfo()
         {
-            InfoUnit = null;
         }
 
         /// <summary>

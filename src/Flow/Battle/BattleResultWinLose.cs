@@ -5,20 +5,13 @@ namespace Fenratro.Flow.Battle
 {
     /// <summary>
     /// Base of the schedule nodes that change the win and lose nodes of a battle: the node with
-    /// id WinLoseID, on the battle that the graph's variable "WuxiaBattleManager" holds unless one
-    /// is given.
+    /// id WinLoseID, on the battle that the graph's variable "WuxiaBattleManager" holds.
     /// </summary>
     public abstract class BattleResultWinLose : FlowNode<Status>
     {
-        private WuxiaBattleManager manager;
-
         public string WinLoseID;
 
         [JsonIgnore]
-        public WuxiaBattleManager WuxiaBattleManager
-        {
-            get => manager != null ? manager : Graph?.GetVariable<WuxiaBattleManager>(nameof(WuxiaBattleManager));
-            set => manager = value;
-        }
+        public WuxiaBattleManager WuxiaBattleManager => Graph?.GetVariable<WuxiaBattleManager>(nameof(WuxiaBattleManager));
     }
 }
