@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.IO;
 using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
@@ -71,25 +70,6 @@ namespace Fenratro.Tests
         {
             Screen.ClickCell(unit.Cell.Key);
             Screen.OnRest();
-        }
-
-        /// <summary>
-        /// What the action writes to the console.
-        /// </summary>
-        public static string Output(Action action)
-        {
-            TextWriter console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
         }
     }
 }

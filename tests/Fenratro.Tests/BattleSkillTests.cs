@@ -13,7 +13,7 @@ namespace Fenratro.Tests
     /// B4 on the battle bt0003: the player at (0,0), its teammate at (-1,1), enemies at (1,0) and
     /// (2,-1), each facing its nearest foe.
     /// </summary>
-    public class BattleSkillTests
+    public class BattleSkillTests : WorldTestHelper
     {
         private static List<WuxiaUnit> Enemies => Fsm[Faction.Enemy];
         private static WuxiaUnit Teammate => Fsm[Faction.Teamofplayer][0];
@@ -52,8 +52,8 @@ namespace Fenratro.Tests
             Start("bt0003");
             Aim(Player, "ma010101");
 
-            string output = Output(() => Click(0, 1));
-            Assert.Contains("[UI] message: 範圍內無可選目標", output);
+            Click(0, 1);
+            Assert.Contains("[UI] message: 範圍內無可選目標", output.ToString());
             Assert.Equal("UnitAbilityRange", State);
             Assert.False(Player.IsEndUnit);
             Assert.Equal(Player.info.MP, Player.MP);
@@ -100,8 +100,8 @@ namespace Fenratro.Tests
             Aim(Player, "ma040101");
             Hover(0);
             Assert.Null(Screen.HealInfo);
-            string output = Output(() => Click(1, 0));
-            Assert.Contains("[UI] message: 範圍內無可選目標", output);
+            Click(1, 0);
+            Assert.Contains("[UI] message: 範圍內無可選目標", output.ToString());
 
             Hover(3);
             Hover(4);
