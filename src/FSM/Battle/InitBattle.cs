@@ -5,25 +5,16 @@ namespace Fenratro.FSM.Battle
 {
     /// <summary>
     /// Builds the battle of the InitBattleEventArgs' id: grid, units, win/lose nodes, its
-    /// scripted events and the mouse, then goes on to BeginBattle. A battle that cannot be built
-    /// ends at once with BATTLE_END.
+    /// scripted events and the mouse, then goes on to BeginBattle. InBattle has checked that
+    /// the id has its area and grid.
     /// </summary>
     public class InitBattle : BattleState
     {
         protected override void OnEnable()
         {
             base.OnEnable();
-            var arg = fsm.eventArgs as InitBattleEventArgs;
-            BattleArea area = Game.Data.Get<BattleArea>(arg?.BattleID);
-            BattleGrid grid = Game.Data.Get<BattleGrid>(area?.BattleMap);
-            if (grid == null)
-            {
-                Logger.LogError($"戰鬥 {arg?.BattleID} 沒有戰鬥區域或格子");
-                Game.FSM.SendEvent("BATTLE_END");
-                return;
-            }
-
-            Manager.Initialize(area, grid);
+            BattleArea area = Game.Data.Get<BattleArea>(((InitBattleEventArgs)fsm.eventArgs).BattleID);
+            Manager.Initialize(area, Game.Data.Get<BattleGrid>(area.BattleMap));
             foreach (WuxiaUnit unit in fsm.WuxiaUnits)
                 unit.UnitDestroyed += fsm.OnUnitDestroyed;
             fsm.TurnChange += turn => fsm.WinLose.Turn = turn;
