@@ -12,7 +12,7 @@ namespace Fenratro.Battle
     /// </summary>
     public class BattleComputer
     {
-        public const float CriticalFactor = 1.5f;
+        private const float CriticalFactor = 1.5f;
 
         /// <summary>
         /// Hit bonus and damage factor by DamageDirection (None, Front, Side, Back).

@@ -17,7 +17,7 @@ namespace Fenratro.Battle
         /// <summary>
         /// Seconds each hit of a skill takes to play.
         /// </summary>
-        public const float HitTime = 0.5f;
+        private const float HitTime = 0.5f;
 
         private readonly Queue<Func<Task>> skillEvents = new Queue<Func<Task>>();
 

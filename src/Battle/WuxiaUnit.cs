@@ -19,7 +19,7 @@ namespace Fenratro.Battle
         /// <summary>
         /// Seconds a unit takes to walk one cell.
         /// </summary>
-        public const float StepTime = 0.2f;
+        private const float StepTime = 0.2f;
 
         private static readonly int PropertyCount = Enum.GetValues(typeof(BattleProperty)).Length;
 

@@ -17,7 +17,7 @@ namespace Fenratro.UI
         /// <summary>
         /// Seconds the result is shown before the battle goes on.
         /// </summary>
-        public const float ResultTime = 2f;
+        private const float ResultTime = 2f;
 
         public UIBattleRound battle_round;
         public UIBillboard billborard;

@@ -17,7 +17,7 @@ namespace Fenratro.FSM.Battle
         /// <summary>
         /// Seconds an AI unit takes before it acts.
         /// </summary>
-        public const float ThinkTime = 0.5f;
+        private const float ThinkTime = 0.5f;
 
         protected override async void OnEnable()
         {
