@@ -5,8 +5,7 @@ namespace Fenratro.Hexagon
     /// <summary>
     /// Axial hex coordinate (q, r); the third cube coordinate is -q-r.
     /// </summary>
-    [Serializable]
-    public struct HexCoord : IEquatable<HexCoord>
+    public struct HexCoord
     {
         private static readonly HexCoord[] directions =
         {
@@ -59,12 +58,5 @@ namespace Fenratro.Hexagon
             }
             return best;
         }
-
-        public bool Equals(HexCoord other) => q == other.q && r == other.r;
-        public override bool Equals(object obj) => obj is HexCoord other && Equals(other);
-        public override int GetHashCode() => q * 397 ^ r;
-        public static bool operator ==(HexCoord a, HexCoord b) => a.Equals(b);
-        public static bool operator !=(HexCoord a, HexCoord b) => !a.Equals(b);
-        public override string ToString() => $"({q}, {r})";
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Fenratro.Utility
@@ -8,7 +7,7 @@ namespace Fenratro.Utility
     /// Fixed-size array with one slot per value of TEnum, reached by the enum value or by the
     /// slot's position (the enum's declaration order).
     /// </summary>
-    public class EnumArray<TEnum, TValue> : IEnumerable<TValue> where TEnum : struct, Enum
+    public class EnumArray<TEnum, TValue> where TEnum : struct, Enum
     {
         private static readonly TEnum[] keys = (TEnum[])Enum.GetValues(typeof(TEnum));
 
@@ -49,12 +48,5 @@ namespace Fenratro.Utility
                 throw new ArgumentOutOfRangeException(nameof(key), key, typeof(TEnum).Name);
             return index;
         }
-
-        public IEnumerator<TValue> GetEnumerator()
-        {
-            return ((IEnumerable<TValue>)values).GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

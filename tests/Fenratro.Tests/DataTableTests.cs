@@ -47,7 +47,7 @@ namespace Fenratro.Tests
 
             CharacterInfo info = data.Get<CharacterInfo>("in0102");
             Assert.Equal((2, Element.Wood, false, 1.5f), (info.Level, info.Element, info.CanChangeElement, info.GrowthFactor));
-            Assert.Equal(new[] { "", "it020001", "" }, info.Equip);
+            Assert.Equal(("", "it020001", ""), (info.Equip[0], info.Equip[1], info.Equip[2]));
             Assert.Equal(120, info.Property[CharacterProperty.Max_HP]);
             Assert.Equal((2, 2), (info.GrowProperty[CharacterUpgradableProperty.Str].Min, info.GrowProperty[CharacterUpgradableProperty.Str].Max));
             Assert.Equal(("ma010102", 2, SkillColumn.None), (info.Skills[0].Id, info.Skills[0].Level, info.Skills[0].Column));
