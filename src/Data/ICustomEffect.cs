@@ -2,8 +2,6 @@ namespace Fenratro.Data
 {
     public interface ICustomEffect<TEnum>
     {
-        ICustomEffect<TEnum> Create(TEnum type);
         ICustomEffect<TEnum> Create(TEnum type, string[] from);
-        string ToText();
     }
 }

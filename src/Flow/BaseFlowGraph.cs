@@ -30,11 +30,6 @@ namespace Fenratro.Flow
             return new T { List = nodes.Select(node => new FlowNodeEntry { Node = node }).ToList() };
         }
 
-        public string ToJson()
-        {
-            return JsonConvert.SerializeObject(List.Select(entry => entry.Node).ToList(), settings);
-        }
-
         public object GetValue()
         {
             object value = null;

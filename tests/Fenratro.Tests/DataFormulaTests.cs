@@ -17,7 +17,7 @@ namespace Fenratro.Tests
             Assert.Equal(10f, damage.Evaluate(("Attack", 10), ("Defense", 5)));
             Assert.Equal(1, damage.EvaluateToInt(new Dictionary<string, int> { ["Attack"] = 2, ["Defense"] = 9 }));
             Assert.Equal(12, damage.RoundUP(new Dictionary<string, int> { ["Attack"] = 11, ["Defense"] = 5 }));
-            Assert.Equal("math.max(1, Attack * 1.5 - Defense)", new Data.Converter.FormulaConverter().FieldToString(damage.Formula));
+            Assert.Equal("math.max(1, Attack * 1.5 - Defense)", damage.Formula.Expression);
         }
 
         [Fact]

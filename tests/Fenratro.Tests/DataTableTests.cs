@@ -56,7 +56,7 @@ namespace Fenratro.Tests
 
             Props props = data.Get<Props>("it040003");
             Assert.Equal(PropsCategory.Elixir, props.PropsCategory);
-            Assert.Equal("(BattleBuffer, bf0001, 1)(BattleClearBuffer, Negative, 1)", new CustomEffectListConverter<PropsEffectType, PropsEffect>().FieldToString(props.PropsEffect));
+            Assert.Equal("(BattleBuffer, bf0001, 1)(BattleClearBuffer, Negative, 1)", string.Concat(props.PropsEffect.Select(e => e.ToText())));
             Assert.Equal(PropsCategory.Fist, new Props().PropsCategory);
             Assert.Equal(new List<string> { "in0102" }, data.Get<Props>("it050001").CanUseID);
             Assert.IsType<PropsBattleProperty>(data.Get<Props>("it030001").PropsEffect.Single());
@@ -76,11 +76,7 @@ namespace Fenratro.Tests
             var color = (ColorChannel)new JsonConverter<ColorChannel>().StringToField("{\"Channel_1\":\"1,0,0\",\"Channel_2\":\"0,0,1,0.5\",\"Opacity\":0.5}");
             Assert.Equal((1f, 0f, 1f), (color.Channel_1.r, color.Channel_1.g, color.Channel_1.a));
             Assert.Equal((0.5f, 1f, 0.5f), (color.Channel_2.a, color.Channel_3.g, color.Opacity));
-            Assert.Contains("\"Channel_2\":\"0,0,1,0.5\"", new JsonConverter<ColorChannel>().FieldToString(color));
-
-            string camera = Newtonsoft.Json.JsonConvert.SerializeObject(new GameCameraData { AnchorPoint = new Vector3(1, 2.5f, 3) });
-            Assert.Contains("\"AnchorPoint\":\"1,2.5,3\"", camera);
-            Assert.Equal(new Vector3(1, 2.5f, 3), Newtonsoft.Json.JsonConvert.DeserializeObject<GameCameraData>(camera).AnchorPoint);
+            Assert.Equal(new Vector3(1, 2.5f, 3), Newtonsoft.Json.JsonConvert.DeserializeObject<GameCameraData>("{\"AnchorPoint\":\"1,2.5,3\"}").AnchorPoint);
         }
 
         [Fact]
@@ -127,7 +123,7 @@ namespace Fenratro.Tests
             Assert.Equal("運行：攻擊提升, 隨等級成長", run.GetDescription());
             Assert.Equal("<color=#F5CE78>運行：</color>\n<color=#00ff00>攻擊提升, 隨等級成長</color>", run.GetDescription(1));
             Assert.Equal("<color=#8A8A8A>五成：\n防禦提升</color>", mantra.MantraRunEffectDescription[1].GetDescription(4));
-            Assert.Equal("(1, 運行：攻擊提升, 隨等級成長)(5, 五成：防禦提升)", new MantraEffectDescriptionListConverter().FieldToString(mantra.MantraRunEffectDescription));
+            Assert.Equal("(1, 運行：攻擊提升, 隨等級成長)(5, 五成：防禦提升)", string.Concat(mantra.MantraRunEffectDescription.Select(e => e.ToText())));
 
             MantraPropertyEffect attack = mantra.MantraPropertyEffects[0];
             Assert.Equal((BattleProperty.Attack, Method.Add), (attack.Property, attack.Method));
@@ -148,7 +144,7 @@ namespace Fenratro.Tests
 
             List<NurturanceReward> rewards = data.Get<Nurturance>("nu0001").Rewards;
             Assert.Equal(CharacterUpgradableProperty.Str, ((NurturanceRewardUpgradableProperty)rewards[0]).Prop);
-            Assert.Equal("(0,0,30)(2,0,-10)", new NurturanceRewardConverter().FieldToString(rewards));
+            Assert.Equal("(0,0,30)(2,0,-10)", string.Concat(rewards.Select(r => r.ToText())));
             Assert.Null(NurturanceReward.Get((NurturanceRewardType)9, 0, 1));
 
             Quest quest = data.Get<Quest>("q0001");
@@ -186,8 +182,7 @@ namespace Fenratro.Tests
             Assert.True((bool)graph.GetValue());
             Assert.Equal(4, Game.GameData.Inventory.PropsCount("it040001"));
 
-            BaseFlowGraph copy = BaseFlowGraph.FromJson<BaseFlowGraph>(graph.ToJson());
-            Assert.Equal(Status.Success, ((RewardProps)copy.List[0].Node).GetValue());
+            Assert.Equal(Status.Success, ((RewardProps)graph.List[0].Node).GetValue());
             Assert.Equal(6, Game.GameData.Inventory.PropsCount("it040001"));
             Assert.Null(new BaseFlowGraph().GetValue());
             Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => BaseFlowGraph.FromJson<BaseFlowGraph>("[{\"$type\":\"Fenratro.Flow.Nothing, Fenratro\"}]"));

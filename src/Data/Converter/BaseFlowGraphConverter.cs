@@ -12,10 +12,5 @@ namespace Fenratro.Data.Converter
         {
             return BaseFlowGraph.FromJson<BaseFlowGraph>(from);
         }
-
-        public override string FieldToString(object from)
-        {
-            return ((BaseFlowGraph)from).ToJson();
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 
@@ -20,11 +19,6 @@ namespace Fenratro.Data.Converter
                 .Select(g => factory.Create(CellText.Enum<TEnum>(g[0]), g) as TEffect)
                 .Where(e => e != null)
                 .ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Concat(((List<TEffect>)from).Select(e => e.ToText()));
         }
     }
 }

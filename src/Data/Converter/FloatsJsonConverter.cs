@@ -1,28 +1,21 @@
 using System;
-using System.Globalization;
-using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Fenratro.Data.Converter
 {
     /// <summary>
-    /// A vector or colour in JSON, written as an object of its named parts ({"x":1,"y":2}) or, in
-    /// the short form, as the text "1,2". Either form is read back; parts missing from the text
-    /// take the type's defaults.
+    /// Reads a vector or colour from JSON, as an object of its named parts ({"x":1,"y":2}) or as the
+    /// short text "1,2"; parts missing from the text take the type's defaults. The game writes none.
     /// </summary>
     public abstract class FloatsJsonConverter<T> : JsonConverter
     {
         private readonly string[] names;
-        private readonly bool shortForm;
 
-        protected FloatsJsonConverter(bool shortForm, params string[] names)
+        protected FloatsJsonConverter(params string[] names)
         {
-            this.shortForm = shortForm;
             this.names = names;
         }
-
-        protected abstract float[] ToFloats(T value);
 
         protected abstract T FromFloats(float[] parts);
 
@@ -51,21 +44,11 @@ namespace Fenratro.Data.Converter
             return FromFloats(parts);
         }
 
+        public override bool CanWrite => false;
+
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            float[] parts = ToFloats((T)value);
-            if (shortForm)
-            {
-                writer.WriteValue(string.Join(",", parts.Select(f => f.ToString(CultureInfo.InvariantCulture))));
-                return;
-            }
-            writer.WriteStartObject();
-            for (int i = 0; i < names.Length; i++)
-            {
-                writer.WritePropertyName(names[i]);
-                writer.WriteValue(parts[i]);
-            }
-            writer.WriteEndObject();
+            throw new NotSupportedException();
         }
     }
 }

@@ -11,10 +11,5 @@ namespace Fenratro.Data.Converter
         {
             return new Formula(from.Trim());
         }
-
-        public override string FieldToString(object from)
-        {
-            return ((Formula)from).Expression;
-        }
     }
 }

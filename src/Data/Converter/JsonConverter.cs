@@ -12,10 +12,5 @@ namespace Fenratro.Data.Converter
         {
             return JsonConvert.DeserializeObject<T>(from);
         }
-
-        public override string FieldToString(object from)
-        {
-            return JsonConvert.SerializeObject(from);
-        }
     }
 }

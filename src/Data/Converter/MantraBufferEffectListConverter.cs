@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 
@@ -14,11 +13,6 @@ namespace Fenratro.Data.Converter
             return CellText.Groups(from)
                 .Select(g => new MantraBufferEffect { MartraLevel = CellText.Int(g[0]), BufferId = g[1] })
                 .ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Concat(((List<MantraBufferEffect>)from).Select(e => e.ToText()));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 
@@ -14,11 +13,6 @@ namespace Fenratro.Data.Converter
             return CellText.Groups(from, 2)
                 .Select(g => new MantraEffectDescription { MartraLevel = CellText.Int(g[0]), EffectDescription = g[1] })
                 .ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Concat(((List<MantraEffectDescription>)from).Select(e => e.ToText()));
         }
     }
 }

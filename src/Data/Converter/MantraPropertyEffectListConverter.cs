@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Flow;
@@ -22,11 +21,6 @@ namespace Fenratro.Data.Converter
                     MaxValue = CellText.Int(g[3]),
                 })
                 .ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Concat(((List<MantraPropertyEffect>)from).Select(e => e.ToText()));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 
@@ -15,11 +14,6 @@ namespace Fenratro.Data.Converter
                 .Select(g => NurturanceReward.Get(CellText.Enum<NurturanceRewardType>(g[0]), CellText.Int(g[1]), CellText.Int(g[2])))
                 .Where(r => r != null)
                 .ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Concat(((List<NurturanceReward>)from).Select(r => r.ToText()));
         }
     }
 }

@@ -7,11 +7,9 @@ namespace Fenratro.Data.Converter
     /// </summary>
     public class ShortColorConverter : FloatsJsonConverter<Color>
     {
-        public ShortColorConverter() : base(true, "r", "g", "b", "a")
+        public ShortColorConverter() : base("r", "g", "b", "a")
         {
         }
-
-        protected override float[] ToFloats(Color c) => new[] { c.r, c.g, c.b, c.a };
 
         protected override float[] Defaults => new float[] { 0, 0, 0, 1 };
 

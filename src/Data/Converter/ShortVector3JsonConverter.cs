@@ -1,15 +1,6 @@
-using UnityEngine;
-
 namespace Fenratro.Data.Converter
 {
-    public class ShortVector3JsonConverter : FloatsJsonConverter<Vector3>
+    public class ShortVector3JsonConverter : Vector3JsonConverter
     {
-        public ShortVector3JsonConverter() : base(true, "x", "y", "z")
-        {
-        }
-
-        protected override float[] ToFloats(Vector3 v) => new[] { v.x, v.y, v.z };
-
-        protected override Vector3 FromFloats(float[] p) => new Vector3(p[0], p[1], p[2]);
     }
 }

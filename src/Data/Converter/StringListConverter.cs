@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 
@@ -9,11 +8,6 @@ namespace Fenratro.Data.Converter
         public override object StringToField(string from)
         {
             return CellText.Parts(from).Where(s => s.Length > 0).ToList();
-        }
-
-        public override string FieldToString(object from)
-        {
-            return string.Join(", ", (List<string>)from);
         }
     }
 }

@@ -4,11 +4,9 @@ namespace Fenratro.Data.Converter
 {
     public class Vector3JsonConverter : FloatsJsonConverter<Vector3>
     {
-        public Vector3JsonConverter() : base(false, "x", "y", "z")
+        public Vector3JsonConverter() : base("x", "y", "z")
         {
         }
-
-        protected override float[] ToFloats(Vector3 v) => new[] { v.x, v.y, v.z };
 
         protected override Vector3 FromFloats(float[] p) => new Vector3(p[0], p[1], p[2]);
     }
