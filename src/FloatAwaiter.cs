@@ -6,21 +6,19 @@ using UnityEngine;
 namespace Fenratro
 {
     /// <summary>
-    /// Awaiter of AsyncTools.GetAwaiter: the continuation runs from a coroutine once the seconds
-    /// have passed in game time.
+    /// Awaiter of AsyncTools.GetAwaiter: the continuation runs from a coroutine of the game's
+    /// updater once the seconds have passed in game time.
     /// </summary>
     public class FloatAwaiter : INotifyCompletion
     {
-        private static Runner runner;
         private readonly float seconds;
-        private bool completed;
 
         public FloatAwaiter(float seconds)
         {
             this.seconds = seconds;
         }
 
-        public bool IsCompleted => completed || seconds <= 0;
+        public bool IsCompleted => seconds <= 0;
 
         public void GetResult()
         {
@@ -28,9 +26,7 @@ namespace Fenratro
 
         public void OnCompleted(Action continuation)
         {
-            if (runner == null)
-                runner = new GameObject("AsyncTools").AddComponent<Runner>();
-            runner.StartCoroutine(Wait(continuation));
+            Game.Updater.StartCoroutine(Wait(continuation));
         }
 
         public FloatAwaiter GetAwaiter()
@@ -41,12 +37,7 @@ namespace Fenratro
         private IEnumerator Wait(Action continuation)
         {
             yield return new WaitForSeconds(seconds);
-            completed = true;
             continuation();
-        }
-
-        private class Runner : MonoBehaviour
-        {
         }
     }
 }

@@ -4,6 +4,5 @@ namespace Fenratro.Data
     {
         S,
         M,
-        L,
     }
 }

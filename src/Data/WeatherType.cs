@@ -3,7 +3,6 @@ namespace Fenratro.Data
     public enum WeatherType
     {
         Sunny,
-        Cloudy,
         Rainy,
     }
 }
