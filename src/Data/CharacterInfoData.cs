@@ -31,10 +31,7 @@ namespace Fenratro.Data
         public CharacterInfoData(CharacterInfo item, string id)
         {
             Id = id;
-            Level = item.Level;
             Element = item.Element;
-            CanChangeElement = item.CanChangeElement;
-            Special = item.Special;
             GrowthFactor = item.GrowthFactor;
             Equip = new CharacterEquipData(item.Equip);
             Property = new CharacterPropertyData(item.Property);
@@ -43,17 +40,14 @@ namespace Fenratro.Data
             foreach (CharacterSkill skill in item.Skills ?? new List<CharacterSkill>())
                 Skill[skill.Id] = new SkillData { Id = skill.Id, Level = skill.Level, Column = skill.Column };
             foreach (CharacterMantra mantra in item.Mantras ?? new List<CharacterMantra>())
-                Mantra[mantra.Id] = new MantraData { Id = mantra.Id, Level = mantra.Level, IsWork = mantra.IsWork };
+                Mantra[mantra.Id] = new MantraData { Id = mantra.Id, Level = mantra.Level };
             Trait = new CharacterTraitData(item.Talents);
             AttachEquipEffect();
             AttachTraitEffect();
         }
 
         public string Id { get; set; }
-        public int Level { get; set; } = 1;
         public Element Element { get; set; }
-        public bool CanChangeElement { get; set; }
-        public string Special { get; set; }
 
         /// <summary>
         /// The last round whose growth this character has had.

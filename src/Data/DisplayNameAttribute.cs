@@ -6,9 +6,6 @@ namespace Fenratro.Data
     {
         public DisplayNameAttribute(string displayName)
         {
-            DisplayName = displayName;
         }
-
-        public string DisplayName { get; }
     }
 }

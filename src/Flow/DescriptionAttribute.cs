@@ -6,9 +6,6 @@ namespace Fenratro.Flow
     {
         public DescriptionAttribute(string description)
         {
-            Description = description;
         }
-
-        public string Description { get; }
     }
 }

@@ -6,9 +6,6 @@ namespace Fenratro.Flow
     {
         public InputFieldAttribute(string label)
         {
-            Label = label;
         }
-
-        public string Label { get; }
     }
 }
