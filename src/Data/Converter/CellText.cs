@@ -29,11 +29,6 @@ namespace Fenratro.Data.Converter
             return group.Matches(cell).Select(m => Parts(m.Groups[1].Value, count)).ToList();
         }
 
-        public static string Group(params object[] parts)
-        {
-            return "(" + string.Join(", ", parts) + ")";
-        }
-
         public static int Int(string text) => int.Parse(text, CultureInfo.InvariantCulture);
 
         public static float Float(string text) => float.Parse(text, CultureInfo.InvariantCulture);

@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Fenratro.Data.Converter
 {
     /// <summary>
-    /// MessagePack formatters for the engine's value types (what the engine's own MessagePack build
-    /// adds to the standard resolvers): each is written as an array of its float parts.
+    /// MessagePack formatters for the engine's vectors that saves hold (what the engine's own
+    /// MessagePack build adds to the standard resolvers): each is written as an array of its float
+    /// parts.
     /// </summary>
     public class UnityResolver : IFormatterResolver
     {
@@ -26,10 +27,6 @@ namespace Fenratro.Data.Converter
                 return new FloatsFormatter<Vector2>(v => new[] { v.x, v.y }, p => new Vector2(p[0], p[1]));
             if (type == typeof(Vector3))
                 return new FloatsFormatter<Vector3>(v => new[] { v.x, v.y, v.z }, p => new Vector3(p[0], p[1], p[2]));
-            if (type == typeof(Quaternion))
-                return new FloatsFormatter<Quaternion>(q => new[] { q.x, q.y, q.z, q.w }, p => new Quaternion(p[0], p[1], p[2], p[3]));
-            if (type == typeof(Color))
-                return new FloatsFormatter<Color>(c => new[] { c.r, c.g, c.b, c.a }, p => new Color(p[0], p[1], p[2], p[3]));
             return null;
         }
 
