@@ -11,7 +11,6 @@ using Fenratro.FSM.StateMachines;
 using Fenratro.Features;
 using Fenratro.Resource;
 using Fenratro.UI;
-using Fenratro.Utility;
 using Ninject;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -49,7 +48,6 @@ namespace Fenratro
 
         private void Awake()
         {
-            gameObject.AddComponentIfNotExist<DontDestroyOnLoad>();
             MainCamera = null;
             GameListener = null;
             BattleStateMachine = null;

@@ -82,10 +82,6 @@ namespace Fenratro.Resource
         {
             if (typeof(T) == typeof(GameObject))
                 return GameObject.CreatePrefab(name);
-            if (typeof(T) == typeof(AudioClip))
-                return AudioClip.Create(name, 0, 1, 44100, false);
-            if (typeof(T) == typeof(Texture2D))
-                return new Texture2D(1, 1) { name = name };
             Object asset = (Object)Activator.CreateInstance(typeof(T), true);
             asset.name = name;
             return asset;

@@ -64,8 +64,7 @@ namespace Fenratro.UI
         /// </summary>
         public void Remove<T>(T ui) where T : Component
         {
-            if (ui is not null && screens.TryGetValue(ui.GetType(), out Component kept) && ReferenceEquals(kept, ui))
-                screens.Remove(ui.GetType());
+            screens.Remove(typeof(T));
         }
 
         public void HideAll()

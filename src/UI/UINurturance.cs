@@ -12,14 +12,7 @@ namespace Fenratro.UI
     public class UINurturance : UIWindow
     {
         public List<Nurturance> Orders { get; } = new List<Nurturance>();
-        public Nurturance Selected { get; private set; }
-        public bool IsTransitionIn { get; private set; }
-
-        public override void Hide()
-        {
-            IsTransitionIn = false;
-            base.Hide();
-        }
+        private Nurturance selected;
 
         /// <summary>
         /// True rebuilds the list from the table; false keeps the order and only drops commands
@@ -43,7 +36,6 @@ namespace Fenratro.UI
 
         public void TransitionIn()
         {
-            IsTransitionIn = true;
             Show();
             Log($"UINurturance shows the commands: {string.Join(", ", Orders.Select(x => x.Id + " " + x.Name))}");
         }
@@ -53,16 +45,16 @@ namespace Fenratro.UI
         /// </summary>
         public void Choose(string nurturanceId)
         {
-            Selected = Orders.Find(x => x.Id == nurturanceId);
+            selected = Orders.Find(x => x.Id == nurturanceId);
         }
 
         public void AddNurturanceReward()
         {
-            if (Selected == null)
+            if (selected == null)
                 return;
 
             var player = Game.GameData.Character[GameConfig.Player];
-            foreach (var reward in Selected.Rewards)
+            foreach (var reward in selected.Rewards)
             {
                 switch (reward)
                 {
@@ -77,7 +69,7 @@ namespace Fenratro.UI
                         break;
                 }
             }
-            Selected = null;
+            selected = null;
         }
     }
 }
