@@ -20,7 +20,6 @@ namespace Fenratro.FSM
 
         protected virtual void OnEnable()
         {
-            fsm = parent as T ?? fsm;
         }
 
         protected virtual void OnDisable()
