@@ -11,7 +11,6 @@ namespace Fenratro.UI
     public class UITheater : UIWindow
     {
         private const string VideoPath = "Video/{0}";
-        private Coroutine playing;
 
         public void PlayVideo(string movieId, Action onFinish)
         {
@@ -20,15 +19,13 @@ namespace Fenratro.UI
                 Debug.LogError("[UI] UITheater finds no video " + movieId);
             else
                 Log($"UITheater plays {movieId} ({clip.length:0.##} s)");
-            if (playing != null)
-                StopCoroutine(playing);
-            playing = StartCoroutine(Play(clip == null ? 0 : (float)clip.length, onFinish));
+            StopAllCoroutines();
+            StartCoroutine(Play(clip == null ? 0 : (float)clip.length, onFinish));
         }
 
         private IEnumerator Play(float seconds, Action onFinish)
         {
             yield return new WaitForSeconds(seconds);
-            playing = null;
             onFinish?.Invoke();
         }
     }
