@@ -25,22 +25,16 @@ namespace Fenratro.FSM.StateMachines
             var uiNurturanceOpen = AddState<UINurturanceOpen>();
 
             AddTransition(initGame, FINISHED, title);
-            AddTransition(initGame, "LOADING", loading);
             AddTransition(title, FINISHED, movie);
             AddTransition(movie, FINISHED, mainMenu);
-            AddTransition(mainMenu, "LOADING", loading);
             AddTransition(mainMenu, "MOVIE", movie);
             AddTransition(loading, FINISHED, inGame);
-            AddTransition(loading, "CINEMATIC", inCinematic);
-            AddTransition(loading, "BATTLE", inBattle);
             AddTransition(loading, "NURTURANCE", inNurturance);
             AddTransition(loading, "MAINMENU", mainMenu);
             AddTransition(inGame, "UINURTURANCE", uiNurturanceOpen);
             AddTransition(inCinematic, "CINEMATIC_END", inGame);
-            AddTransition(inBattle, "LOADING", loading);
             AddTransition(inBattle, "BATTLE_END", inGame);
             AddTransition(endGame, FINISHED, loading);
-            AddTransition(endGame, "CINEMATIC", inCinematic);
             AddTransition(menuEndGame, FINISHED, loading);
             AddTransition(uiOpen, "UI_END", inGame);
             AddTransition(uiNurturanceOpen, "UI_END", inGame);
