@@ -7,19 +7,16 @@ namespace Fenratro.UI
     /// </summary>
     public class UIWindow : MonoBehaviour
     {
-        public virtual void Show()
+        public void Show()
         {
             gameObject.SetActive(true);
         }
 
-        public virtual void Hide()
+        public void Hide()
         {
             gameObject.SetActive(false);
         }
 
-        /// <summary>
-        /// Hides the screen without running what its own Hide adds.
-        /// </summary>
         public void Close()
         {
             gameObject.SetActive(false);
