@@ -17,25 +17,32 @@ namespace Fenratro.Flow
                 Logger.LogError($"請檢查{nameof(Reward)}.txt 是否有該ID : {Rewardid}");
                 return Status.Error;
             }
-            GameData data = Game.GameData;
             foreach (string propsId in reward.Props)
-                data.Inventory.Add(propsId);
+                Game.GameData.Inventory.Add(propsId);
             foreach (NurturanceReward item in reward.Rewards)
-            {
-                switch (item)
-                {
-                    case NurturanceRewardMoney money:
-                        data.Money += money.Value;
-                        break;
-                    case NurturanceRewardUpgradableProperty property:
-                        data.Character[GameConfig.Player].AddUpgradeablePropertyExp(property.Prop, property.Value);
-                        break;
-                    case NurturanceRewardCharacterProperty property:
-                        data.Character[GameConfig.Player].Property[property.Prop].Base += property.Value;
-                        break;
-                }
-            }
+                Give(item);
             return Status.Success;
+        }
+
+        /// <summary>
+        /// Gives the player one reward: money, experience of an upgradable property, or a
+        /// character property.
+        /// </summary>
+        public static void Give(NurturanceReward item)
+        {
+            GameData data = Game.GameData;
+            switch (item)
+            {
+                case NurturanceRewardMoney money:
+                    data.Money += money.Value;
+                    break;
+                case NurturanceRewardUpgradableProperty property:
+                    data.Character[GameConfig.Player].AddUpgradeablePropertyExp(property.Prop, property.Value);
+                    break;
+                case NurturanceRewardCharacterProperty property:
+                    data.Character[GameConfig.Player].Property[property.Prop].Base += property.Value;
+                    break;
+            }
         }
     }
 }

@@ -1,5 +1,3 @@
-using Fenratro.Features;
-using Fenratro.FSM.Player;
 using UnityEngine;
 
 namespace Fenratro.Resource
@@ -9,15 +7,9 @@ namespace Fenratro.Resource
     /// </summary>
     public static partial class BuiltInPrefabs
     {
-        static BuiltInPrefabs()
+        private static GameObject StateMachine<T>() where T : Component
         {
-            Builders["FSM/PlayerStateMachine"] = () => StateMachine<PlayerStateMachine>("PlayerStateMachine");
-            Builders["FSM/NPCStateMachine"] = () => StateMachine<NPCStateMachine>("NPCStateMachine");
-        }
-
-        private static GameObject StateMachine<T>(string name) where T : Component
-        {
-            GameObject prefab = GameObject.CreatePrefab(name);
+            GameObject prefab = GameObject.CreatePrefab(typeof(T).Name);
             prefab.AddComponent<T>();
             return prefab;
         }

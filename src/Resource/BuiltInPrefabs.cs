@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Fenratro.Components;
+using Fenratro.Features;
+using Fenratro.FSM.Player;
 using UnityEngine;
 
 namespace Fenratro.Resource
@@ -16,6 +18,8 @@ namespace Fenratro.Resource
             ["Resources/Camera/Camera Rig"] = CameraRig,
             [GameConfig.BattleFSMPath] = BuildBattleStateMachine,
             [GameConfig.BattleManager] = BuildBattleManager,
+            ["FSM/PlayerStateMachine"] = StateMachine<PlayerStateMachine>,
+            ["FSM/NPCStateMachine"] = StateMachine<NPCStateMachine>,
         };
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Components;
 using Fenratro.Data;
+using Fenratro.Flow;
 
 namespace Fenratro.UI
 {
@@ -53,22 +54,8 @@ namespace Fenratro.UI
             if (selected == null)
                 return;
 
-            var player = Game.GameData.Character[GameConfig.Player];
             foreach (var reward in selected.Rewards)
-            {
-                switch (reward)
-                {
-                    case NurturanceRewardMoney money:
-                        Game.GameData.Money += money.Value;
-                        break;
-                    case NurturanceRewardUpgradableProperty upgradable:
-                        player.AddUpgradeablePropertyExp(upgradable.Prop, upgradable.Value);
-                        break;
-                    case NurturanceRewardCharacterProperty property:
-                        player.Property[property.Prop].Add(property.Value);
-                        break;
-                }
-            }
+                RewardAction.Give(reward);
             selected = null;
         }
     }
