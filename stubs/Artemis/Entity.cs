@@ -7,11 +7,7 @@ namespace Artemis
     public sealed class Entity
     {
         readonly List<(Type key, object component)> components = new List<(Type, object)>();
-        readonly EntityWorld world;
 
-        internal Entity(EntityWorld world, long id) => (this.world, Id) = (world, id);
-
-        public long Id { get; }
         public string Tag { get; set; }
         public bool IsActive { get; internal set; } = true;
         public IEnumerable<object> Components => components.ConvertAll(c => c.component);
@@ -30,40 +26,21 @@ namespace Artemis
         // The component added under T, else the first one that is a T (a base type or interface).
         public T GetComponent<T>()
         {
-            int i = Find<T>();
-            return i < 0 ? default : (T)components[i].component;
-        }
-
-        public bool HasComponent<T>() => Find<T>() >= 0;
-
-        public void RemoveComponent<T>()
-        {
-            int i = Find<T>();
-            if (i >= 0)
-            {
-                components.RemoveAt(i);
-            }
-        }
-
-        public void Delete() => world.DeleteEntity(this);
-
-        int Find<T>()
-        {
             int i = components.FindIndex(c => c.key == typeof(T));
-            return i >= 0 ? i : components.FindIndex(c => c.component is T);
+            i = i >= 0 ? i : components.FindIndex(c => c.component is T);
+            return i < 0 ? default : (T)components[i].component;
         }
     }
 
     public sealed class EntityWorld
     {
         readonly List<Entity> entities = new List<Entity>();
-        long nextId;
 
         public IEnumerable<Entity> Entities => entities.ToArray();
 
         public Entity CreateEntity()
         {
-            var e = new Entity(this, nextId++);
+            var e = new Entity();
             entities.Add(e);
             return e;
         }
@@ -74,12 +51,6 @@ namespace Artemis
             {
                 entity.IsActive = false;
             }
-        }
-
-        public void Clear()
-        {
-            entities.ForEach(e => e.IsActive = false);
-            entities.Clear();
         }
     }
 }

@@ -12,14 +12,8 @@ namespace BehaviourMachine
 
     public class InternalStateBehaviour : MonoBehaviour
     {
-        string customName;
-
-        // The component's type name unless set.
-        public string stateName
-        {
-            get => customName ?? GetType().Name;
-            set => customName = value;
-        }
+        // The component's type name.
+        public string stateName => GetType().Name;
 
         // The machine the state was added to.
         public StateMachine parent { get; internal set; }
@@ -29,36 +23,29 @@ namespace BehaviourMachine
     // and OnEnable of the new one. Events and changes asked for during a change run after it, in order.
     public class StateMachine : MonoBehaviour
     {
-        List<InternalStateBehaviour> states = new List<InternalStateBehaviour>();
         Dictionary<(InternalStateBehaviour, string), InternalStateBehaviour> transitions = new Dictionary<(InternalStateBehaviour, string), InternalStateBehaviour>();
         Dictionary<string, InternalStateBehaviour> globalTransitions = new Dictionary<string, InternalStateBehaviour>();
         Queue<Action> pending = new Queue<Action>();
         bool changing;
+        InternalStateBehaviour startState;
 
-        public InternalStateBehaviour startState { get; private set; }
         public InternalStateBehaviour enabledState { get; private set; }
         public InternalStateBehaviour lastEnabledState { get; private set; }
 
-        // Registers the state and disables it (unless it is the enabled one).
-        public void AddState(InternalStateBehaviour state)
+        // Joins the state to this machine and disables it (unless it is the enabled one).
+        void AddState(InternalStateBehaviour state)
         {
-            if (!states.Contains(state))
-            {
-                states.Add(state);
-            }
             state.parent = this;
             state.enabled = ReferenceEquals(state, enabledState);
         }
 
-        // Adds a new state component to this GameObject (or host), created disabled so its OnEnable does not run.
-        public T AddState<T>(GameObject host = null) where T : InternalStateBehaviour
+        // Adds a new state component to this GameObject, created disabled so its OnEnable does not run.
+        public T AddState<T>() where T : InternalStateBehaviour
         {
-            var state = (T)(host ?? gameObject).AddComponent(typeof(T), false);
+            var state = (T)gameObject.AddComponent(typeof(T), false);
             AddState(state);
             return state;
         }
-
-        public InternalStateBehaviour GetState(string name) => states.Find(s => s.stateName == name);
 
         public void AddTransition(InternalStateBehaviour from, string eventName, InternalStateBehaviour to)
         {
@@ -89,7 +76,7 @@ namespace BehaviourMachine
         }
 
         // Disables the enabled state (it becomes lastEnabledState), then enables the given one.
-        public void ChangeState(InternalStateBehaviour state)
+        void ChangeState(InternalStateBehaviour state)
         {
             if (changing)
             {
@@ -145,7 +132,6 @@ namespace BehaviourMachine
         {
             base.OnCloned(remap);
             InternalStateBehaviour Map(InternalStateBehaviour s) => (InternalStateBehaviour)remap(s);
-            states = states.ConvertAll(Map);
             var copied = new Dictionary<(InternalStateBehaviour, string), InternalStateBehaviour>();
             var copiedGlobal = new Dictionary<string, InternalStateBehaviour>();
             foreach (var t in transitions)

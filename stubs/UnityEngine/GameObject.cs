@@ -58,9 +58,7 @@ namespace UnityEngine
             }
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type componentType) => AddComponent(componentType, true);
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T), true);
 
         // Awake (and OnEnable if enabled) run at once when active; Start on the next frame.
         internal Component AddComponent(Type componentType, bool enabled)

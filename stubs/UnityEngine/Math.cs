@@ -110,33 +110,10 @@ namespace UnityEngine
             return new Quaternion(ax * s, ay * s, az * s, MathF.Cos(degrees * Mathf.Deg2Rad / 2));
         }
 
-        // Degrees in 0..360, the inverse of Euler.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2 * (y * z - w * x);
-                bool gimbal = MathF.Abs(m12) > 0.99999f;
-                float ex = gimbal ? MathF.PI / 2 * -MathF.Sign(m12) : MathF.Asin(-m12);
-                float ey = gimbal ? MathF.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) : MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                float ez = gimbal ? 0 : MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
-            }
-        }
-
-        static float Wrap(float radians) => (radians * Mathf.Rad2Deg % 360 + 360) % 360;
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return n == 0 ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-        }
-
-        // Degrees between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = MathF.Min(MathF.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1);
-            return dot > 1 - 1e-6f ? 0 : MathF.Acos(dot) * 2 * Mathf.Rad2Deg;
         }
 
         // With Vector3.up as up: the rotation whose forward is the direction, with a level right vector.

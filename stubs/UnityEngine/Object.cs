@@ -52,26 +52,15 @@ namespace UnityEngine
 
         internal virtual void DestroyNow() => destroyed = true;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
+        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-
-        // Copies a GameObject (or a component's) with its children and shallow copies (MemberwiseClone: lists are
-        // shared, unlike Unity) of its components; fields pointing into the copied tree are re-pointed at the copies.
-        public static Object Instantiate(Object original, Transform parent)
+        // Copies a GameObject with its children and shallow copies (MemberwiseClone: lists are shared, unlike
+        // Unity) of its components; fields pointing into the copied tree are re-pointed at the copies.
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            if (IsNull(original))
+            if (IsNull(original) || original is not GameObject source)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source is null)
-            {
-                var copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
+                throw new ArgumentException("The Object you want to instantiate is null or not a GameObject.");
             }
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(source, map);
@@ -101,7 +90,7 @@ namespace UnityEngine
                 }
             }
             root.Propagate();
-            return map[original];
+            return (T)map[original];
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)

@@ -19,7 +19,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get => localRotation.eulerAngles;
             set => localRotation = Quaternion.Euler(value);
         }
 
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get => rotation.eulerAngles;
             set => rotation = Quaternion.Euler(value);
         }
 
@@ -67,7 +65,6 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root => parentTransform is null ? this : parentTransform.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
