@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Audio): audio clips, sources, mixer.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -23,13 +21,11 @@ namespace UnityEngine
     {
         float playTime;
         bool playing;
-        bool paused;
         float delay;
         float oneShotLeft;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
@@ -41,14 +37,13 @@ namespace UnityEngine
             set => playTime = clip == null ? 0 : Mathf.Clamp(value, 0, clip.length);
         }
 
-        public bool isPlaying => (playing && !paused) || delay > 0 || oneShotLeft > 0;
+        public bool isPlaying => playing || delay > 0 || oneShotLeft > 0;
 
         // From the start if already playing, otherwise from time. A clip of length 0 ends at once.
         public void Play()
         {
             playTime = playing || clip == null || clip.length <= 0 ? 0 : playTime;
             playing = clip != null && clip.length > 0;
-            paused = false;
             delay = 0;
         }
 
@@ -67,12 +62,9 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = paused = false;
+            playing = false;
             playTime = delay = oneShotLeft = 0;
         }
-
-        public void Pause() => paused = playing;
-        public void UnPause() => paused = false;
 
         void OnEnable()
         {
@@ -95,11 +87,11 @@ namespace UnityEngine
                 }
                 return;
             }
-            if (!playing || paused)
+            if (!playing)
             {
                 return;
             }
-            playTime += dt * Math.Abs(pitch);
+            playTime += dt;
             float length = clip == null ? 0 : clip.length;
             playTime = loop && length > 0 ? playTime % length : playTime;
             if (playTime >= length)
@@ -121,14 +113,13 @@ namespace UnityEngine.Audio
         public AudioMixer(string name, string[] snapshotNames, string[] groupPaths)
         {
             this.name = name;
-            snapshots = Array.ConvertAll(snapshotNames, s => new AudioMixerSnapshot(this, s));
+            snapshots = Array.ConvertAll(snapshotNames, s => new AudioMixerSnapshot(s));
             groups = Array.ConvertAll(groupPaths, p => new AudioMixerGroup(p));
-            CurrentSnapshot = snapshots.FirstOrDefault();
+            CurrentSnapshot = snapshots.Length > 0 ? snapshots[0] : null;
         }
 
-        // Stand-in only: the snapshot with the highest weight in the last transition, and its weights.
+        // Stand-in only: the snapshot with the highest weight in the last transition.
         public AudioMixerSnapshot CurrentSnapshot { get; private set; }
-        public Dictionary<AudioMixerSnapshot, float> SnapshotWeights { get; } = new Dictionary<AudioMixerSnapshot, float>();
 
         public AudioMixerSnapshot FindSnapshot(string name) => Array.Find(snapshots, s => s.name == name);
 
@@ -137,15 +128,14 @@ namespace UnityEngine.Audio
 
         public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
         {
-            SnapshotWeights.Clear();
-            for (int i = 0; i < snapshots.Length && i < weights.Length; i++)
+            for (int i = 0, best = -1; i < snapshots.Length && i < weights.Length; i++)
             {
-                if (snapshots[i] != null)
+                if (snapshots[i] != null && (best < 0 || weights[i] > weights[best]))
                 {
-                    SnapshotWeights[snapshots[i]] = weights[i];
+                    best = i;
+                    CurrentSnapshot = snapshots[i];
                 }
             }
-            CurrentSnapshot = SnapshotWeights.Count > 0 ? SnapshotWeights.MaxBy(w => w.Value).Key : CurrentSnapshot;
         }
     }
 
@@ -158,10 +148,6 @@ namespace UnityEngine.Audio
 
     public class AudioMixerSnapshot : Object
     {
-        readonly AudioMixer mixer;
-
-        internal AudioMixerSnapshot(AudioMixer mixer, string name) => (this.mixer, this.name) = (mixer, name);
-
-        public void TransitionTo(float timeToReach) => mixer.TransitionToSnapshots(new[] { this }, new[] { 1f }, timeToReach);
+        internal AudioMixerSnapshot(string name) => this.name = name;
     }
 }

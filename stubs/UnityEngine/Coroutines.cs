@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): coroutines and yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -24,10 +23,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         Action<AsyncOperation> onCompleted;
-
-        public bool isDone { get; private set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
+        bool isDone;
 
         // A handler added after completion runs at once, as in Unity.
         public event Action<AsyncOperation> completed
@@ -45,69 +41,40 @@ namespace UnityEngine
 
         internal void Complete()
         {
-            (isDone, progress) = (true, 1);
+            isDone = true;
             onCompleted?.Invoke(this);
             onCompleted = null;
         }
     }
 
-    // A stack of IEnumerators (a yielded IEnumerator runs as a sub-routine) and what the top one waits for.
+    // A routine and what it waits for: null or WaitForEndOfFrame (this frame), WaitForSeconds.
     public sealed class Coroutine : YieldInstruction
     {
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal readonly MonoBehaviour owner;
         internal bool done;
         internal object wait;
         internal double resumeAt;
         internal int step;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            this.owner = owner;
-            stack.Push(routine);
-        }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) => (this.owner, this.routine) = (owner, routine);
 
-        internal bool Ready => wait switch
-        {
-            WaitForSeconds => HostLoop.now >= resumeAt - 1e-5,
-            Coroutine c => c.done,
-            AsyncOperation op => op.isDone,
-            _ => true,
-        };
+        internal bool Ready => HostLoop.now >= resumeAt - 1e-5;
 
         internal void Advance()
         {
             step = HostLoop.inStep ? HostLoop.step : -1;
-            wait = null;
-            while (!done && stack.Count > 0)
+            try
             {
-                IEnumerator top = stack.Peek();
-                bool more = false;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    HostLoop.Report(e);
-                    stack.Clear();
-                }
-                if (!more)
-                {
-                    stack.TryPop(out _);
-                }
-                else if (top.Current is IEnumerator sub)
-                {
-                    stack.Push(sub);
-                }
-                else
-                {
-                    wait = top.Current;
-                    resumeAt = HostLoop.now + ((wait as WaitForSeconds)?.seconds ?? 0);
-                    return;
-                }
+                done = done || !routine.MoveNext();
             }
-            done = true;
+            catch (Exception e)
+            {
+                HostLoop.Report(e);
+                done = true;
+            }
+            wait = done ? null : routine.Current;
+            resumeAt = HostLoop.now + ((wait as WaitForSeconds)?.seconds ?? 0);
         }
     }
 }

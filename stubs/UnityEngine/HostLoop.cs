@@ -31,17 +31,10 @@ namespace UnityEngine
         internal static int step;
         internal static bool inStep;
 
-        // Async continuations of the game's code are posted here and run inside Step, on the thread calling Step.
-        public static SynchronizationContext Context => context;
+        internal static bool Installed { get; private set; }
 
-        public static bool Installed { get; private set; }
-
-        // Set by Application.Quit (the process is not ended).
-        public static bool QuitRequested { get; internal set; }
-
-        // Exceptions thrown by messages, coroutines, tickers and continuations; each is also logged, as by the engine.
-        public static readonly List<Exception> Errors = new List<Exception>();
-
+        // Async continuations of the game's code are posted to the context and run inside Step, on the thread
+        // calling Step.
         public static void Install()
         {
             SynchronizationContext.SetSynchronizationContext(context);
@@ -96,7 +89,6 @@ namespace UnityEngine
             {
                 inStep = false;
                 now += seconds;
-                Time.frameCount++;
             }
         }
 
@@ -122,19 +114,14 @@ namespace UnityEngine
             tickers.Clear();
             destroyQueue.Clear();
             context.queue.Clear();
-            Errors.Clear();
-            now = step = Time.frameCount = 0;
+            now = step = 0;
             Time.deltaTime = 0;
-            QuitRequested = false;
             SceneManagement.SceneManager.Reset();
             Install();
         }
 
-        internal static void Report(Exception e)
-        {
-            Errors.Add(e);
-            Debug.LogException(e);
-        }
+        // Exceptions thrown by messages, coroutines, tickers and continuations are logged, as by the engine.
+        internal static void Report(Exception e) => Debug.LogException(e);
 
         // Runs tick after Update on each frame from the next one on, until it returns true.
         internal static void AddTicker(Func<bool> tick) => tickers.Add((tick, inStep ? step : -1));
@@ -198,24 +185,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
 
         // Seconds of HostLoop time at the start of the frame.
-        public static float time => (float)HostLoop.now;
         public static float realtimeSinceStartup => (float)HostLoop.now;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Application
     {
-        public static event Action quitting;
-
         public static bool isPlaying => HostLoop.Installed;
-
-        public static void Quit()
-        {
-            HostLoop.QuitRequested = true;
-            quitting?.Invoke();
-        }
     }
 }

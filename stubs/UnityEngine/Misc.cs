@@ -51,11 +51,7 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height)
         {
-            (this.width, this.height) = (width, height);
         }
-
-        public int width { get; }
-        public int height { get; }
     }
 
     public static class Resources
@@ -95,20 +91,11 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin;
-        public Vector3 direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction.normalized;
-        }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Transform transform { get; set; }
+        public Transform transform { get; }
     }
 
     // There is no physics: nothing is hit.
@@ -126,10 +113,10 @@ namespace UnityEngine
         public static Vector3 mousePosition => Vector3.zero;
     }
 
+    // There is no screen and no physics: a ray that nothing reads.
     public sealed class Camera : Behaviour
     {
-        // There is no screen: a ray from the camera's position along its forward.
-        public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
+        public Ray ScreenPointToRay(Vector3 pos) => new Ray();
     }
 
     public sealed class Light : Behaviour
@@ -139,32 +126,21 @@ namespace UnityEngine
 
     public enum ParticleSystemStopBehavior
     {
-        StopEmittingAndClear,
-        StopEmitting,
+        StopEmitting = 1,
     }
 
+    // Nothing is drawn: stopping does nothing.
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play(bool withChildren = true) => isPlaying = true;
-
-        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) => isPlaying = false;
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
+        {
+        }
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
         FreezeRotation = 112,
-        FreezeAll = 126,
     }
 
     public sealed class Rigidbody : Component
@@ -181,7 +157,6 @@ namespace UnityEngine
 
     public sealed class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
     }
 
@@ -201,7 +176,6 @@ namespace UnityEngine.EventSystems
         {
             Left,
             Right,
-            Middle,
         }
     }
 }

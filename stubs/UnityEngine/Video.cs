@@ -4,6 +4,6 @@ namespace UnityEngine.Video
     public sealed class VideoClip : Object
     {
         // Seconds.
-        public double length { get; set; }
+        public double length { get; }
     }
 }
