@@ -66,14 +66,6 @@ namespace UnityEngine
             playTime = delay = oneShotLeft = 0;
         }
 
-        void OnEnable()
-        {
-            if (playOnAwake && clip != null && !playing)
-            {
-                Play();
-            }
-        }
-
         void Update()
         {
             float dt = Time.deltaTime;

@@ -92,7 +92,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Run(float seconds, float step = 1 / 30f)
+        public static void Run(float seconds, float step)
         {
             for (double elapsed = 0; elapsed < seconds - 1e-6; elapsed += step)
             {
