@@ -17,8 +17,6 @@ namespace UnityEngine
 
             public override void Post(SendOrPostCallback d, object state) => queue.Enqueue((d, state));
 
-            public override void Send(SendOrPostCallback d, object state) => d(state);
-
             public override SynchronizationContext CreateCopy() => this;
         }
 
