@@ -47,7 +47,7 @@ namespace UnityEngine
         }
     }
 
-    // A routine and what it waits for: null or WaitForEndOfFrame (this frame), WaitForSeconds.
+    // A routine and what it waits for: null (the next frame), WaitForEndOfFrame or WaitForSeconds.
     public sealed class Coroutine : YieldInstruction
     {
         readonly IEnumerator routine;
