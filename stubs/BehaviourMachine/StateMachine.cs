@@ -14,9 +14,6 @@ namespace BehaviourMachine
     {
         // The component's type name.
         public string stateName => GetType().Name;
-
-        // The machine the state was added to.
-        public StateMachine parent { get; internal set; }
     }
 
     // States are components kept disabled except the enabled one, so changing state runs OnDisable of the old one
@@ -32,10 +29,9 @@ namespace BehaviourMachine
         public InternalStateBehaviour enabledState { get; private set; }
         public InternalStateBehaviour lastEnabledState { get; private set; }
 
-        // Joins the state to this machine and disables it (unless it is the enabled one).
+        // Disables the state unless it is the enabled one.
         void AddState(InternalStateBehaviour state)
         {
-            state.parent = this;
             state.enabled = ReferenceEquals(state, enabledState);
         }
 

@@ -6,10 +6,8 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; private set; }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
+        // A blank placeholder has no samples, so no length.
+        public float length { get; }
     }
 
     public sealed class AudioListener : Behaviour

@@ -49,9 +49,6 @@ namespace UnityEngine
 
     public sealed class Texture2D : Object
     {
-        public Texture2D(int width, int height)
-        {
-        }
     }
 
     public static class Resources
@@ -91,6 +88,14 @@ namespace UnityEngine
 
     public struct Ray
     {
+        public Vector3 origin;
+        public Vector3 direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            this.direction = direction.normalized;
+        }
     }
 
     public struct RaycastHit
@@ -116,7 +121,7 @@ namespace UnityEngine
     // There is no screen and no physics: a ray that nothing reads.
     public sealed class Camera : Behaviour
     {
-        public Ray ScreenPointToRay(Vector3 pos) => new Ray();
+        public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
     }
 
     public sealed class Light : Behaviour
