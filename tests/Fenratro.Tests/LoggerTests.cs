@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Fenratro;
 using Xunit;
 
 namespace Fenratro.Tests
