@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Fenratro;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -13,7 +15,8 @@ using Object = UnityEngine.Object;
 ///   press &lt;UIType&gt; &lt;callback&gt; [arguments]   calls the callback (or button method) of the open window
 ///   send &lt;EVENT&gt; [&lt;ArgsType&gt; &lt;Property&gt;=&lt;value&gt;...]   sends the event to the main state machine
 ///   wait &lt;seconds&gt;                             runs frames
-/// After each command a second of frames runs. The end of the input ends the run.
+/// After each command a second of frames runs; frames take their real time. The end of the input
+/// ends the run.
 /// </summary>
 public static class Program
 {
@@ -24,7 +27,7 @@ public static class Program
     {
         HostLoop.Install();
         new GameObject(GameConfig.MainGameObjectName).AddComponent<Game>();
-        HostLoop.Run(Settle, Frame);
+        Run(Settle);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -43,7 +46,7 @@ public static class Program
                         Game.FSM.SendEvent(words[1], words.Length > 2 ? MakeArgs(words[2], words.Skip(3)) : null);
                         break;
                     case "wait" when words.Length == 2:
-                        HostLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture), Frame);
+                        Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                         continue;
                     default:
                         Console.WriteLine("Commands: press <UIType> <callback> [arguments] | send <EVENT> [<ArgsType> <Property>=<value>...] | wait <seconds>");
@@ -54,7 +57,21 @@ public static class Program
             {
                 Console.WriteLine("Error: " + (e.InnerException ?? e).Message);
             }
-            HostLoop.Run(Settle, Frame);
+            Run(Settle);
+        }
+    }
+
+    /// <summary>
+    /// Frames take their real time, as the engine's do, so work on other threads (a save) goes on
+    /// between them.
+    /// </summary>
+    static void Run(float seconds)
+    {
+        var clock = Stopwatch.StartNew();
+        for (int frame = 1; frame * Frame <= seconds + 1e-6; frame++)
+        {
+            HostLoop.Step(Frame);
+            Thread.Sleep(Math.Max(0, (int)(frame * Frame * 1000 - clock.ElapsedMilliseconds)));
         }
     }
 

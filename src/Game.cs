@@ -72,7 +72,7 @@ namespace Fenratro
             EntityManager = new EntityManager();
             Culler = new CullingManager();
 
-            GameData = GameData.GetDefault(Kernel);
+            ReBoot();
 
             FSM = AddChild("MainStateMachine").AddComponent<MainStateMachine>();
             FSM.StartMachine();
@@ -99,15 +99,22 @@ namespace Fenratro
         public static void ReBoot()
         {
             GameData = GameData.GetDefault(Kernel);
+            GameData.Initialize();
         }
 
         /// <summary>
-        /// Writes the game to GameConfig.SaveFilePath under the name. There is no screen to capture,
-        /// so the save's screenshot is blank.
+        /// Writes the game, with the player's place, to GameConfig.SaveFilePath under the name. There
+        /// is no screen to capture, so the save's screenshot is blank.
         /// </summary>
         public static async Task SaveAsync(string filename)
         {
             GameData.ScreenShot ??= string.Empty;
+            GameObject model = EntityManager.GetPlayerEntity()?.GetComponent<ObjectComponent>().Model;
+            if (model != null)
+            {
+                GameData.PlayerPostioion = model.transform.position;
+                GameData.PlayerForward = model.transform.forward;
+            }
             byte[] buffer = await GameDataHepler.SaveFileAsync(GameData);
             string path = string.Format(GameConfig.SaveFilePath, filename);
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));

@@ -4,7 +4,7 @@ namespace Fenratro.Components
 {
     /// <summary>
     /// The camera rig: it keeps its offset from the anchor point, which follows the target in the
-    /// follow and battle modes; in Custom mode a cinematic moves it. changeTime is how long a move
+    /// battle mode; in Custom mode a cinematic moves it. changeTime is how long a move
     /// to a new anchor takes.
     /// </summary>
     public class GameCamera : MonoBehaviour
@@ -38,7 +38,7 @@ namespace Fenratro.Components
         {
             if (Mode == CameraMode.Custom)
                 return;
-            if (Target != null)
+            if (Target != null && Mode == CameraMode.Battle)
                 anchorPoint = Target.position;
             Vector3 goal = anchorPoint + offset;
             transform.position = changeTime > 0 ? Vector3.Lerp(transform.position, goal, Time.deltaTime / changeTime) : goal;

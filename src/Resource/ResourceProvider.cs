@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Video;
 using Object = UnityEngine.Object;
 
 namespace Fenratro.Resource
@@ -11,13 +13,14 @@ namespace Fenratro.Resource
     /// <summary>
     /// Loads assets by their path under GameConfig.AssetBundlePath next to the program. Text files
     /// there are TextAssets; the prefabs that BuiltInPrefabs builds are made in code; any other
-    /// path that the asset sheet lists is a blank placeholder (art, sound, video), and a path it
-    /// does not list is missing (null).
+    /// path that the asset sheet lists is a blank placeholder (art, sound, video: silence or black
+    /// of the seconds that its line gives after the path), and a path it does not list is missing
+    /// (null).
     /// </summary>
     public class ResourceProvider : IResourceProvider
     {
         private readonly string root;
-        private readonly HashSet<string> sheet = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, float> sheet = new Dictionary<string, float>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         public ResourceProvider()
@@ -28,8 +31,9 @@ namespace Fenratro.Resource
             {
                 foreach (string line in File.ReadAllLines(sheetPath))
                 {
-                    if (line.Trim().Length > 0)
-                        sheet.Add(line.Trim());
+                    string[] cells = line.Split('\t', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                    if (cells.Length > 0)
+                        sheet[cells[0]] = cells.Length > 1 ? float.Parse(cells[1], CultureInfo.InvariantCulture) : 0;
                 }
             }
         }
@@ -48,8 +52,8 @@ namespace Fenratro.Resource
                 asset = build();
             else if (typeof(T) == typeof(TextAsset) && File.Exists(file))
                 asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(path) };
-            else if (sheet.Contains(path))
-                asset = Placeholder<T>(Path.GetFileNameWithoutExtension(path));
+            else if (sheet.TryGetValue(path, out float length))
+                asset = Placeholder<T>(Path.GetFileNameWithoutExtension(path), length);
 
             if (asset != null)
                 cache[key] = asset;
@@ -78,12 +82,16 @@ namespace Fenratro.Resource
             return done.Task;
         }
 
-        private static Object Placeholder<T>(string name) where T : Object
+        private static Object Placeholder<T>(string name, float length) where T : Object
         {
             if (typeof(T) == typeof(GameObject))
                 return GameObject.CreatePrefab(name);
             Object asset = (Object)Activator.CreateInstance(typeof(T), true);
             asset.name = name;
+            if (asset is AudioClip clip)
+                clip.length = length;
+            else if (asset is VideoClip video)
+                video.length = length;
             return asset;
         }
     }

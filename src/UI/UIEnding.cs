@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Fenratro.UI
 {
     /// <summary>
-    /// Shows the added endings one at a time with their music; NextEnding past the last calls
-    /// Finish.
+    /// Shows the added endings one at a time with their music; NextEnding past the last hides the
+    /// screen and calls Finish.
     /// </summary>
     public class UIEnding : UIWindow
     {
@@ -22,6 +22,7 @@ namespace Fenratro.UI
         {
             if (endings.Count == 0)
             {
+                Hide();
                 Finish?.Invoke();
                 return;
             }

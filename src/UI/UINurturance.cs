@@ -13,7 +13,7 @@ namespace Fenratro.UI
     public class UINurturance : UIWindow
     {
         public List<Nurturance> Orders { get; } = new List<Nurturance>();
-        private Nurturance selected;
+        public Nurturance Selected { get; private set; }
 
         /// <summary>
         /// True rebuilds the list from the table; false keeps the order and only drops commands
@@ -42,21 +42,29 @@ namespace Fenratro.UI
         }
 
         /// <summary>
-        /// A click on a command.
+        /// A click on a command: an open one is kept and run (NURTURANCE); a closed one shows its
+        /// tip.
         /// </summary>
         public void Choose(string nurturanceId)
         {
-            selected = Orders.Find(x => x.Id == nurturanceId);
+            var nurturance = Orders.Find(x => x.Id == nurturanceId);
+            if (nurturance.OpenCondition != null && !nurturance.OpenCondition.GetValue<bool>())
+            {
+                Log("UINurturance: " + nurturance.NotOpenTip);
+                return;
+            }
+            Selected = nurturance;
+            Game.FSM.SendEvent("NURTURANCE");
         }
 
         public void AddNurturanceReward()
         {
-            if (selected == null)
+            if (Selected == null)
                 return;
 
-            foreach (var reward in selected.Rewards)
+            foreach (var reward in Selected.Rewards)
                 RewardAction.Give(reward);
-            selected = null;
+            Selected = null;
         }
     }
 }

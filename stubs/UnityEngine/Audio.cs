@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        // A blank placeholder has no samples, so no length.
-        public float length { get; }
+        // Seconds; there are no samples, so whoever makes the clip gives its length.
+        public float length { get; set; }
     }
 
     public sealed class AudioListener : Behaviour

@@ -3,7 +3,7 @@ namespace UnityEngine.Video
 {
     public sealed class VideoClip : Object
     {
-        // Seconds.
-        public double length { get; }
+        // Seconds; there are no frames, so whoever makes the clip gives its length.
+        public double length { get; set; }
     }
 }

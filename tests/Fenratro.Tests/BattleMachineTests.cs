@@ -165,6 +165,7 @@ namespace Fenratro.Tests
             Assert.Null(Game.BattleStateMachine);
             GameHost.Run(1);
             Assert.True(fsm == null);
+            Assert.Equal(Game.GameData.CameraData.AnchorPoint, Game.MainCamera.anchorPoint);
         }
 
         [Fact]

@@ -135,20 +135,21 @@ namespace Fenratro.Tests
         [Fact]
         public void ACharacterMadeOnFirstReadCatchesUpItsGrowthAndGrowsEachRound()
         {
-            data.Initialize();
-            data.Round.NextReoud(TimeType.Day);
-            data.Round.NextReoud(TimeType.Day);
+            Game.ReBoot();
+            GameData game = Game.GameData;
+            game.Round.NextReoud(TimeType.Day);
+            game.Round.NextReoud(TimeType.Day);
 
-            CharacterInfoData npc = data.Character["in0102"];
+            CharacterInfoData npc = game.Character["in0102"];
             Assert.Equal((3, 6, 2), (npc.Round, npc.UpgradeableProperty[CharacterUpgradableProperty.Str].Exp, npc.UpgradeableProperty[CharacterUpgradableProperty.Vit].Exp));
 
-            data.Round.NextReoud(TimeType.Day);
+            game.Round.NextReoud(TimeType.Day);
             Assert.Equal(9, npc.UpgradeableProperty[CharacterUpgradableProperty.Str].Exp);
-            Assert.Equal(0, Player.UpgradeableProperty[CharacterUpgradableProperty.Str].Exp);
+            Assert.Equal(0, game.Character[GameConfig.Player].UpgradeableProperty[CharacterUpgradableProperty.Str].Exp);
 
-            CharacterInfoData missing = data.Character["in0999"];
+            CharacterInfoData missing = game.Character["in0999"];
             Assert.Null(missing.Id);
-            Assert.False(data.Character.ContainsKey("in0999"));
+            Assert.False(game.Character.ContainsKey("in0999"));
         }
 
         [Fact]

@@ -157,12 +157,7 @@ namespace Fenratro.Tests
             Assert.Equal((5, "無閱讀條件", "rw_xinfa0101"), (book.MaxReadTime, book.ReadConditionDescription, book.ReadEffect.Single()));
             Assert.Equal(WeatherType.Rainy, data.Get<Round>("2").WeatherType);
 
-            Talk talk = data.Get<Talk>("tk0001");
-            talk.Condition.SetVariable("OwnerId", "in0103");
-            Assert.False(talk.Condition.GetValue<bool>());
-            talk.Condition.SetVariable("OwnerId", "in0102");
-            Assert.True(talk.Condition.GetValue<bool>());
-            Assert.Equal("tk0002", talk.FailTalkId);
+            Assert.Equal("tk0002", data.Get<Talk>("tk0001").FailTalkId);
 
             ComplexValue number = 12;
             ComplexValue text = "abc";

@@ -77,8 +77,8 @@ namespace Fenratro.Tests
             Assert.True(Vector3.Angle(dir, PlayerModel.transform.forward) < 0.5f);
             Assert.True(Vector3.Angle(-dir, npcModel.transform.forward) < 0.5f);
             var talk = GameHost.Shown<UITalk>();
-            Assert.Same(npc, Game.Data.Get<Talk>("tk0001").Condition.GetVariable<Artemis.Entity>("Entity"));
-            Assert.Equal("tk0002", talk.Current.Id);
+            Assert.Same(npc, Game.Data.Get<Talk>("tk0001").Behaviour.GetVariable<Artemis.Entity>("Entity"));
+            Assert.Equal(("tk0001", 1), (talk.Current.Id, Game.GameData.Inventory.PropsCount("it040001")));
 
             talk.Next();
             Assert.True(hidden);

@@ -31,7 +31,7 @@ namespace Fenratro.Tests
         }
 
         /// <summary>
-        /// Boots and leaves the title; the title movie (blank, so it has no length) ends at once.
+        /// Boots and leaves the title; the title movie (half a second) ends before the menu.
         /// </summary>
         public static void BootToMenu()
         {

@@ -53,6 +53,8 @@ namespace Fenratro.Tests
             Assert.Null(GameHost.Shown<UITitle>());
             Assert.NotNull(GameHost.Shown<UITheater>());
             Assert.Equal("In_mood_01.wav", Game.MusicPlayer.current_music);
+            GameHost.Run(0.4f);
+            Assert.Equal("Movie", GameHost.State);
 
             GameHost.Run(1);
             Assert.Equal("MainMenu", GameHost.State);

@@ -99,6 +99,7 @@ namespace Fenratro.Tests
 
             GameHost.Shown<UIEnding>().NextEnding();
 
+            Assert.Null(GameHost.Shown<UIEnding>());
             Assert.Equal("InCinematic", GameHost.State);
             Assert.Equal("m9901", Assert.IsType<CinematicEventArgs>(Game.FSM.eventArgs).CinematicId);
             Assert.Same(game, Game.GameData);

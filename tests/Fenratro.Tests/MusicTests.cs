@@ -44,16 +44,25 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void ADirectChangeSwapsAtOnceAndTheSameTrackOnlyResumesAtTheSetVolume()
+        public void ADirectChangeSwapsAtOnceOrGoesOnAtTheTimeAndTheSameTrackOnlyResumesAtTheSetVolume()
         {
             GameHost.BootToMenu();
             Game.MusicPlayer.ChangeMusic("In_bgm_01.wav", 0, 0.5f);
             var source = Playing("In_bgm_01");
             Assert.Equal(0.5f, source.volume);
+            GameHost.Run(0.5f);
+
+            Game.MusicPlayer.ChangeMusic("In_bgm_02.wav", 0, 1, true);
+            var next = Playing("In_bgm_02");
+            Assert.Equal((false, 0.5f), (source.isPlaying, (float)Math.Round(next.time, 1)));
+            source = next;
 
             GameConfig.MusicVolume = 0.8f;
-            Game.MusicPlayer.ChangeMusic("In_bgm_01.wav");
-            Assert.Same(source, Playing("In_bgm_01"));
+            Game.MusicPlayer.ChangeMusic("In_bgm_02.wav");
+            Assert.Equal(1f, source.volume);
+            Game.MusicPlayer.Stop();
+            Game.MusicPlayer.ChangeMusic("In_bgm_02.wav");
+            Assert.True(source.isPlaying);
             Assert.Equal(0.8f, source.volume, 3);
             Game.MusicPlayer.SetPreviewVolume(0.5f);
             Assert.Equal(0.5f, source.volume);
@@ -77,6 +86,9 @@ namespace Fenratro.Tests
             Game.Event.Send(new SoundEventArgs { SoundPath = Click, Parent = parent, Is3D = true, SoundVolume = 0.5f });
             var source = Source("SoundSource_00");
             Assert.Equal((1f, new Vector3(3, 0, 1), 0.5f), (source.spatialBlend, source.transform.position, source.volume));
+            Assert.True(source.isPlaying);
+            GameHost.Run(1.1f);
+            Assert.False(source.isPlaying);
 
             Game.Event.Send(new SoundEventArgs { SoundPath = Click, SoundVolume = 1, Delay = 0.2f });
             Assert.Equal((0f, Vector3.zero), (source.spatialBlend, source.transform.localPosition));

@@ -70,14 +70,7 @@ namespace Fenratro.Tests
             Thread.Sleep(20);
             GameHost.Await(Game.SaveAsync(GamePlatform.SaveFileName(7, GameSaveType.Auto)));
 
-            // The next day begins in the room (the round's force map), then the free stage comes.
-            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { TimeStage = TimeStage.Free });
-            GameHost.Run(1);
-            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { TimeStage = TimeStage.Begin });
-            GameHost.Run(1);
-            Assert.Equal(("InGame", "S0202", TimeStage.Force), (GameHost.State, Game.GameData.MapId, Game.GameData.Round.CurrentStage));
-            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { LoadType = LoadType.UnChange, TimeStage = TimeStage.Free });
-            GameHost.Run(1);
+            InHisRoomAtTheFreeStage();
 
             Assert.Equal("UINurturanceOpen", GameHost.State);
             Assert.Matches("^Ni000[1-3]$", Game.GameData.NurturanceIdleId);
@@ -100,18 +93,39 @@ namespace Fenratro.Tests
             return headers.All(h => h.SaveTime <= headers[slot].SaveTime) && headers.Count(h => h.SaveTime == headers[slot].SaveTime) == 1;
         }
 
+        /// <summary>
+        /// The next day begins in the room (the round's force map), then the free stage comes.
+        /// </summary>
+        private static void InHisRoomAtTheFreeStage()
+        {
+            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { TimeStage = TimeStage.Free });
+            GameHost.Run(1);
+            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { TimeStage = TimeStage.Begin });
+            GameHost.Run(1);
+            Assert.Equal(("InGame", "S0202", TimeStage.Force), (GameHost.State, Game.GameData.MapId, Game.GameData.Round.CurrentStage));
+            Game.FSM.SendEvent("LOADING", new LoadingEventArgs { LoadType = LoadType.UnChange, TimeStage = TimeStage.Free });
+            GameHost.Run(1);
+        }
+
         [Fact]
-        public void TheNurturanceGrantsTheChosenCommandsRewardsOnce()
+        public void AnOpenCommandRunsItsCinematicIntoTheNextTimeWithItsRewardsAndAClosedOneStays()
         {
             NewGameInPlay();
-            var nurturance = Game.UI.Open<UINurturance>();
-            nurturance.ResetNurturanceOrder(true);
+            InHisRoomAtTheFreeStage();
+            var nurturance = GameHost.Shown<UINurturance>();
             int money = Game.GameData.Money;
 
+            nurturance.Choose("nu0002");
+            GameHost.Run(1);
+            Assert.Equal(("UINurturanceOpen", (int)TimeType.Day, money), (GameHost.State, Game.GameData.Round.CurrentTime, Game.GameData.Money));
+            Assert.Contains("[UI] UINurturance: 尚未結識同窗", output.ToString());
+
             nurturance.Choose("nu0001");
-            nurturance.AddNurturanceReward();
-            nurturance.AddNurturanceReward();
-            Assert.Equal(money - 10, Game.GameData.Money);
+            Assert.Equal("Loading", GameHost.State);
+            Assert.False(InNurturance.cinematic.IsComplete());
+            RunUntil("UINurturanceOpen", 5);
+            Assert.Equal(((int)TimeType.Night, money - 10), (Game.GameData.Round.CurrentTime, Game.GameData.Money));
+            Assert.Null(InNurturance.cinematic);
         }
 
         [Fact]

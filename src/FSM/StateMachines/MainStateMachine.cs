@@ -32,6 +32,7 @@ namespace Fenratro.FSM.StateMachines
             AddTransition(loading, "NURTURANCE", inNurturance);
             AddTransition(loading, "MAINMENU", mainMenu);
             AddTransition(inGame, "UINURTURANCE", uiNurturanceOpen);
+            AddTransition(uiNurturanceOpen, "NURTURANCE", inNurturance);
             AddTransition(inCinematic, "CINEMATIC_END", inGame);
             AddTransition(inBattle, "BATTLE_END", inGame);
             AddTransition(endGame, FINISHED, loading);
