@@ -13,7 +13,7 @@ namespace Fenratro
         public const int SlotCount = 20;
 
         /// <summary>
-        /// The file name of a slot, as the autosave names it: "PathOfWuxia_05.autosave".
+        /// The file name of a slot, as the autosave names it.
         /// </summary>
         public static string SaveFileName(int slot, GameSaveType type)
         {

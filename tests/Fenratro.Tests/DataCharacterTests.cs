@@ -214,11 +214,11 @@ namespace Fenratro.Tests
         public void ExteriorsAndBehavioursAreMadeFromTheirTablesAndReverted()
         {
             CharacterExteriorData exterior = data.Exterior["in0102"];
-            Assert.Equal(("in0102", "蕭立春"), (exterior.Protrait, exterior.FullName()));
+            Assert.Equal(("in0102", "柯明石"), (exterior.Protrait, exterior.FullName()));
             exterior.Name = "立夏";
             exterior.IsWeaponActive = true;
             exterior.Revert(data.Data.Get<CharacterExterior>("in0102"));
-            Assert.Equal(("蕭立春", false), (exterior.FullName(), exterior.IsWeaponActive));
+            Assert.Equal(("柯明石", false), (exterior.FullName(), exterior.IsWeaponActive));
             Assert.Throws<Exception>(() => data.Exterior["in0999"]);
 
             CharacterBehaviourData behaviour = data.Behaviour["bh0102_01"];

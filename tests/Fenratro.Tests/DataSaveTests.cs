@@ -44,7 +44,7 @@ namespace Fenratro.Tests
             Assert.Equal("it010001", player.Equip[EquipType.Weapon]);
             Assert.Equal(new[] { "ma010101" }, player.Skill.Keys);
             Assert.Contains(data.Exterior[GameConfig.Player].Id, new[] { "in0101", "in0115" });
-            Assert.Equal("傅劍寒", data.Exterior[GameConfig.Player].FullName());
+            Assert.Equal("宋遠舟", data.Exterior[GameConfig.Player].FullName());
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Fenratro.Tests
             Assert.Equal(20, headers.Count);
             Assert.Equal(new[] { 3 }, Enumerable.Range(0, 20).Where(i => headers[i].HasData));
             PathOfWuxiaSaveHeader header = headers[3];
-            Assert.Equal(("傅劍寒", "入學試煉", 1, 1), (header.Name, header.QuestName, header.Year, header.Month));
+            Assert.Equal(("宋遠舟", "入學試煉", 1, 1), (header.Name, header.QuestName, header.Year, header.Month));
             Assert.Equal(new byte[] { 1, 2, 3 }, header.ScreenShotData);
             Assert.Equal(data.GameVersion, header.GameVersion);
             Assert.False(new GamePlatform().ListSaveHeaderFile(GameSaveType.Manual)[3].HasData);
@@ -136,7 +136,7 @@ namespace Fenratro.Tests
             Directory.CreateDirectory("SaveData");
             GameDataHepler.SaveFile(data, "debug");
             string[] lines = File.ReadAllLines(string.Format(GameConfig.DebugSaveFilePath, "debug"));
-            Assert.Equal(new[] { "WUXIASCHOOL_B_1_0", "WUXIASCHOOL_B_1_0", "傅劍寒", "" }, lines.Take(4));
+            Assert.Equal(new[] { "WUXIASCHOOL_B_1_0", "WUXIASCHOOL_B_1_0", "宋遠舟", "" }, lines.Take(4));
             Assert.Contains("\"Money\":77", lines.Last());
         }
     }

@@ -44,7 +44,7 @@ namespace Fenratro.Tests
             var output = new StringWriter();
             Console.SetOut(output);
             GameHost.Shown<UIMain>().LoadGamePressed();
-            Assert.Contains("Auto 20 slots, filled: 03 傅劍寒 year 1 month 1", output.ToString());
+            Assert.Contains("Auto 20 slots, filled: 03 宋遠舟 year 1 month 1", output.ToString());
             GameHost.Shown<UISaveLoad>().Select(3, GameSaveType.Auto);
 
             Assert.Equal("Loading", GameHost.State);
