@@ -55,7 +55,6 @@ namespace Fenratro.Actor
         public WeaponAnimController[] WeaponAnimController { get; set; }
         public bool Move { get; set; }
         public string StandAnimation { get; protected set; } = DefaultStand;
-        public string CurrentAnimation => current?.ClipName;
 
         protected void FindWeapons()
         {

@@ -57,11 +57,6 @@ namespace Fenratro.Battle
             set => this[BattleProperty.MP] = value;
         }
 
-        /// <summary>
-        /// The ids of the unit's buffers with the times each still acts (0: until removed).
-        /// </summary>
-        public IReadOnlyDictionary<string, int> Buffers => buffers;
-
         public int this[BattleProperty property]
         {
             get => properties[(int)property];

@@ -77,7 +77,7 @@ namespace Fenratro.Data
 
     /// <summary>
     /// Tries the resolvers in order and uses the first one that returns a formatter, so DateTime
-    /// uses the native format, the engine's vectors and colours their own, and every other type
+    /// uses the native format, the engine's vectors their own, and every other type
     /// falls back to the contractless resolver.
     /// </summary>
     public class FenratroResolver : IFormatterResolver

@@ -10,42 +10,34 @@ using UnityEngine;
 namespace Fenratro.UI
 {
     /// <summary>
-    /// The save slots with their headers: the save screen lists the player's own slots, the load
-    /// screen those and the autosaves. Choosing a slot saves there, or loads its game and takes the
-    /// player to its map and place.
+    /// The load screen: the player's own save slots and the autosaves, with their headers. Choosing
+    /// a filled slot loads its game and takes the player to its map and place.
     /// </summary>
     public class UISaveLoad : UIWindow
     {
         private readonly Dictionary<GameSaveType, List<PathOfWuxiaSaveHeader>> headers = new Dictionary<GameSaveType, List<PathOfWuxiaSaveHeader>>();
-        private bool isSave;
 
         public Action OnEnterMain;
 
+        // The menu, its only caller, opens it to load (isSave false).
         public void SetSaveLoad(bool isSave)
         {
-            this.isSave = isSave;
             headers.Clear();
             var lists = new List<string>();
-            foreach (GameSaveType type in isSave ? new[] { GameSaveType.Manual } : Enum.GetValues<GameSaveType>())
+            foreach (GameSaveType type in Enum.GetValues<GameSaveType>())
             {
                 headers[type] = Game.Platform.ListSaveHeaderFile(type);
                 var filled = headers[type].Select((h, i) => h.HasData ? $"{i:00} {h.Name} year {h.Year} month {h.Month}" : null).Where(s => s != null).ToList();
                 lists.Add($"{type} {headers[type].Count} slots, filled: {(filled.Count == 0 ? "none" : string.Join(", ", filled))}");
             }
-            Log($"UISaveLoad shows the {(isSave ? "save" : "load")} slots: {string.Join("; ", lists)}");
+            Log($"UISaveLoad shows the load slots: {string.Join("; ", lists)}");
         }
 
-        public async void Select(int slot, GameSaveType type = GameSaveType.Manual)
+        public void Select(int slot, GameSaveType type = GameSaveType.Manual)
         {
             if (!headers.TryGetValue(type, out var list) || slot < 0 || slot >= list.Count)
             {
                 Log($"UISaveLoad has no {type} slot {slot}");
-                return;
-            }
-            if (isSave)
-            {
-                await Game.SaveAsync(GamePlatform.SaveFileName(slot, type));
-                SetSaveLoad(true);
                 return;
             }
             if (!list[slot].HasData)

@@ -9,7 +9,6 @@ namespace Artemis
         readonly List<(Type key, object component)> components = new List<(Type, object)>();
 
         public string Tag { get; set; }
-        public bool IsActive { get; internal set; } = true;
         public IEnumerable<object> Components => components.ConvertAll(c => c.component);
 
         // Replaces a component added under the same type or of the same runtime type.
@@ -47,10 +46,7 @@ namespace Artemis
 
         public void DeleteEntity(Entity entity)
         {
-            if (entity != null && entities.Remove(entity))
-            {
-                entity.IsActive = false;
-            }
+            entities.Remove(entity);
         }
     }
 }

@@ -105,27 +105,16 @@ namespace UnityEngine.Audio
             this.name = name;
             snapshots = Array.ConvertAll(snapshotNames, s => new AudioMixerSnapshot(s));
             groups = Array.ConvertAll(groupPaths, p => new AudioMixerGroup(p));
-            CurrentSnapshot = snapshots.Length > 0 ? snapshots[0] : null;
         }
-
-        // Stand-in only: the snapshot with the highest weight in the last transition.
-        public AudioMixerSnapshot CurrentSnapshot { get; private set; }
 
         public AudioMixerSnapshot FindSnapshot(string name) => Array.Find(snapshots, s => s.name == name);
 
         // Groups whose path ("Master/Music") contains subPath.
         public AudioMixerGroup[] FindMatchingGroups(string subPath) => Array.FindAll(groups, g => g.path.Contains(subPath, StringComparison.OrdinalIgnoreCase));
 
+        // Nothing is mixed, so a transition changes nothing.
         public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
         {
-            for (int i = 0, best = -1; i < snapshots.Length && i < weights.Length; i++)
-            {
-                if (snapshots[i] != null && (best < 0 || weights[i] > weights[best]))
-                {
-                    best = i;
-                    CurrentSnapshot = snapshots[i];
-                }
-            }
         }
     }
 

@@ -135,14 +135,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine is not null && ReferenceEquals(routine.owner, this))
-            {
-                routine.done = true;
-            }
-        }
-
         public void StopAllCoroutines() => HostLoop.coroutines.ForEach(c => c.done |= ReferenceEquals(c.owner, this));
     }
 }

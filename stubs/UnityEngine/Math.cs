@@ -34,11 +34,8 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 left => new Vector3(-1, 0, 0);
-        public static Vector3 right => new Vector3(1, 0, 0);
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => MathF.Sqrt(sqrMagnitude);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -104,7 +101,7 @@ namespace UnityEngine
             return n == 0 ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
-        // With Vector3.up as up: the rotation whose forward is the direction, with a level right vector.
+        // With (0, 1, 0) as up: the rotation whose forward is the direction, with a level right vector.
         public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
@@ -128,7 +125,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180;
         public const float Rad2Deg = 180 / MathF.PI;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
@@ -137,7 +133,6 @@ namespace UnityEngine
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
         public static int RoundToInt(float f) => (int)MathF.Round(f);
-        public static float Max(float a, float b) => MathF.Max(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Sqrt(float f) => MathF.Sqrt(f);
     }

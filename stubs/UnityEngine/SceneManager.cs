@@ -6,7 +6,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single,
-        Additive,
     }
 
     public struct Scene
@@ -26,17 +25,14 @@ namespace UnityEngine.SceneManagement
         internal static void Reset() => active = new Scene(FirstScene);
 
         // Completes on the next HostLoop frame.
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
             var scene = new Scene(sceneName);
             HostLoop.AddTicker(() =>
             {
-                if (mode == LoadSceneMode.Single)
-                {
-                    active = scene;
-                }
-                sceneLoaded?.Invoke(scene, mode);
+                active = scene;
+                sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
                 op.Complete();
                 return true;
             });

@@ -74,8 +74,8 @@ namespace Fenratro.Tests
             Assert.Equal((1, Faction.Player, GameCamera.CameraMode.Battle), (fsm.Turn, fsm.CurrentFaction, Game.MainCamera.Mode));
             Assert.Same(Player, selected);
             Assert.Same(Player.Cell, fsm.SelectedCell);
-            Assert.Equal(1f, Vector3.Dot(Player.transform.forward, Vector3.right), 3);
-            Assert.Equal(-1f, Vector3.Dot(Enemy.transform.forward, Vector3.right), 3);
+            Assert.Equal(1f, Vector3.Dot(Player.transform.forward, new Vector3(1, 0, 0)), 3);
+            Assert.Equal(-1f, Vector3.Dot(Enemy.transform.forward, new Vector3(1, 0, 0)), 3);
             UIBattle ui = GameHost.Shown<UIBattle>();
             Assert.False(ui.IsLoading);
             Assert.Equal(1, ui.battle_round.Round);

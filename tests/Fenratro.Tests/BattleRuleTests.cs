@@ -163,12 +163,16 @@ namespace Fenratro.Tests
             Player.AddBuffer("bf9999", false);
             Game.GameData.Inventory.Add("it040003");
             Game.GameData.Inventory.UseProps("it040003", Player);
-            Assert.Equal(new Dictionary<string, int> { ["bf0001"] = 2 }, Player.Buffers);
+            var changes = new List<WuxiaUnit>();
+            Player.Changed += changes.Add;
 
+            // Only taking off a buffer the unit has changes it: bf0002 is gone, bf0001 acts twice.
+            Player.RemoveBuffer("bf0002");
             Player.OnBufferEvent(BufferTiming.EndUnit);
-            Assert.Equal(1, Player.Buffers["bf0001"]);
+            Assert.Empty(changes);
             Player.OnBufferEvent(BufferTiming.EndUnit);
-            Assert.Empty(Player.Buffers);
+            Player.RemoveBuffer("bf0001");
+            Assert.Single(changes);
         }
     }
 }

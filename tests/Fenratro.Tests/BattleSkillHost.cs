@@ -44,7 +44,7 @@ namespace Fenratro.Tests
         /// </summary>
         public static void Hover(int direction)
         {
-            float angle = direction * Mathf.PI / 3f;
+            float angle = direction * MathF.PI / 3f;
             Fsm.CurrentState.OnDPadAxisMove(new Vector2(MathF.Cos(angle), MathF.Sin(angle)));
         }
 

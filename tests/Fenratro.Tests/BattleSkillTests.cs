@@ -121,7 +121,7 @@ namespace Fenratro.Tests
             Start("bt0003");
             WuxiaUnit enemy = Enemies[0];
             Aim(Player, "ma010101");
-            float basic = Mathf.Max(1f, Player[BattleProperty.Attack] * 1.5f - enemy[BattleProperty.Defense]);
+            float basic = System.MathF.Max(1f, Player[BattleProperty.Attack] * 1.5f - enemy[BattleProperty.Defense]);
             int hit = Player[BattleProperty.Hit] - enemy[BattleProperty.Dodge];
 
             Hover(0);

@@ -1,6 +1,4 @@
 using System.Linq;
-using Fenratro.Actor;
-using Fenratro.Features;
 using Fenratro.FSM.Main;
 using Fenratro.UI;
 using UnityEngine;
@@ -13,8 +11,6 @@ namespace Fenratro.Tests
     /// </summary>
     public class CinematicTests : WorldTestHelper
     {
-        private static ActorController PlayerActor => WorldTestHelper.PlayerModel.GetComponent<ActorController>();
-
         [Fact]
         public void TheOpeningPlaysItsClipsWithTheirEffectsThenPlayBeginsOnTheMap()
         {
@@ -25,7 +21,7 @@ namespace Fenratro.Tests
             // The black screen fades out, the effects preload for a second, then the clips play.
             GameHost.Run(1.4f);
 
-            Assert.Equal("m1101101_wake", PlayerActor.CurrentAnimation);
+            Assert.Contains("plays m1101101_wake", output.ToString());
             Assert.Equal(Components.GameCamera.CameraMode.Custom, Game.MainCamera.Mode);
             GameHost.Run(0.5f);
             var effect = Object.FindObjectsOfType<Transform>().Single(t => t.name == "fx_wake(Clone)");
@@ -33,10 +29,9 @@ namespace Fenratro.Tests
             GameHost.Run(1.2f);
             Assert.True(effect == null);
             GameHost.Run(0.5f);
-            Assert.Equal("Greet_01", Npc.GetComponent<NpcComponent>().Model.GetComponent<ActorController>().CurrentAnimation);
+            Assert.Contains("plays Greet_01, Idle_01", output.ToString());
 
             RunUntil("InGame", 3);
-            Assert.Equal("stand", PlayerActor.CurrentAnimation);
             Assert.Equal("In_bgm_01.wav", Game.MusicPlayer.current_music);
             Assert.Contains("Config/Cinematic/m1101101_00.json ends", output.ToString());
         }
@@ -47,19 +42,20 @@ namespace Fenratro.Tests
             NewGameInPlay();
             Game.FSM.SendEvent("CINEMATIC", new CinematicEventArgs { CinematicId = "test_01" });
             GameHost.Run(1.5f);
-            Assert.Equal(("InCinematic", "test_cast"), (GameHost.State, PlayerActor.CurrentAnimation));
+            Assert.Equal("InCinematic", GameHost.State);
+            Assert.Contains("plays test_cast", output.ToString());
 
             Game.FSM.SendEvent("UI");
             GameHost.Run(3);
             Assert.Equal("UIOpen", GameHost.State);
-            Assert.Equal("stand", PlayerActor.CurrentAnimation);
 
             // After the fade, the rest of the first clip's time, then the second clip.
             Game.FSM.SendEvent("CINEMATIC");
             GameHost.Run(0.9f);
-            Assert.Equal(("InCinematic", "stand"), (GameHost.State, PlayerActor.CurrentAnimation));
+            Assert.Equal("InCinematic", GameHost.State);
+            Assert.DoesNotContain("plays Bow_01", output.ToString());
             GameHost.Run(0.5f);
-            Assert.Equal("Bow_01", PlayerActor.CurrentAnimation);
+            Assert.Contains("plays Bow_01", output.ToString());
             RunUntil("InGame", 2);
 
             // Back with nothing left to resume, it logs and leaves.

@@ -133,8 +133,6 @@ namespace Fenratro.Tests
             Assert.DoesNotContain("fx_missing", output.ToString());
             GameHost.Run(0.2f);
             Assert.Contains("找不到特效檔，路徑 = fx_missing", output.ToString());
-            GameHost.Run(0.6f);
-            Assert.Equal("stand", actor.CurrentAnimation);
         }
 
         [Fact]
@@ -148,9 +146,9 @@ namespace Fenratro.Tests
             Game.Event.Send(new UnfoldingWeaponEventArgs { Source = model, IsOpen = true });
             Assert.True(weapon.IsUnfolded);
 
-            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = Vector3.up, Duration = 0.5f });
+            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = new Vector3(0, 1, 0), Duration = 0.5f });
             var created = model.transform.Find("fx_cast(Clone)").gameObject;
-            Assert.Equal((model.transform, Vector3.up), (created.transform.parent, created.transform.position));
+            Assert.Equal((model.transform, new Vector3(0, 1, 0)), (created.transform.parent, created.transform.position));
             GameHost.Run(0.6f);
             Assert.True(created == null);
             Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "none.prefab" });

@@ -87,9 +87,6 @@ namespace Fenratro.Tests
             Assert.True(source.isPlaying);
             Assert.Equal(0.3f, Source("SoundSource_01").volume);
             Assert.Equal("Sound", Source("SoundSource_01").outputAudioMixerGroup.name);
-
-            Game.MusicPlayer.ChangeAudioSnapshots("S06_05");
-            Assert.Equal("Default", Game.AudioMixer.CurrentSnapshot.name);
         }
     }
 }

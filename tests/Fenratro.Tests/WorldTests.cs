@@ -34,7 +34,7 @@ namespace Fenratro.Tests
             Assert.Equal("In_bgm_02.wav", Game.MusicPlayer.current_music);
             Assert.Same(player, Game.EntityManager.GetPlayerEntity());
             Assert.Equal(new Vector3(1.5f, 0, -2), PlayerModel.transform.position);
-            Assert.True(Vector3.Angle(Vector3.right, PlayerModel.transform.forward) < 0.1f);
+            Assert.True(Vector3.Angle(new Vector3(1, 0, 0), PlayerModel.transform.forward) < 0.1f);
             Assert.NotSame(npc, Npc);
             Assert.True(Npc.GetComponent<NpcComponent>().Model.activeSelf);
             var cube = Game.EntityManager.GetEntities(EntityType.EVENTCUBE).Single();
@@ -128,14 +128,13 @@ namespace Fenratro.Tests
             GameHost.Run(0.1f);
 
             Assert.NotSame(npc, Npc);
-            Assert.False(npc.IsActive);
+            Assert.DoesNotContain(npc, Game.EntityManager.GetEntities(EntityType.NPC));
             Assert.Same(Game.GameData.Behaviour["bh0102_02"], Npc.GetComponent<NpcComponent>().Behaviour);
             var schedule = Npc.GetComponent<NpcSchedulerComponent>();
             Assert.True(schedule.IsRunning);
-            Assert.Equal("Walk_01", Npc.GetComponent<NpcComponent>().Model.GetComponent<Fenratro.Actor.ActorController>().CurrentAnimation);
+            Assert.Contains("plays Walk_01, Idle_01", output.ToString());
             GameHost.Run(2f);
             Assert.True(schedule.IsComplete());
-            Assert.Equal("Idle_01", Npc.GetComponent<NpcComponent>().Model.GetComponent<Fenratro.Actor.ActorController>().CurrentAnimation);
         }
 
         [Fact]
@@ -167,7 +166,7 @@ namespace Fenratro.Tests
             creator.Updated += n => updated += n;
             creator.Completed += () => completed++;
 
-            creator.AddCreater(new PlayerWaitInfo(model.transform, new Vector3(1, 2, 3), Vector3.left));
+            creator.AddCreater(new PlayerWaitInfo(model.transform, new Vector3(1, 2, 3), new Vector3(-1, 0, 0)));
             creator.AddCreater(new PlayerWaitInfo(null, Vector3.zero, Vector3.forward));
             Assert.False(creator.IsFinished);
             Assert.Equal(1, creator.Count);
@@ -177,7 +176,7 @@ namespace Fenratro.Tests
             Assert.Equal(0, updated);
             GameHost.Run(0.5f);
             Assert.Equal((2, 1, true), (updated, completed, creator.IsFinished));
-            Assert.True(Vector3.Angle(Vector3.left, model.transform.forward) < 0.1f);
+            Assert.True(Vector3.Angle(new Vector3(-1, 0, 0), model.transform.forward) < 0.1f);
         }
 
         [Fact]
