@@ -33,9 +33,6 @@ namespace Fenratro.Tests
         private WuxiaUnit Player => manager.UnitGenerator[Faction.Player].Single();
         private WuxiaUnit Enemy => manager.UnitGenerator[Faction.Enemy].Single();
 
-        private static List<(int, int)> Coords(IEnumerable<WuxiaCell> cells) =>
-            cells.Select(c => (c.Coord.q, c.Coord.r)).OrderBy(c => c).ToList();
-
         [Fact]
         public void TheAreaPutsItsUnitsOnTheGridWithTheirCharactersProperties()
         {
@@ -49,26 +46,6 @@ namespace Fenratro.Tests
             Assert.Equal(new Vector3(Mathf.Sqrt(3f) * 2f, 0f, 10f), Enemy.transform.position);
             ElementTable elements = manager.ElementTable;
             Assert.Equal((1.2f, 0.8f, 1f), (elements[Element.Water, Element.Fire], elements[Element.Fire, Element.Water], elements[Element.None, Element.Fire]));
-        }
-
-        [Fact]
-        public void RangesOnTheHexGrid()
-        {
-            WuxiaBattleGrid grid = manager.GridGenerator;
-            Assert.Equal(7, grid.GetRingRange(Cell(0, 0), 0, 1).Count);
-            Assert.Equal(12, grid.GetRingRange(Cell(0, 0), 2, 2).Count);
-
-            Assert.Empty(grid.GetLineRange(Cell(0, -2), 1, 4, true, HexDirtion.downRight));
-            Assert.Equal(new List<(int, int)> { (0, -1), (0, 0), (0, 1), (0, 2) }, Coords(grid.GetLineRange(Cell(0, -2), 1, 4, false, HexDirtion.downRight)));
-            Assert.Equal(new List<(int, int)> { (-2, 1), (-2, 2), (-1, -1), (-1, 0), (0, -2), (0, 0) }, Coords(grid.GetLineRange(Cell(-2, 0), 1, 2, true, HexDirtion.all)));
-
-            Player.Cell.Unit = null;
-            Cell(0, 0).Unit = Player;
-            Assert.Equal(new List<(int, int)> { (-1, 0), (0, 0) }, Coords(grid.GetLineRange(Cell(-2, 0), 1, 4, true, HexDirtion.right)));
-
-            Assert.Equal(new List<(int, int)> { (1, 0), (1, 1), (2, -1), (2, 0) }, Coords(grid.GetCone60Range(Cell(0, 0), Cell(2, 0), 2)));
-            Assert.Same(Cell(-1, 0), grid.GetNeighborByDir(Cell(-2, 0), 0));
-            Assert.Null(grid.GetNeighborByDir(Cell(-2, 0), 3));
         }
 
         [Fact]

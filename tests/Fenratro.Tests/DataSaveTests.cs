@@ -9,21 +9,16 @@ using Xunit;
 
 namespace Fenratro.Tests
 {
-    public class DataSaveTests : IDisposable
+    public class DataSaveTests : WorldTestHelper
     {
-        private readonly string folder = Directory.CreateTempSubdirectory().FullName;
-        private readonly string directory = Directory.GetCurrentDirectory();
-
         public DataSaveTests()
         {
-            Directory.SetCurrentDirectory(folder);
             GameData.ScreenShot = Convert.ToBase64String(new byte[] { 1, 2, 3 });
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Directory.SetCurrentDirectory(directory);
-            Directory.Delete(folder, true);
+            base.Dispose();
             GameData.ScreenShot = null;
         }
 

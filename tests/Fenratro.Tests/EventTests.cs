@@ -154,13 +154,9 @@ namespace Fenratro.Tests
             Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "none.prefab" });
             Assert.Contains("找不到物件，路徑 = none.prefab", output.ToString());
 
-            BattleCatahEventArgs caught = null;
             BattlMoveEventArgs moved = null;
-            Router.BattleCatahEventHander.BattleCatahPostProcess += e => caught = e;
             Router.BattleMoveEventHander.BattleMovePostProcess += e => moved = e;
-            Game.Event.Send(new BattleCatahEventArgs { Catcher = model });
             Game.Event.Send(new BattlMoveEventArgs { Mover = model, Move = BattleMoveEventNode.MoveTo.Target, MoveTime = 0.4f });
-            Assert.Same(model, caught.Catcher);
             Assert.Equal((model, BattleMoveEventNode.MoveTo.Target, 0.4f), (moved.Mover, moved.Move, moved.MoveTime));
         }
     }

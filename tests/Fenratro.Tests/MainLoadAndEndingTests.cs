@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Fenratro.Data;
 using Fenratro.FSM.Main;
 using Fenratro.Manager;
@@ -11,26 +9,9 @@ namespace Fenratro.Tests
 {
     /// <summary>
     /// M5 and M10: loading a saved game from the menu, and the endings, through the real Game.
-    /// Saves go to a folder of their own.
     /// </summary>
-    public class MainLoadAndEndingTests : IDisposable
+    public class MainLoadAndEndingTests : WorldTestHelper
     {
-        private readonly string folder = Directory.CreateTempSubdirectory().FullName;
-        private readonly string directory = Directory.GetCurrentDirectory();
-        private readonly TextWriter console = Console.Out;
-
-        public MainLoadAndEndingTests()
-        {
-            Directory.SetCurrentDirectory(folder);
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            Directory.SetCurrentDirectory(directory);
-            Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void AFilledSlotLoadsItsGameAndGoesToItsMapAndPlace()
         {
@@ -41,8 +22,6 @@ namespace Fenratro.Tests
             GameHost.Await(Game.SaveAsync(GamePlatform.SaveFileName(3, GameSaveType.Auto)));
             Game.ReBoot();
 
-            var output = new StringWriter();
-            Console.SetOut(output);
             GameHost.Shown<UIMain>().LoadGamePressed();
             Assert.Contains("Auto 20 slots, filled: 03 宋遠舟 year 1 month 1", output.ToString());
             GameHost.Shown<UISaveLoad>().Select(3, GameSaveType.Auto);

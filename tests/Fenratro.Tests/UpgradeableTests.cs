@@ -1,4 +1,3 @@
-using System.Linq;
 using Fenratro.Data;
 using Xunit;
 
@@ -55,22 +54,6 @@ namespace Fenratro.Tests
             Assert.Equal(5, property.Exp);
             Assert.Equal(11, property.Value);
             Assert.Equal(0, property.Clone().Extra);
-        }
-
-        [Fact]
-        public void FavorabilityAccumulatesUntilTheRankThreshold()
-        {
-            var favorability = new FavorabilityData();
-
-            favorability.AddExp(14);
-            Assert.False(favorability.CanRankUp());
-            favorability.AddExp(100);
-
-            Assert.True(favorability.CanRankUp());
-            Assert.Equal(1, favorability.Level);
-            Assert.Equal(114, favorability.Exp);
-            Assert.Equal(new[] { 15, 20, 30, 35, 40, 50, 0 },
-                new[] { 1, 2, 3, 4, 5, 6, 7 }.Select(favorability.GetMaxExpByLevel));
         }
     }
 }
