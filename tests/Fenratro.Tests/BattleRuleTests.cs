@@ -148,7 +148,6 @@ namespace Fenratro.Tests
             Player.OnBufferEvent(BufferTiming.EndUnit);
             Assert.Empty(changes);
             Player.OnBufferEvent(BufferTiming.EndUnit);
-            Player.RemoveBuffer("bf0001");
             Assert.Single(changes);
         }
     }
