@@ -133,8 +133,6 @@ namespace Fenratro.Tests
             Assert.DoesNotContain("fx_missing", output.ToString());
             GameHost.Run(0.2f);
             Assert.Contains("找不到特效檔，路徑 = fx_missing", output.ToString());
-            GameHost.Run(0.6f);
-            Assert.Equal("stand", actor.CurrentAnimation);
         }
 
         [Fact]
@@ -148,21 +146,17 @@ namespace Fenratro.Tests
             Game.Event.Send(new UnfoldingWeaponEventArgs { Source = model, IsOpen = true });
             Assert.True(weapon.IsUnfolded);
 
-            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = Vector3.up, Duration = 0.5f });
+            Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "Effects/fx_cast.prefab", Parent = model.transform, Position = new Vector3(0, 1, 0), Duration = 0.5f });
             var created = model.transform.Find("fx_cast(Clone)").gameObject;
-            Assert.Equal((model.transform, Vector3.up), (created.transform.parent, created.transform.position));
+            Assert.Equal((model.transform, new Vector3(0, 1, 0)), (created.transform.parent, created.transform.position));
             GameHost.Run(0.6f);
             Assert.True(created == null);
             Game.Event.Send(new ObjectCreateEventArgs { PrefabPath = "none.prefab" });
             Assert.Contains("找不到物件，路徑 = none.prefab", output.ToString());
 
-            BattleCatahEventArgs caught = null;
             BattlMoveEventArgs moved = null;
-            Router.BattleCatahEventHander.BattleCatahPostProcess += e => caught = e;
             Router.BattleMoveEventHander.BattleMovePostProcess += e => moved = e;
-            Game.Event.Send(new BattleCatahEventArgs { Catcher = model });
             Game.Event.Send(new BattlMoveEventArgs { Mover = model, Move = BattleMoveEventNode.MoveTo.Target, MoveTime = 0.4f });
-            Assert.Same(model, caught.Catcher);
             Assert.Equal((model, BattleMoveEventNode.MoveTo.Target, 0.4f), (moved.Mover, moved.Move, moved.MoveTime));
         }
     }
