@@ -15,23 +15,26 @@ namespace Fenratro.Tests
         [Fact]
         public void AFilledSlotLoadsItsGameAndGoesToItsMapAndPlace()
         {
-            GameHost.BootToMenu();
+            NewGameInPlay();
             Game.GameData.Money = 4321;
-            Game.GameData.SetMap("S0202");
-            Game.GameData.PlayerPostioion = new Vector3(1, 0, 2);
+            PlayerModel.transform.position = new Vector3(1, 0, 2);
+            PlayerModel.transform.forward = new Vector3(1, 0, 0);
             GameHost.Await(Game.SaveAsync(GamePlatform.SaveFileName(3, GameSaveType.Auto)));
-            Game.ReBoot();
+            Game.FSM.SendEvent("UI_RETURNMENU");
+            RunUntil("MainMenu", 5);
 
             GameHost.Shown<UIMain>().LoadGamePressed();
             Assert.Contains("Auto 20 slots, filled: 03 宋遠舟 year 1 month 1", output.ToString());
             GameHost.Shown<UISaveLoad>().Select(3, GameSaveType.Auto);
 
             Assert.Equal("Loading", GameHost.State);
-            Assert.Equal((4321, "S0202"), (Game.GameData.Money, Game.GameData.MapId));
+            Assert.Equal((4321, "S0605"), (Game.GameData.Money, Game.GameData.MapId));
             var args = Assert.IsType<LoadingEventArgs>(Game.FSM.eventArgs);
-            Assert.Equal(("S0202", LoadType.Custom, TimeStage.Default), (args.MapId, args.LoadType, args.TimeStage));
-            Assert.Equal(new Vector3(1, 0, 2), args.PlayerPosition);
+            Assert.Equal(("S0605", LoadType.Custom, TimeStage.Default), (args.MapId, args.LoadType, args.TimeStage));
             Assert.True(args.IsForceLoadMap);
+            RunUntil("InGame", 5);
+            Assert.Equal(new Vector3(1, 0, 2), PlayerModel.transform.position);
+            Assert.True(Vector3.Angle(new Vector3(1, 0, 0), PlayerModel.transform.forward) < 0.1f);
         }
 
         [Fact]
