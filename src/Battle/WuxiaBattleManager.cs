@@ -63,8 +63,8 @@ namespace Fenratro.Battle
         }
 
         /// <summary>
-        /// The shortest walk from from to to through the range's cells, to first and from's
-        /// neighbour last (from left out); empty when to cannot be reached.
+        /// The shortest walk from from to to through the range's cells and past friends, to first
+        /// and from's neighbour last (from left out); empty when to cannot be reached.
         /// </summary>
         public List<WuxiaCell> GetWalkPath(WuxiaCell from, WuxiaCell to, List<WuxiaCell> range, Faction faction)
         {
@@ -77,7 +77,7 @@ namespace Fenratro.Battle
                 WuxiaCell cell = queue.Dequeue();
                 foreach (WuxiaCell neighbor in Neighbors(cell))
                 {
-                    if (allowed.Contains(neighbor) && CanPass(neighbor, faction) && !cameFrom.ContainsKey(neighbor))
+                    if ((allowed.Contains(neighbor) || neighbor.Unit != null) && CanPass(neighbor, faction) && !cameFrom.ContainsKey(neighbor))
                     {
                         cameFrom[neighbor] = cell;
                         queue.Enqueue(neighbor);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Components;
-using Fenratro.Controller;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
 using Fenratro.FSM.Main;
@@ -16,7 +15,8 @@ namespace Fenratro.Tests
     /// <summary>
     /// M9 and B1-B3, B6: battles entered through the main machine's BATTLE event after a new
     /// game's opening on S0605. bt0001 is on S0605, bt0002 on S0202; their schedule adds a lose
-    /// node at turn 1 when the battle begins.
+    /// node at turn 1 when the battle begins. In bt0003 the player at (0,0) has a friend at
+    /// (-1,1).
     /// </summary>
     public class BattleMachineTests : WorldTestHelper
     {
@@ -97,33 +97,28 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void TheCursorPicksACellAndTheUnitWalksThere()
+        public void AClickedCellIsWalkedToByTheShortPathPastAFriend()
         {
-            StartBattle("bt0001");
+            StartBattle("bt0003");
             RunBattleUntil("WaitInput");
             var times = new List<BattleEventToggleTime>();
             fsm.BattleEvent += times.Add;
+            UIBattle ui = GameHost.Shown<UIBattle>();
+            WuxiaUnit friend = Cell(-1, 1).Unit;
 
-            fsm.CurrentState.OnDPadAxisMove(new Vector2(0.5f, 0.87f));
-            Assert.Same(Cell(-1, -1), fsm.SelectedCell);
-            Assert.Equal(CellMarkType.Highlighted, Cell(-1, -1).MarkType);
-            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
-            Assert.Equal(CellMarkType.MoveRange, Cell(-1, -1).MarkType);
-            fsm.CurrentState.OnKeyDown(Key.Submit);
+            ui.ClickCell(friend.Cell.Key);
             Assert.Equal("WaitInput", State);
-
-            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
-            fsm.CurrentState.OnKeyDown(Key.Submit);
+            ui.ClickCell(Cell(-2, 2).Key);
             Assert.Equal("UnitMove", State);
-            Assert.Equal(new[] { Cell(-1, 0), Cell(0, 0), Cell(1, -1) }, fsm.WuxiaCells.Values.Where(c => c.MarkType == CellMarkType.WalkPath));
+            Assert.Equal(new[] { Cell(-2, 2), Cell(-1, 1) }, fsm.WuxiaCells.Values.Where(c => c.MarkType == CellMarkType.WalkPath));
             RunBattleUntil("WaitInput");
-            Assert.Equal((Cell(1, -1), Player), (Player.Cell, Cell(1, -1).Unit));
-            Assert.Null(Cell(-2, 0).Unit);
-            Assert.Equal(Cell(1, -1).transform.position, Player.transform.position);
+            Assert.Equal((Cell(-2, 2), Player, friend), (Player.Cell, Cell(-2, 2).Unit, Cell(-1, 1).Unit));
+            Assert.Null(Cell(0, 0).Unit);
+            Assert.Equal(Cell(-2, 2).transform.position, Player.transform.position);
             Assert.Equal(new[] { BattleEventToggleTime.EndMove }, times);
-            Assert.Same(Player, GameHost.Shown<UIBattle>().MenuUnit);
-            Assert.Null(Cell(0, 0).MarkType);
-            Assert.Null(Cell(2, -2).MarkType);
+            Assert.Same(Player, ui.MenuUnit);
+            Assert.Null(Cell(-1, 1).MarkType);
+            Assert.Null(Cell(0, 1).MarkType);
         }
 
         [Fact]

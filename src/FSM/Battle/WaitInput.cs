@@ -65,7 +65,8 @@ namespace Fenratro.FSM.Battle
             if (!moveRange.Contains(cell))
                 return;
             fsm.SelectedUnitWalkPath = Manager.GetWalkPath(SelectedUnit.Cell, cell, moveRange, SelectedUnit.faction);
-            SendEvent(BattleStateMachine.MOVE);
+            if (SelectedUnitWalkPath.Count > 0)
+                SendEvent(BattleStateMachine.MOVE);
         }
 
         public override void OnKeyDown(Key key)
