@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Fenratro.Data;
 using Fenratro.FSM.Battle;
-using Fenratro.Hexagon;
 using Fenratro.UI;
 
 namespace Fenratro.Battle
 {
     /// <summary>
-    /// The skills of a battle: their ranges and targets, and the queue of skill events that
-    /// Process plays.
+    /// The skills of a battle: the units they aim at, and the queue of skill events that Process
+    /// plays.
     /// </summary>
     public partial class WuxiaBattleManager
     {
@@ -39,69 +38,6 @@ namespace Fenratro.Battle
                 default:
                     return unit == null;
             }
-        }
-
-        /// <summary>
-        /// The cells a skill can be aimed at from the cell, by its TargetArea.
-        /// </summary>
-        public List<WuxiaCell> GetSkillRange(WuxiaCell from, SkillData skill)
-        {
-            Skill item = skill.Item;
-            switch (item.TargetArea)
-            {
-                case TargetArea.Line:
-                case TargetArea.LineGroup:
-                    return GridGenerator.GetLineRange(from, item.MinRange, item.MaxRange, true, HexDirtion.all);
-                case TargetArea.LineCharge:
-                    return GridGenerator.GetLineRange(from, item.MinRange, item.MaxRange, false, HexDirtion.all);
-                case TargetArea.Fan:
-                    return GridGenerator.GetRingRange(from, 1, item.MaxRange);
-                default:
-                    return GridGenerator.GetRingRange(from, item.MinRange, item.MaxRange);
-            }
-        }
-
-        /// <summary>
-        /// The cells a skill aimed from the cell at point hits, point included.
-        /// </summary>
-        public List<WuxiaCell> GetSkillArea(WuxiaCell from, WuxiaCell point, SkillData skill)
-        {
-            Skill item = skill.Item;
-            List<WuxiaCell> area;
-            switch (item.TargetArea)
-            {
-                case TargetArea.LineGroup:
-                case TargetArea.LineCharge:
-                    area = GridGenerator.GetLineRange(from, item.MinRange, item.MaxRange,
-                        item.TargetArea == TargetArea.LineGroup, from.Coord.Direction(point.Coord));
-                    break;
-                case TargetArea.Fan:
-                    area = GridGenerator.GetCone60Range(from, point, item.MaxRange);
-                    break;
-                case TargetArea.RingGroup:
-                    area = GetSkillRange(from, skill);
-                    break;
-                default:
-                    area = GridGenerator.GetRingRange(point, 0, item.AOE);
-                    break;
-            }
-            if (!area.Contains(point))
-                area.Add(point);
-            return area;
-        }
-
-        /// <summary>
-        /// The units in the area that the skill aims at, each once.
-        /// </summary>
-        public List<WuxiaUnit> GetSkillTargets(WuxiaUnit attacker, List<WuxiaCell> area, SkillData skill)
-        {
-            var units = new List<WuxiaUnit>();
-            foreach (WuxiaCell cell in area)
-            {
-                if (cell.Unit != null && CheckSkillUnit(cell, skill, attacker) && !units.Contains(cell.Unit))
-                    units.Add(cell.Unit);
-            }
-            return units;
         }
 
         /// <summary>

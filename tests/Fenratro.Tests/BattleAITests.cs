@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Fenratro.Battle;
 using Fenratro.Data;
 using Fenratro.Hexagon;
+using UnityEngine;
 using Xunit;
 using static Fenratro.Tests.BattleSkillHost;
 
@@ -9,56 +11,34 @@ namespace Fenratro.Tests
 {
     /// <summary>
     /// B5: the enemy's turn after the player rests, on bt0001 (player at (-2,0) facing the enemy
-    /// at (2,0)) and bt0004 (the same, with the enemy's exits at (-2,2) and (0,-2)).
+    /// at (2,0)).
     /// </summary>
     public class BattleAITests
     {
-        private static WuxiaUnit Enemy => Fsm[Faction.Enemy][0];
-
         [Fact]
-        public void WithoutSkillsTheMoveAIWalksToACellOfItsRange()
+        public void TheMoveAIWalksTheEnemyStepByStepToACellOfItsRangeAndTheTurnGoesOn()
         {
             Start("bt0001");
-            WuxiaUnit enemy = Enemy;
-            enemy.info.Skill.Clear();
+            WuxiaUnit enemy = Fsm[Faction.Enemy][0];
             List<WuxiaCell> range = Fsm.BattleManager.GetMoveRange(enemy);
-            WuxiaCell start = enemy.Cell;
+            var walked = new List<WuxiaCell> { enemy.Cell };
 
             Rest(Player);
             Assert.Equal("AIAction", State);
-            GameHost.Run(1.5f);
+            for (float t = 0; t < 1.5f; t += GameHost.Frame)
+            {
+                HostLoop.Step(GameHost.Frame);
+                WuxiaCell at = Fsm.WuxiaCells.Values.FirstOrDefault(c => c.transform.position == enemy.transform.position);
+                if (at != walked.Last())
+                    walked.Add(at);
+            }
             Assert.Contains(enemy.Cell, range);
-            Assert.Same(enemy, enemy.Cell.Unit);
-            Assert.Null(start.Unit);
-            Assert.Equal(enemy.Cell.transform.position, enemy.transform.position);
+            Assert.Equal((enemy.Cell, enemy), (walked.Last(), enemy.Cell.Unit));
+            Assert.All(walked.Skip(1), cell => Assert.Contains(cell, range));
+            Assert.All(walked.Skip(1).Zip(walked), step => Assert.Equal(1, HexCoord.Distance(step.First.Coord, step.Second.Coord)));
+            Assert.Null(walked[0].Unit);
             Assert.True(enemy.IsEndUnit);
-        }
-
-        [Fact]
-        public void TheSkillAIWalksIntoReachAndStrikesFromTheFoesSide()
-        {
-            Start("bt0001");
-            WuxiaUnit enemy = Enemy;
-            enemy[BattleProperty.Move] = 6;
-            enemy[BattleProperty.Hit] = 200;
-            int hp = Player.HP;
-
-            Rest(Player);
-            GameHost.Run(2.5f);
-            Assert.Contains((enemy.Cell.Coord.q, enemy.Cell.Coord.r), new[] { (-1, -1), (-2, 1) });
-            Assert.True(Player.HP < hp);
-        }
-
-        [Fact]
-        public void AnEscapingEnemyHeadsForTheFirstOfItsNearestExits()
-        {
-            Start("bt0004");
-            WuxiaUnit enemy = Enemy;
-
-            Rest(Player);
-            GameHost.Run(1.5f);
-            Assert.Equal(1, HexCoord.Distance(enemy.Cell.Coord, new HexCoord(-2, 2)));
-            Assert.Equal(Player.info.HP, Player.HP);
+            Assert.NotEqual("AIAction", State);
         }
     }
 }

@@ -86,15 +86,13 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void AnEnemyReachingItsExitLosesTheBattleAndTheLoseMoviePlays()
+        public void ALostBattlePlaysItsLoseMovie()
         {
             BattleStateMachine fsm = Start("bt0004");
-            Fsm[Faction.Enemy][0][BattleProperty.Move] = 6;
 
             Rest(Player);
             GameHost.Run(2f);
             Assert.Equal(("EndBattle", WinLoseType.Lose), (fsm.enabledState.stateName, fsm.UI.Result));
-            Assert.Equal("-2,2,0", fsm[Faction.Enemy][0].Cell.Key);
 
             GameHost.Run(2f);
             Assert.Equal("InCinematic", GameHost.State);

@@ -8,9 +8,8 @@ using Fenratro.Utility;
 namespace Fenratro.FSM.Battle
 {
     /// <summary>
-    /// A unit that the game plays takes its turn: the first of its AIs that can play it (escape,
-    /// then skills; else a random move) picks from its move range; it walks there, then uses the
-    /// skill picked (PLAYABILITY) or ends.
+    /// A unit that the game plays takes its turn: MoveAI picks a cell of its move range; it walks
+    /// there, then ends.
     /// </summary>
     public class AIAction : BattleState
     {
@@ -24,9 +23,7 @@ namespace Fenratro.FSM.Battle
             base.OnEnable();
             WuxiaUnit unit = SelectedUnit;
             List<WuxiaCell> moveRange = unit.IsMoved ? new List<WuxiaCell>() : Manager.GetMoveRange(unit);
-            List<WuxiaUnit> enemies = fsm.WuxiaUnits.FindAll(other => unit.IsEnemy(other.faction));
-            IBattleAI ai = Array.Find(new IBattleAI[] { new EscapeAI(fsm), new SkillAI(fsm) }, a => a.GetUseCondition(unit, enemies))
-                ?? new MoveAI(fsm);
+            var ai = new MoveAI(fsm);
             ai.Current = unit;
             AICheckInfo check = ai.Evaluate(moveRange);
             await ThinkTime;
@@ -44,21 +41,6 @@ namespace Fenratro.FSM.Battle
                 }
             }
 
-            if (check?.skill != null)
-            {
-                List<WuxiaUnit> defenders = Manager.GetSkillTargets(unit, Manager.GetSkillArea(unit.Cell, check.attackCell, check.skill), check.skill);
-                if (defenders.Count > 0)
-                {
-                    SendEvent(BattleStateMachine.PLAYABILITY, new UnitPlayAbilityEventArgs
-                    {
-                        Attacker = unit,
-                        Point = check.attackCell,
-                        UseSkill = check.skill,
-                        Defender = defenders,
-                    });
-                    return;
-                }
-            }
             SendEvent(BattleStateMachine.ENDUNIT);
         }
 
