@@ -63,8 +63,6 @@ namespace Fenratro.Tests
             Assert.Equal(("InBattle", "S0605", false, true), (GameHost.State, Game.GameData.MapId, PlayerModel.activeSelf, Game.GameData.InBattle));
             Assert.Equal("OnEvent", State);
             Assert.True(fsm.OnEvent);
-            fsm.CurrentState.OnDPadAxisMove(new Vector2(1, 0));
-            Assert.Null(fsm.SelectedCell);
 
             HostLoop.Step(GameHost.Frame);
             Assert.Equal("BeginBattle", State);

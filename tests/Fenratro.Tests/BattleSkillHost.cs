@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fenratro.Battle;
@@ -38,15 +37,6 @@ namespace Fenratro.Tests
         public static WuxiaCell Cell(int q, int r) => Fsm.BattleManager.GridGenerator[new HexCoord(q, r)];
 
         public static void Click(int q, int r) => Screen.ClickCell(Cell(q, r).Key);
-
-        /// <summary>
-        /// Moves the cursor to the neighbour in the hex direction (0 right, counterclockwise).
-        /// </summary>
-        public static void Hover(int direction)
-        {
-            float angle = direction * Mathf.PI / 3f;
-            Fsm.CurrentState.OnDPadAxisMove(new Vector2(MathF.Cos(angle), MathF.Sin(angle)));
-        }
 
         /// <summary>
         /// The cells that show the mark.

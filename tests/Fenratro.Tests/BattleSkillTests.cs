@@ -29,13 +29,9 @@ namespace Fenratro.Tests
             Aim(Player, "ma010101");
             Assert.Equal("UnitAbilityRange", State);
             Assert.Equal(CellMarkType.AbilityRange, Cell(1, 0).MarkType);
-            Hover(0);
-            Assert.Equal((100, 0, enemy), (Screen.AttackInfo.HitRate, Screen.AttackInfo.CriticalRate, Screen.AttackInfo.Target));
-            int damage = Screen.AttackInfo.Value;
             Click(1, 0);
             Assert.Equal("PlayAbility", State);
 
-            Assert.True(damage >= enemy.HP);
             GameHost.Run(0.6f);
             Assert.Equal(0, enemy.HP);
             Assert.DoesNotContain(enemy, Enemies);
@@ -69,19 +65,17 @@ namespace Fenratro.Tests
 
             Aim(Player, "ma010102");
             Assert.Equal(new List<(int, int)> { (-2, 0), (-1, 0), (-1, 1), (0, 1), (0, 2), (1, -1), (1, 0), (2, -2) }, Marked(CellMarkType.AbilityRange));
-            Hover(0);
-            Assert.Equal(new List<(int, int)> { (1, 0) }, Marked(CellMarkType.AbilityTarget));
+            Click(-1, 1);
+            Assert.Equal(new List<(int, int)> { (-1, 1) }, Marked(CellMarkType.AbilityTarget));
             Fsm.CurrentState.OnKeyDown(Key.Cancel);
             Assert.Equal("WaitInput", State);
 
             Aim(Player, "ma010103");
-            Hover(0);
-            Assert.Equal(new List<(int, int)> { (1, 0), (1, 1), (2, -1), (2, 0) }, Marked(CellMarkType.AbilityTarget));
+            Click(-1, 0);
+            Assert.Equal(new List<(int, int)> { (-2, 0), (-2, 1), (-1, -1), (-1, 0) }, Marked(CellMarkType.AbilityTarget));
             Fsm.CurrentState.OnKeyDown(Key.Cancel);
 
             Aim(Player, "ma030101");
-            Hover(5);
-            Assert.Equal(18, Marked(CellMarkType.AbilityTarget).Count);
             Player[BattleProperty.Hit] = 200;
             int teammateHp = Teammate.HP;
             Click(0, 1);
@@ -98,18 +92,13 @@ namespace Fenratro.Tests
             Teammate.HP = 10;
 
             Aim(Player, "ma040101");
-            Hover(0);
-            Assert.Null(Screen.HealInfo);
             Click(1, 0);
+            Assert.Null(Screen.HealInfo);
             Assert.Contains("[UI] message: 範圍內無可選目標", output.ToString());
 
-            Hover(3);
-            Hover(4);
-            Assert.Null(Screen.AttackInfo);
-            Assert.Equal((100, Teammate), (Screen.HealInfo.HitRate, Screen.HealInfo.Target));
-            int heal = Screen.HealInfo.Value;
-            Assert.Equal(Player[BattleProperty.Attack] * 2, heal);
+            int heal = Player[BattleProperty.Attack] * 2;
             Click(-1, 1);
+            Assert.Contains($"[UI] UIBattle heal on in0102: {heal}\n", output.ToString());
             GameHost.Run(0.6f);
             Assert.Equal(10 + heal, Teammate.HP);
             Assert.Equal(Player.info.MP - 10, Player.MP);
@@ -120,30 +109,40 @@ namespace Fenratro.Tests
         {
             Start("bt0003");
             WuxiaUnit enemy = Enemies[0];
+            enemy[BattleProperty.Max_HP] = enemy.HP = 500;
             Aim(Player, "ma010101");
             float basic = Mathf.Max(1f, Player[BattleProperty.Attack] * 1.5f - enemy[BattleProperty.Defense]);
             int hit = Player[BattleProperty.Hit] - enemy[BattleProperty.Dodge];
 
-            Hover(0);
-            Assert.Equal((hit, DamageDirection.Front, false, Mathf.RoundToInt(basic)),
-                (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction, Screen.AttackInfo.IsElementAdvantage, Screen.AttackInfo.Value));
+            Click(1, 0);
+            Assert.Contains($"attack on en0102: hit {hit}%, critical 0%, damage {Mathf.RoundToInt(basic)}, Front\n", output.ToString());
 
-            Hover(3);
+            AimAgain();
             enemy.FaceTo(enemy.transform.position + Vector3.forward);
-            Hover(0);
-            Assert.Equal((hit + 10, DamageDirection.Side), (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction));
+            Click(1, 0);
+            Assert.Matches($"attack on en0102: hit {hit + 10}%, critical 0%, damage \\d+, Side\n", output.ToString());
 
-            Hover(3);
+            AimAgain();
             enemy.FaceTo(enemy.transform.position + (enemy.transform.position - Player.transform.position));
             Player.Element = Element.Water;
-            Hover(0);
-            Assert.Equal((hit + 20, DamageDirection.Back, true, Mathf.RoundToInt(basic * 1.2f * 1.2f)),
-                (Screen.AttackInfo.HitRate, Screen.AttackInfo.Direction, Screen.AttackInfo.IsElementAdvantage, Screen.AttackInfo.Value));
+            Click(1, 0);
+            Assert.Contains($"attack on en0102: hit {hit + 20}%, critical 0%, damage {Mathf.RoundToInt(basic * 1.2f * 1.2f)}, Back, element advantage\n", output.ToString());
 
-            Hover(3);
+            AimAgain();
             Player[BattleLiberatedState.One_Shot] = 1;
-            Hover(0);
-            Assert.Equal(enemy.HP, Screen.AttackInfo.Value);
+            int hp = enemy.HP;
+            Click(1, 0);
+            Assert.Contains($"attack on en0102: hit {hit + 20}%, critical 0%, damage {hp}, Back", output.ToString());
+        }
+
+        /// <summary>
+        /// The player acts again once its skill has played, and aims ma010101 once more.
+        /// </summary>
+        private static void AimAgain()
+        {
+            Player[BattleLiberatedState.InfiniteAction] = 1;
+            GameHost.Run(0.6f);
+            Aim(Player, "ma010101");
         }
 
         [Fact]

@@ -10,8 +10,7 @@ namespace Fenratro.FSM.Battle
 {
     /// <summary>
     /// A state of the battle machine, with what the states share: the battle, the selected unit
-    /// and cell, and the input handlers. By default the direction pads move the cursor over the
-    /// grid and everything else is ignored.
+    /// and cell, and the input handlers, which by default ignore the input.
     /// </summary>
     public class BattleState : GameState<BattleStateMachine>
     {
@@ -94,32 +93,14 @@ namespace Fenratro.FSM.Battle
 
         public virtual void OnLeftAxisMove(Vector2 axis)
         {
-            MoveCursor(axis);
         }
 
         public virtual void OnDPadAxisMove(Vector2 axis)
         {
-            MoveCursor(axis);
         }
 
         public virtual void OnThirdAxisMove(float axis)
         {
-        }
-
-        /// <summary>
-        /// Moves the cursor from the selected cell (or the selected unit's) to its neighbour in
-        /// the hex direction nearest to the axis (right is 0, counted counterclockwise).
-        /// </summary>
-        private void MoveCursor(Vector2 axis)
-        {
-            if (axis == Vector2.zero)
-                return;
-            WuxiaCell from = SelectedCell ?? SelectedUnit?.Cell;
-            double angle = Math.Atan2(axis.y, axis.x) * 180 / Math.PI;
-            int direction = ((int)Math.Round(angle / 60) + 6) % 6;
-            WuxiaCell to = Manager.GridGenerator.GetNeighborByDir(from, direction);
-            if (to != null)
-                fsm.OnCursorSelected(to);
         }
     }
 }
