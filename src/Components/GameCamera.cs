@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Fenratro.Components
 {
     /// <summary>
-    /// The camera rig: it keeps its offset from the anchor point, which follows the target in the
-    /// battle mode; in Custom mode a cinematic moves it. changeTime is how long a move
+    /// The camera rig: it keeps its offset from the anchor point (the battle offset in the battle mode,
+    /// where the anchor follows the target); in Custom mode a cinematic moves it. changeTime is how long a move
     /// to a new anchor takes.
     /// </summary>
     public class GameCamera : MonoBehaviour
@@ -26,7 +26,6 @@ namespace Fenratro.Components
         {
             Camera = GetComponentInChildren<Camera>(true);
             Mode = CameraMode.LimitFollow;
-            offset = FollowOffset;
         }
 
         public void SetBattleCamera()
@@ -40,7 +39,7 @@ namespace Fenratro.Components
                 return;
             if (Target != null && Mode == CameraMode.Battle)
                 anchorPoint = Target.position;
-            Vector3 goal = anchorPoint + offset;
+            Vector3 goal = anchorPoint + (Mode == CameraMode.Battle ? offset : FollowOffset);
             transform.position = changeTime > 0 ? Vector3.Lerp(transform.position, goal, Time.deltaTime / changeTime) : goal;
         }
 

@@ -133,7 +133,10 @@ namespace Fenratro.Tests
         [Fact]
         public void TurnsPassFromFactionToFactionUntilTheTurnLimitLosesTheBattle()
         {
-            StartBattle("bt0001");
+            NewGameInPlay();
+            Vector3 rigBefore = Game.MainCamera.transform.position;
+            Game.FSM.SendEvent("BATTLE", new BattleEventArgs { BattleId = "bt0001" });
+            WaitForBattle();
             RunBattleUntil("WaitInput");
             UIBattle ui = GameHost.Shown<UIBattle>();
             Player[BattleLiberatedState.InfiniteAction] = 1;
@@ -159,6 +162,7 @@ namespace Fenratro.Tests
             GameHost.Run(1);
             Assert.True(fsm == null);
             Assert.Equal(Game.GameData.CameraData.AnchorPoint, Game.MainCamera.anchorPoint);
+            Assert.Equal(rigBefore, Game.MainCamera.transform.position);
         }
 
         [Fact]
