@@ -116,18 +116,19 @@ namespace Fenratro
             if (focus_change && !_isfocusChange) return;
             focus_change = _isfocusChange;
 
-            // The name is recorded before the clip loads, so a failed load still marks it current
-            // and later calls with it only try to resume.
-            current_music = _name;
 			var path = string.Format(GameConfig.BackgroundMusicPath, _name);
 			var _clip = resource.Load<AudioClip>(path);
 			if (_clip != null)
 			{
+                // The name is recorded only once its clip has loaded, so a failed load leaves the
+                // old track current and a later call tries again.
+                current_music = _name;
                 //fadeout秒数小于等于0，则直接切换音乐
                 if (_fadeout <= 0)
                 {
                     AudioSource aTmp = get_free_source();
                     aTmp.clip = _clip;
+                    current_volume_percent = _volumePercent;
                     aTmp.volume = (float)GameConfig.MusicVolume * _volumePercent;
                     aTmp.loop = _isloop;
                     // Continuous mode carries the playhead over from the old track, so both clips
@@ -179,7 +180,7 @@ namespace Fenratro
 			// Guards ChangeMusic for the whole fade plus one extra frame after the swap.
 			ischanging = true;
 			float _count = 0;
-			float _currentMusicVolume = GameConfig.MusicVolume;
+			float _currentMusicVolume = Current_Volume;
             current_volume_percent = _volume_percent;
 			float _nextMusicVolume = GameConfig.MusicVolume * current_volume_percent;
 			AudioSource source = get_free_source();
@@ -199,9 +200,8 @@ namespace Fenratro
 			while (_count < _fadeout)
 			{
 				_count += Time.deltaTime;
-				// Fades out from the full setting, not the old track's percent. With MusicVolume 1
-				// and a 2 s fade, at 0.5 s the old source is 0.75 and the new one 0.25 of its
-				// target.
+				// Fades out from the old track's actual volume. With MusicVolume 1 and a 2 s fade,
+				// at 0.5 s the old source is 0.75 and the new one 0.25 of its target.
 				current_volume = _currentMusicVolume - (_currentMusicVolume * (_count / _fadeout));
                 source.volume = _nextMusicVolume * (_count / _fadeout);
 				yield return new WaitForEndOfFrame();

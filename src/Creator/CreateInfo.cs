@@ -11,17 +11,18 @@ using Fenratro.FSM.Player;
 namespace Fenratro.Creator
 {
     /// <summary>
-    /// StartCreate does not await CreateModel, so the try only catches exceptions thrown before its
-    /// first await. Completion is signalled through isDone.
+    /// StartCreate awaits CreateModel, so the try catches what it throws after an await too.
+    /// Completion is signalled through isDone, also when CreateModel returns early.
     /// </summary>
     public abstract class CreateInfo
     {
-        public void StartCreate()
+        public async void StartCreate()
         {
             isDone = false;
             try
             {
-                CreateModel();
+                await CreateModel();
+                isDone = true;
             }
             catch (Exception e)
             {
@@ -67,7 +68,8 @@ namespace Fenratro.Creator
         }
 
         /// <summary>
-        /// A given prefab takes precedence over the path. Every early return leaves isDone false.
+        /// A given prefab takes precedence over the path. An early return ends the step without
+        /// a player; StartCreate still sets isDone.
         /// </summary>
         public override async Task CreateModel()
         {

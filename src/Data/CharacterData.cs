@@ -166,8 +166,8 @@ namespace Fenratro.Data
 
 		/// <summary>
 		/// Matches effects of the given type whose Id equals the skill type written as a decimal
-		/// string, and returns a multiplier as the overload above does. This loop does not skip
-		/// traits whose Item is null.
+		/// string, and returns a multiplier as the overload above does. Traits whose Item is null
+		/// are skipped.
 		/// </summary>
 		public float GetTraitEffect(TraitEffectType type, int skilltype)
 		{
@@ -175,6 +175,8 @@ namespace Fenratro.Data
 			string sskilltype = skilltype.ToString();
 			foreach (var e in this)
 			{
+				if (e.Value.Item == null)
+					continue;
 				var em = e.Value.Item.TraitEffects;
 
 				for (int i = 0; i < em.Count; i++)

@@ -273,7 +273,8 @@ namespace Fenratro.Data
 			Model = item.Model;
 			AnimMapId = item.AnimMapId;
 			Height = item.Height;
-			PreferenceType = item.PreferenceType;
+			// A copy, so changes to this list leave the row's list as it is.
+			PreferenceType = new List<PropsCategory>(item.PreferenceType);
             IsShowProtrait = item.IsShowProtrait;
 			IsWeaponActive = false;
 			IsWeaponHandheld = false;

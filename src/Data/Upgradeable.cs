@@ -164,8 +164,9 @@ namespace Fenratro.Data
             else if (temp >= MaxExp)
             {
                 // Example with defaults: level 1, exp 50, AddExp(20) gives temp 70 ≥ 56, so the
-                // result is level 2 with exp 14. Level 2 needs 64.
-                while (temp >= MaxExp)
+                // result is level 2 with exp 14. Level 2 needs 64. A level whose threshold is 0
+                // (no MaxLevel) keeps the surplus as exp.
+                while (temp >= MaxExp && MaxExp > 0)
                 {
                     // The threshold is subtracted before Level++ so that the cost of the level
                     // being left is what gets consumed. At MaxLevel, Level++ is capped, so each

@@ -136,10 +136,9 @@ namespace Fenratro.Events
 
             Quaternion rotation = Quaternion.Euler(e.Rotation);
 
-            // Offset is rotated by the attach point and the sum is scaled by its x scale. For
-            // example, an unrotated point at (2,0,0) with x scale 1 and offset (0,1,0) gives
-            // (2,1,0).
-            prefab.transform.position = (trans.position + trans.rotation * position) * trans.localScale.x;
+            // Offset is rotated and scaled by the attach point's rotation and x scale. For example,
+            // an unrotated point at (2,0,0) with x scale 2 and offset (0,1,0) gives (2,2,0).
+            prefab.transform.position = trans.position + trans.rotation * position * trans.localScale.x;
             prefab.transform.rotation = trans.rotation * rotation;
             prefab.transform.localScale = e.Scale;
 
@@ -154,7 +153,7 @@ namespace Fenratro.Events
                     var ignoreRotation = go.AddComponent<IgnoreParentRotation>();
                     // Stored once and reapplied every LateUpdate, so the parent's turning does not
                     // spin the effect.
-                    ignoreRotation.rotation = rotation * trans.rotation;
+                    ignoreRotation.rotation = trans.rotation * rotation;
                 }
             }
 
@@ -165,8 +164,8 @@ namespace Fenratro.Events
                 // Emission stops and lights start a 0.2 s fade 0.2 s before destruction. For
                 // example, duration 2 stops at 1.8 s and is destroyed at 2 s.
                 particle.gameObject.AddComponent<CloseParticle>().duration = duration - 0.2f;
-                if (light) particle.gameObject.AddComponent<ClosePointLight>().duration = duration - 0.2f;
             }
+            if (light) go.AddComponent<ClosePointLight>().duration = duration - 0.2f;
             
 
             // The whole instance is destroyed after the clamped duration, whatever the helper
@@ -201,7 +200,7 @@ namespace Fenratro.Events
 
                 if (isEmitForward)
                 {
-                    transform.forward = (transform.position - to.position).normalized;
+                    transform.forward = (to.position - transform.position).normalized;
                 }
 
                 transform.position = Vector3.Lerp(from.position, to.position, percent);

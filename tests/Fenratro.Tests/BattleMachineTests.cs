@@ -87,8 +87,8 @@ namespace Fenratro.Tests
             StartBattle("modShilian_bt_0001");
             int maxHp = Enemy.GetBaseProperty(BattleProperty.Max_HP);
             RunBattleUntil("WaitInput");
-            // Entered twice (the schedule's event comes back to BeginBattle): (1² + 1²)² twice.
-            Assert.Equal(maxHp + 8, Enemy[BattleProperty.Max_HP]);
+            // Entered twice (the schedule's event comes back to BeginBattle), boosted once: (1² + 1²)².
+            Assert.Equal(maxHp + 4, Enemy[BattleProperty.Max_HP]);
             Assert.Equal(Enemy[BattleProperty.Max_HP], Enemy.HP);
             Assert.InRange(Enemy[BattleProperty.Move], 0, 1);
             Assert.Equal(Player.GetBaseProperty(BattleProperty.Max_HP), Player[BattleProperty.Max_HP]);

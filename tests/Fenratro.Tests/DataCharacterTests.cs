@@ -181,6 +181,7 @@ namespace Fenratro.Tests
             Assert.Equal((SkillColumn.None, SkillColumn.Column2), (Player.Skill["ma010102"].Column, Player.Skill["ma020101"].Column));
 
             Player.Trait.AddTrait("tr0002");
+            Player.Trait.Add("tr0999", new TraitData("tr0999"));
             new SetPlayerSkillEXP { method = Method.Add, value = 40, Id = "ma010101" }.GetValue();
             Assert.Equal((2, 4, 1), (Player.Skill["ma010101"].Level, Player.Skill["ma010101"].Exp, data.Inventory.PropsCount("it040001")));
             new SetPlayerSkillEXP { method = Method.Assign, value = 10, Id = "ma010101" }.GetValue();
@@ -220,6 +221,10 @@ namespace Fenratro.Tests
             exterior.IsWeaponActive = true;
             exterior.Revert(data.Data.Get<CharacterExterior>("in0102"));
             Assert.Equal(("柯明石", false), (exterior.FullName(), exterior.IsWeaponActive));
+            CharacterExteriorData girl = data.Exterior["in0115"];
+            girl.PreferenceType.Add(PropsCategory.Fist);
+            girl.Revert(data.Data.Get<CharacterExterior>("in0115"));
+            Assert.Equal(new[] { PropsCategory.Sword, PropsCategory.Herb }, girl.PreferenceType);
             Assert.Throws<Exception>(() => data.Exterior["in0999"]);
 
             CharacterBehaviourData behaviour = data.Behaviour["bh0102_01"];

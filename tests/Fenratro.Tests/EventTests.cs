@@ -104,17 +104,23 @@ namespace Fenratro.Tests
             var head = new GameObject(nameof(AnimalAttachPoint.Head));
             head.transform.SetParent(source.transform);
             head.transform.localPosition = new Vector3(0, 2, 0);
+            head.transform.localScale = Vector3.one * 2;
+            head.transform.rotation = Quaternion.Euler(0, 90, 0);
             var targets = new List<GameObject> { new GameObject("a"), new GameObject("b") };
             targets[1].transform.position = new Vector3(4, 0, 0);
 
-            Game.Event.Send(new EffectEventArgs { PrefabPath = "fx_cast", Source = source, ParentAttachPoint = AnimalAttachPoint.Head, Duration = 0.5f });
-            Assert.Equal(new Vector3(0, 2, 0), head.transform.Find("fx_cast(Clone)").position);
+            Game.Event.Send(new EffectEventArgs { PrefabPath = "fx_cast", Source = source, ParentAttachPoint = AnimalAttachPoint.Head, Position = new Vector3(0, 1, 0), Rotation = new Vector3(90, 0, 0), IgnoreParentRotation = true, Duration = 0.5f });
+            Transform onHead = head.transform.Find("fx_cast(Clone)");
+            HostLoop.Step(GameHost.Frame);
+            Assert.True(onHead.position == new Vector3(0, 4, 0));
+            Assert.True(onHead.forward == Quaternion.Euler(0, 90, 0) * Quaternion.Euler(90, 0, 0) * Vector3.forward);
             Game.Event.Send(new EffectEventArgs { PrefabPath = "fx_cast", Source = source, Target = targets, IsOnTarget = true, Duration = 0.5f });
             Assert.All(targets, t => Assert.NotNull(t.transform.Find("fx_cast(Clone)")));
-            Game.Event.Send(new EffectEventArgs { PrefabPath = "fx_cast", Source = source, Target = targets.Skip(1).ToList(), IsOnTarget = true, IsEmitter = true, Duration = 1 });
+            Game.Event.Send(new EffectEventArgs { PrefabPath = "fx_cast", Source = source, Target = targets.Skip(1).ToList(), IsOnTarget = true, IsEmitter = true, IsEmitForward = true, Duration = 1 });
             var flying = UnityEngine.Object.FindObjectsOfType<EffectEventHandler.MoveTo>().Single();
             GameHost.Run(0.5f);
             Assert.True(Vector3.Distance(new Vector3(2, 0, 0), flying.transform.position) < 0.2f);
+            Assert.True(flying.transform.forward == new Vector3(1, 0, 0));
             GameHost.Run(0.1f);
             Assert.Null(head.transform.Find("fx_cast(Clone)"));
 

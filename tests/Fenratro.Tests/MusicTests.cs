@@ -69,7 +69,7 @@ namespace Fenratro.Tests
 
             Game.MusicPlayer.ChangeMusic("", 0);
             Game.MusicPlayer.ChangeMusic("In_none.wav", 0);
-            Assert.Equal(("In_none.wav", 0.5f), (Game.MusicPlayer.current_music, source.volume));
+            Assert.Equal(("In_bgm_02.wav", 0.5f), (Game.MusicPlayer.current_music, source.volume));
 
             Game.MusicPlayer.StopByAction(0.5f);
             GameHost.Run(0.6f);

@@ -32,7 +32,7 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void LevelIsCappedAtMaxLevel()
+        public async System.Threading.Tasks.Task LevelIsCappedAtMaxLevel()
         {
             var upgradeable = new Upgradeable(1, 0, 3, 1, 5, 50);
 
@@ -40,6 +40,10 @@ namespace Fenratro.Tests
 
             Assert.Equal(3, upgradeable.Level);
             Assert.Equal(0, upgradeable.GetMaxExpByLevel(4));
+
+            var unbounded = new Upgradeable();
+            await System.Threading.Tasks.Task.Run(() => unbounded.AddExp(5)).WaitAsync(System.TimeSpan.FromSeconds(1));
+            Assert.Equal((0, 5), (unbounded.Level, unbounded.Exp));
         }
 
         [Fact]

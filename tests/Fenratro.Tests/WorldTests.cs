@@ -191,6 +191,11 @@ namespace Fenratro.Tests
             GameHost.Run(0.5f);
             Assert.Equal((2, 1, true), (updated, completed, creator.IsFinished));
             Assert.True(Vector3.Angle(new Vector3(-1, 0, 0), model.transform.forward) < 0.1f);
+
+            var missing = new EventCubeCreateInfo("EventCube/none.prefab", null, new EventCube { Id = "ec9999" });
+            missing.StartCreate();
+            GameHost.Run(0.1f);
+            Assert.True(missing.isDone);
         }
 
         [Fact]

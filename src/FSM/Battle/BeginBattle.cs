@@ -24,14 +24,14 @@ namespace Fenratro.FSM.Battle
         {
             fsm.Time = Data.BattleEventToggleTime.BeginBattle;
             fsm.OnBattleEvent(Data.BattleEventToggleTime.BeginBattle);
+            // The mod adjustments run once, on the entry that starts the opening sequence, so a
+            // return from a scripted event does not adjust the enemies again.
             if (!fsm.OnEvent)
+            {
                 SetBeginBattle();
-
-            // Both mod adjustments run on every entry, including the one that comes back from a
-            // scripted event, so a battle whose id matches is adjusted again each time this state
-            // is entered.
-            mod_RandomBattleConfig();
-            mod_ShilianConfig();
+                mod_RandomBattleConfig();
+                mod_ShilianConfig();
+            }
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Fenratro.FSM.Battle
                 await AsyncTools.GetAwaiter(eventArgs.AwaitTime);
             }
 
-            fsm.WinLose.CheckWinLose(Data.BattleEventToggleTime.EndTurn);
+            fsm.WinLose.CheckWinLose(Data.BattleEventToggleTime.EndUnit);
 
             // A decided result skips the end-of-turn check and sends ENDTURN straight away.
             if (fsm.WinLose.Type != WinLoseType.None)

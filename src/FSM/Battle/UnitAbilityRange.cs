@@ -52,9 +52,9 @@ namespace Fenratro.FSM.Battle
                 CalculateTargetRange(SelectedCell);
                 if (targetInRange != null && targetInRange.Count > 0)
                 {
-                    if (targetInRange.Contains(SelectedCell))
+                    foreach (WuxiaCell item in targetInRange)
                     {
-                        SelectedCell.Mark(CellMarkType.AbilityTarget);
+                        item.Mark(CellMarkType.AbilityTarget);
                     }
                 }
             }

@@ -334,7 +334,7 @@ namespace Fenratro.FSM.Main
             loadQueue.Enqueue(audioListener);
 
             // currentScene is stored in a field for the lighting step that StartLoading runs after
-            // the wait.
+            // the wait; a map change sets it to the next map's scene.
             string defaultMapId = GameData.MapId.IsNullOrEmpty() ? GameConfig.DefaultMapId : GameData.MapId;
 
             Map currentMap = GetMap(defaultMapId);
@@ -387,6 +387,7 @@ namespace Fenratro.FSM.Main
                             LoadingScene item = new LoadingScene(0f, nextScene);
                             loadQueue.Enqueue(item);
                         }
+                        currentScene = nextScene;
 
                         args.IsLoadNpcAndEventCube = true;
                         Game.GameData.SetMap(nextMap.Id);
