@@ -28,15 +28,14 @@ namespace Fenratro.Data
             get {
                 if(!this.ContainsKey(id))
                 {
-                    var question = Data.Get<CharacterBehaviour>(id);
-                    if(question == null) {
+                    var behaviour = Data.Get<CharacterBehaviour>(id);
+                    if(behaviour == null) {
                         // An id absent from the table throws instead of returning null.
                         throw new Exception(string.Format("請檢查{0}.txt 是否有該ID : {1}", "CharacterBehaviour", id));
                     }
                     try
                     {
-                        var q = new CharacterBehaviourData(question);
-                        Add(id, q);
+                        Add(id, new CharacterBehaviourData(behaviour));
                     } catch(Exception e) {
                         // Construction failures are rethrown with the id and inner exception text;
                         // nothing is added in that case.
@@ -67,9 +66,9 @@ namespace Fenratro.Data
         {
             foreach(var data in this)
             {
-                var q = Data.Get<CharacterBehaviour>(data.Key);
-                if(q == null) { continue; }
-                data.Value.Revert(q);
+                var behaviour = Data.Get<CharacterBehaviour>(data.Key);
+                if(behaviour == null) { continue; }
+                data.Value.Revert(behaviour);
             }
         }
     }

@@ -25,14 +25,14 @@ namespace Fenratro.Data
 			{
 				if (ContainsKey(id) == false)
 				{
-					CharacterExterior daCharacterata = Data.Get<CharacterExterior>(id);
-					if (daCharacterata == null)
+					CharacterExterior exterior = Data.Get<CharacterExterior>(id);
+					if (exterior == null)
 					{
 						throw new Exception(string.Format("請檢查{0}.txt 是否有該ID : {1}", "CharacterExterior", id));
 					}
 					try
 					{
-						CharacterExteriorData data = new CharacterExteriorData(daCharacterata);
+						CharacterExteriorData data = new CharacterExteriorData(exterior);
 						Add(id, data);
 					}
 					catch (Exception e)

@@ -22,8 +22,7 @@ namespace Fenratro.Data
             get {
                 if(!this.ContainsKey(id))
                 {
-                    var question = new FavorabilityData();
-                    Add(id, question);
+                    Add(id, new FavorabilityData());
                 }
                 return base[id];
             }
