@@ -86,19 +86,19 @@ namespace Fenratro.Data
 		/// </summary>
 		void check_add_chain_trait(List<string> checklist, List<string> addlist)
 		{
-			bool code = true;
+			bool allPresent = true;
 
 			for (int i = 0; i < checklist.Count; i++)
 			{
-				string item = checklist[i];
-				if (!ContainsKey(item))
+				string id = checklist[i];
+				if (!ContainsKey(id))
 				{
-					code = false;
+					allPresent = false;
 					break;
 				}
 			}
 
-			if (!code)
+			if (!allPresent)
 				return;
 
 			for (int i = 0; i < addlist.Count; i++)
@@ -172,21 +172,21 @@ namespace Fenratro.Data
 		public float GetTraitEffect(TraitEffectType type, int skilltype)
 		{
 			float result = 0;
-			string sskilltype = skilltype.ToString();
+			string skillTypeId = skilltype.ToString();
 			foreach (var e in this)
 			{
 				if (e.Value.Item == null)
 					continue;
-				var em = e.Value.Item.TraitEffects;
+				var list = e.Value.Item.TraitEffects;
 
-				for (int i = 0; i < em.Count; i++)
+				for (int i = 0; i < list.Count; i++)
 				{
-					var enumer = em[i];
-					if (enumer.Type != type)
+					var effect = list[i];
+					if (effect.Type != type)
 						continue;
-					if (enumer.Id != sskilltype)
+					if (effect.Id != skillTypeId)
 						continue;
-					result += enumer.Value;
+					result += effect.Value;
 				}
 			}
 			// With no match the result is 1; for example, effects of 20 and -5 give 1.15.
@@ -266,14 +266,14 @@ namespace Fenratro.Data
 			return new ComplexValue(sval);
 		}
 
-		public static implicit operator int (ComplexValue para)
+		public static implicit operator int (ComplexValue value)
 		{
-			return para.iValue;
+			return value.iValue;
 		}
 
-		public static implicit operator string (ComplexValue para)
+		public static implicit operator string (ComplexValue value)
 		{
-			return para.sValue;
+			return value.sValue;
 		}
 	}
 
