@@ -97,8 +97,7 @@ namespace Fenratro.Data
             if (this[type].IsNullOrEmpty())
                 return null;
 
-            Props prop = Game.Data.Get<Props>(this[type]);
-            return prop;
+            return Game.Data.Get<Props>(this[type]);
         }
     }
 }

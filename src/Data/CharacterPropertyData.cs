@@ -196,8 +196,7 @@ namespace Fenratro.Data
 
         public ScopeValue Clone()
         {
-            ScopeValue ret=new ScopeValue(Min,Max);
-            return ret;
+            return new ScopeValue(Min,Max);
         }
 
         public virtual void OnPropertyChanged(string propertyName) {
@@ -281,8 +280,7 @@ namespace Fenratro.Data
         {
             // Both bonuses are folded into Base: Base 10, Equip 3 and Four 2 give a clone with
             // Base 15 and no bonuses.
-            PropertyValue ret=new PropertyValue(Value);
-            return ret;
+            return new PropertyValue(Value);
         }
 	}
 }

@@ -35,10 +35,9 @@ namespace Fenratro.Data
 
 			for (int i = 0; i < Count; i++)
 			{
-				int value = table[i];
 				// The table value becomes the starting level, with zero exp and a level cap of
 				// 10000.
-				this[i] = new UpgradeableProperty(value, 0, maxlevel);
+				this[i] = new UpgradeableProperty(table[i], 0, maxlevel);
 			}		
 		}
 	}
