@@ -96,12 +96,12 @@ namespace Fenratro.Data
         public void OnRankUp(int _level, string _id)
         {
             // _id must be at least six characters, or Substring throws.
-            string id_innder = _id.Substring(2, 4);
-            string rank_innder = string.Format(rank_id, id_innder, _level.ToString());
+            string id_number = _id.Substring(2, 4);
+            string reward_id = string.Format(rank_id, id_number, _level.ToString());
 
             RewardAction action = new RewardAction()
             {
-	            Rewardid = rank_innder
+	            Rewardid = reward_id
             };
             action.GetValue();
 
@@ -111,15 +111,15 @@ namespace Fenratro.Data
         public string GetFavorabilityByRank(string _id, int _rank)
         {
             string id_str = "";
-            string id_innder = _id.Substring(2, 4);
+            string id_number = _id.Substring(2, 4);
             // A lover at rank 7 reads the "sp" entry instead, e.g. "rankprz0102_sp".
             if (IsLover && _rank == 7)
             {
-                id_str = string.Format(rank_id, id_innder, "sp");
+                id_str = string.Format(rank_id, id_number, "sp");
             }
             else
             {
-                id_str = string.Format(rank_id, id_innder, _rank.ToString());
+                id_str = string.Format(rank_id, id_number, _rank.ToString());
             }
 
             if(id_str.IsNullOrEmpty())
