@@ -68,21 +68,21 @@ namespace Fenratro.Data
 
             IDataProvider provider = kernel.Get<IDataProvider>();
 
-            CharacterInfo characterInfo_1 = provider.Get<CharacterInfo>("in0101");
-            CharacterInfoData data_1 = new CharacterInfoData(characterInfo_1,GameConfig.Player);
-            ret.Character.Add(GameConfig.Player,data_1);
+            CharacterInfo playerInfo = provider.Get<CharacterInfo>("in0101");
+            CharacterInfoData playerData = new CharacterInfoData(playerInfo,GameConfig.Player);
+            ret.Character.Add(GameConfig.Player,playerData);
 
             // The int overload of Range excludes 100, so 0 to 49 picks "in0101" and 50 to 99 picks
             // "in0115": an even chance.
-            int extraPlayer = UnityEngine.Random.Range(0,100);
-            if(extraPlayer < 50 ){
-                CharacterExterior characterExterior_1 = provider.Get<CharacterExterior>("in0101");
-                CharacterExteriorData data_2=new CharacterExteriorData(characterExterior_1);
-                ret.Exterior.Add(GameConfig.Player,data_2);
+            int exteriorRoll = UnityEngine.Random.Range(0,100);
+            if(exteriorRoll < 50 ){
+                CharacterExterior playerExterior = provider.Get<CharacterExterior>("in0101");
+                CharacterExteriorData exteriorData=new CharacterExteriorData(playerExterior);
+                ret.Exterior.Add(GameConfig.Player,exteriorData);
             }else{
-                CharacterExterior characterExterior_1 = provider.Get<CharacterExterior>("in0115");
-                CharacterExteriorData data_2=new CharacterExteriorData(characterExterior_1);
-                ret.Exterior.Add(GameConfig.Player,data_2);
+                CharacterExterior playerExterior = provider.Get<CharacterExterior>("in0115");
+                CharacterExteriorData exteriorData=new CharacterExteriorData(playerExterior);
+                ret.Exterior.Add(GameConfig.Player,exteriorData);
             }
 
             return ret;
