@@ -214,11 +214,10 @@ namespace Fenratro.Data
         {
             // Runs the synchronous load on a worker thread. The StreamReader must stay open until
             // that task finishes, which the awaiting caller above makes sure of.
-            GameData data = await System.Threading.Tasks.Task.Factory.StartNew<GameData>(() =>
+            return await System.Threading.Tasks.Task.Factory.StartNew<GameData>(() =>
             {
                 return LoadFile(sr);
             });
-            return data;
         }
 
         /// <summary>
@@ -329,11 +328,10 @@ namespace Fenratro.Data
         /// <returns></returns>
         public static async System.Threading.Tasks.Task<byte[]> SaveFileAsync(GameData data)
         {
-            byte[] buffer = await System.Threading.Tasks.Task.Factory.StartNew<byte[]>(() =>
+            return await System.Threading.Tasks.Task.Factory.StartNew<byte[]>(() =>
             {
                 return SaveFile(data);
             });
-            return buffer;
         }
 
         /// <summary>
