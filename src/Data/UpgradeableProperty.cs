@@ -44,8 +44,7 @@ namespace Fenratro.Data
 		/// </summary>
 		public UpgradeableProperty Clone()
         {
-			UpgradeableProperty p = new UpgradeableProperty(Level,Exp,MaxLevel);
-			return p;
+			return new UpgradeableProperty(Level,Exp,MaxLevel);
         }
 
 		/// <summary>
@@ -53,8 +52,7 @@ namespace Fenratro.Data
 		/// </summary>
 		public override int GetMaxExpByLevel(int level)
 		{
-			var value = 100;
-			return value;
+			return 100;
 		}
 	}
 }
