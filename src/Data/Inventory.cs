@@ -130,26 +130,26 @@ namespace Fenratro.Data
         /// <summary>
         /// Applies every effect of the item to the user. Items with no effect list are skipped.
         /// </summary>
-        private void AttachPropsEffect(Props porp, CharacterInfoData user)
+        private void AttachPropsEffect(Props props, CharacterInfoData user)
         {
-            if (porp.PropsEffect == null)
+            if (props.PropsEffect == null)
                 return;
 
-            for (int i = 0; i < porp.PropsEffect.Count; i++)
+            for (int i = 0; i < props.PropsEffect.Count; i++)
             {
-                PropsEffect propsEffect = porp.PropsEffect[i];
+                PropsEffect propsEffect = props.PropsEffect[i];
                 propsEffect.AttachPropsEffect(user);
             }
         }
 
-        private void AttachPropsEffect(Props porp, WuxiaUnit user)
+        private void AttachPropsEffect(Props props, WuxiaUnit user)
         {
-            if (porp.PropsEffect == null)
+            if (props.PropsEffect == null)
                 return;
 
-            for (int i = 0; i < porp.PropsEffect.Count; i++)
+            for (int i = 0; i < props.PropsEffect.Count; i++)
             {
-                PropsEffect propsEffect = porp.PropsEffect[i];
+                PropsEffect propsEffect = props.PropsEffect[i];
                 propsEffect.AttachPropsEffect(user);
             }
         }
@@ -157,26 +157,26 @@ namespace Fenratro.Data
         /// <summary>
         /// Reverses the effects in the same order they were applied.
         /// </summary>
-        private void DettachPropsEffect(Props porp, CharacterInfoData user)
+        private void DettachPropsEffect(Props props, CharacterInfoData user)
         {
-            if (porp.PropsEffect == null)
+            if (props.PropsEffect == null)
                 return;
 
-            for (int i = 0; i < porp.PropsEffect.Count; i++)
+            for (int i = 0; i < props.PropsEffect.Count; i++)
             {
-                PropsEffect propsEffect = porp.PropsEffect[i];
+                PropsEffect propsEffect = props.PropsEffect[i];
                 propsEffect.DettachPropsEffect(user);
             }
         }
 
-        private void DettachPropsEffect(Props porp, WuxiaUnit user)
+        private void DettachPropsEffect(Props props, WuxiaUnit user)
         {
-            if (porp.PropsEffect == null)
+            if (props.PropsEffect == null)
                 return;
 
-            for (int i = 0; i < porp.PropsEffect.Count; i++)
+            for (int i = 0; i < props.PropsEffect.Count; i++)
             {
-                PropsEffect propsEffect = porp.PropsEffect[i];
+                PropsEffect propsEffect = props.PropsEffect[i];
                 propsEffect.DettachPropsEffect(user);
             }
         }
@@ -191,8 +191,7 @@ namespace Fenratro.Data
             if (props == null)
                 return;
 
-            PropsCategory propCategory = props.PropsCategory;
-            switch (propCategory)
+            switch (props.PropsCategory)
             {
                 //武器
                 case PropsCategory.Fist:
