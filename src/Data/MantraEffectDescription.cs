@@ -24,16 +24,16 @@ namespace Fenratro.Data
         public string GetDescription(int _level)
         {
             //敘述格式：要求居實 加成為:內容
-            string[] _item = this.EffectDescription.Split('：');
+            string[] _parts = this.EffectDescription.Split('：');
             // Once the level is reached, the header shows gold and the content green; below it,
             // both show grey.
             if (_level >= this.MartraLevel)
             {
-                return $"<color=#F5CE78>{_item[0]}：</color>\n<color=#00ff00>{_item[1]}</color>";
+                return $"<color=#F5CE78>{_parts[0]}：</color>\n<color=#00ff00>{_parts[1]}</color>";
             }
             else
             {
-                return $"<color=#8A8A8A>{_item[0]}：\n{_item[1]}</color>";
+                return $"<color=#8A8A8A>{_parts[0]}：\n{_parts[1]}</color>";
             }
         }
 
