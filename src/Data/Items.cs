@@ -466,12 +466,12 @@ namespace Fenratro.Data
         /// Argument order matches the cell order: property, then the forever flag, then the value,
         /// so "Attack, true, 5" becomes a permanent +5 Attack.
         /// </summary>
-        public PropsBattleProperty(string property, string isforver, string value)
+        public PropsBattleProperty(string property, string forever, string value)
         {
             Type = PropsEffectType.BattleProperty;
             Property = (CharacterProperty)System.Enum.Parse(typeof(CharacterProperty), property);
             Value = int.Parse(value);
-            isForever = bool.Parse(isforver);
+            isForever = bool.Parse(forever);
         }
         public override bool AttachPropsEffect(CharacterInfoData user)
         {
