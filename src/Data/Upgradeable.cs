@@ -158,28 +158,28 @@ namespace Fenratro.Data
         /// </summary>
         public virtual void AddExp(int count)
         {
-            var temp = Exp + count;
-            if (temp < MaxExp && temp >= 0)
-                Exp = temp;
-            else if (temp >= MaxExp)
+            var exp = Exp + count;
+            if (exp < MaxExp && exp >= 0)
+                Exp = exp;
+            else if (exp >= MaxExp)
             {
-                // Example with defaults: level 1, exp 50, AddExp(20) gives temp 70 ≥ 56, so the
+                // Example with defaults: level 1, exp 50, AddExp(20) gives exp 70 ≥ 56, so the
                 // result is level 2 with exp 14. Level 2 needs 64. A level whose threshold is 0
                 // (no MaxLevel) keeps the surplus as exp.
-                while (temp >= MaxExp && MaxExp > 0)
+                while (exp >= MaxExp && MaxExp > 0)
                 {
                     // The threshold is subtracted before Level++ so that the cost of the level
                     // being left is what gets consumed. At MaxLevel, Level++ is capped, so each
                     // further pass still subtracts that level's threshold and calls OnLevelUp.
-                    temp -= MaxExp;
+                    exp -= MaxExp;
                     Level++;
                     OnLevelUp(_level);
                 }
-                Exp = temp;
+                Exp = exp;
             }
-            else if (temp < 0)
+            else if (exp < 0)
             {
-                while (temp < 0)
+                while (exp < 0)
                 {
                     if (Level > 1)
                     {
@@ -188,16 +188,16 @@ namespace Fenratro.Data
                         // -10, then level 1 with 56 - 10 = 46.
                         Level--;
                         OnLevelDown(_level);
-                        temp = MaxExp + temp;
+                        exp = MaxExp + exp;
                     }
                     else
                     {
                         // At level 1 any remaining deficit is dropped, and exp floors at 0.
                         Level = 1;
-                        temp = 0;
+                        exp = 0;
                     }
                 }
-                Exp = temp;
+                Exp = exp;
             }
         }
 
