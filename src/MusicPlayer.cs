@@ -126,22 +126,22 @@ namespace Fenratro
                 //fadeout秒数小于等于0，则直接切换音乐
                 if (_fadeout <= 0)
                 {
-                    AudioSource aTmp = get_free_source();
-                    aTmp.clip = _clip;
+                    AudioSource source = get_free_source();
+                    source.clip = _clip;
                     current_volume_percent = _volumePercent;
-                    aTmp.volume = (float)GameConfig.MusicVolume * _volumePercent;
-                    aTmp.loop = _isloop;
+                    source.volume = GameConfig.MusicVolume * _volumePercent;
+                    source.loop = _isloop;
                     // Continuous mode carries the playhead over from the old track, so both clips
                     // should be long enough for that time.
                     if (_continuous)
-                        aTmp.time = current_time;
+                        source.time = current_time;
                     else
-                        aTmp.time = 0;
+                        source.time = 0;
                     // Stops the old source before the new one becomes current; Stop only ever acts
                     // on current_source.
                     Stop();
-                    aTmp.Play();
-                    current_source = aTmp;
+                    source.Play();
+                    current_source = source;
                 }
                 else
                 {
@@ -241,8 +241,7 @@ namespace Fenratro
 			while (_count < _fade_out_time)
 			{
 				_count += Time.deltaTime;
-				var current_volume = _currentMusicVolume - (_currentMusicVolume * (_count / _fade_out_time));
-				current_source.volume = current_volume;
+				current_source.volume = _currentMusicVolume - (_currentMusicVolume * (_count / _fade_out_time));
 				yield return new WaitForEndOfFrame();
 			}
 			Stop();
