@@ -23,8 +23,8 @@ namespace Fenratro
 			// Caller attributes.
 			string formattedMessage = string.Format(" [{0}] [{1}] [{2}] {3}"
 				, Path.GetFileName(sourceFilePath), sourceLineNumber, memberName, message);
-			string fomattedMessage = string.Format("<color=yellow>[{0}]</color><color={1}>{2}</color>", level.ToString(), color, formattedMessage);
-			Debug.Log(fomattedMessage);
+			string coloredMessage = string.Format("<color=yellow>[{0}]</color><color={1}>{2}</color>", level.ToString(), color, formattedMessage);
+			Debug.Log(coloredMessage);
 		}
 		/// <summary>
 		/// Shares one static builder, so this is not re-entrant or thread safe. A null element
