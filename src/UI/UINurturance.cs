@@ -19,9 +19,9 @@ namespace Fenratro.UI
         /// True rebuilds the list from the table; false keeps the order and only drops commands
         /// whose show condition no longer holds.
         /// </summary>
-        public void ResetNurturanceOrder(bool flag)
+        public void ResetNurturanceOrder(bool rebuild)
         {
-            if (flag)
+            if (rebuild)
             {
                 Orders.Clear();
                 Orders.AddRange(Game.Data.Get<Nurturance>().Values.OrderBy(x => x.Id));
