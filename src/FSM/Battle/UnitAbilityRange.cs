@@ -25,15 +25,15 @@ namespace Fenratro.FSM.Battle
         private List<WuxiaCell> targetInRange;
 
         /// <summary>
-        /// Expects fsm.eventArgs to be UnitAbilityRangeEventArgs; any other type makes val null and
+        /// Expects fsm.eventArgs to be UnitAbilityRangeEventArgs; any other type makes args null and
         /// this throws.
         /// </summary>
         protected override void OnEnable()
         {
             base.OnEnable();
-            UnitAbilityRangeEventArgs val = fsm.eventArgs as UnitAbilityRangeEventArgs;
-            selectedUnit = val.selectedUnit;
-            skill = val.skill;
+            UnitAbilityRangeEventArgs args = fsm.eventArgs as UnitAbilityRangeEventArgs;
+            selectedUnit = args.selectedUnit;
+            skill = args.skill;
             if (SelectedUnitWalkPath != null)
             {
                 foreach (WuxiaCell item in SelectedUnitWalkPath)
@@ -79,9 +79,9 @@ namespace Fenratro.FSM.Battle
 
             if (targetInRange == null)
                 return;
-            foreach (WuxiaCell item2 in targetInRange)
+            foreach (WuxiaCell item in targetInRange)
             {
-                item2.UnMark();
+                item.UnMark();
             }
         }
 
@@ -178,9 +178,9 @@ namespace Fenratro.FSM.Battle
 
             if (attackInRange == null)
                 return;
-            foreach (WuxiaCell item2 in attackInRange)
+            foreach (WuxiaCell item in attackInRange)
             {
-                item2.Mark(CellMarkType.AbilityRange);
+                item.Mark(CellMarkType.AbilityRange);
             }
         }
 
@@ -242,9 +242,9 @@ namespace Fenratro.FSM.Battle
                     break;
 
                 case TargetArea.LineCharge:
-                    HexDirtion hexDirtion2 = selectedUnit.Cell.Coord.Direction(cell.Coord);
+                    HexDirtion chargeDirection = selectedUnit.Cell.Coord.Direction(cell.Coord);
                     targetInRange = fsm.BattleManager.GridGenerator.GetLineRange(selectedUnit.Cell, skill.Item.MinRange,
-                        skill.Item.MaxRange, false, hexDirtion2);
+                        skill.Item.MaxRange, false, chargeDirection);
                     break;
 
                 case TargetArea.Fan:
@@ -283,26 +283,26 @@ namespace Fenratro.FSM.Battle
                 return;
 
             cell.Mark(CellMarkType.AbilityTarget);
-            List<WuxiaCell> list = new List<WuxiaCell>();
+            List<WuxiaCell> targetCells = new List<WuxiaCell>();
             switch (skill.Item.TargetType)
             {
                 case TargetType.Friendly:
-                    list = targetInRange.FindAll((WuxiaCell c) =>
-                        (bool)c.Unit && !c.Unit.IsEnemy(selectedUnit.faction));
+                    targetCells = targetInRange.FindAll((WuxiaCell c) =>
+                        c.Unit && !c.Unit.IsEnemy(selectedUnit.faction));
                     break;
 
                 case TargetType.Hostile:
-                    list = targetInRange.FindAll((WuxiaCell c) =>
-                        (bool)c.Unit && c.Unit.IsEnemy(selectedUnit.faction));
+                    targetCells = targetInRange.FindAll((WuxiaCell c) =>
+                        c.Unit && c.Unit.IsEnemy(selectedUnit.faction));
                     break;
 
                 case TargetType.AllUnits:
-                    list = targetInRange.FindAll((WuxiaCell c) => (bool)c.Unit);
+                    targetCells = targetInRange.FindAll((WuxiaCell c) => c.Unit);
                     break;
 
                 case TargetType.Tile:
                     // Tile skills need an empty cell and carry no defenders.
-                    if ((bool)cell.Unit)
+                    if (cell.Unit)
                     {
                         StringTable stringTable = Game.Data.Get<StringTable>("SecondaryInterface1221");
                         if (stringTable == null)
@@ -315,35 +315,34 @@ namespace Fenratro.FSM.Battle
             }
 
             // Duplicates are removed so a unit occupying several cells is hit once.
-            List<WuxiaUnit> list2 = new List<WuxiaUnit>();
-            foreach (WuxiaCell item in list)
+            List<WuxiaUnit> defenders = new List<WuxiaUnit>();
+            foreach (WuxiaCell item in targetCells)
             {
-                if (list2.Contains(item.Unit))
+                if (defenders.Contains(item.Unit))
                 {
                     continue;
                 }
 
-                list2.Add(item.Unit);
+                defenders.Add(item.Unit);
             }
 
             // Non-tile skills with no valid unit in the area stay in this state with a message.
-            if (list2.Count == 0 && skill.Item.TargetType != TargetType.Tile)
+            if (defenders.Count == 0 && skill.Item.TargetType != TargetType.Tile)
             {
-                StringTable stringTable2 = Game.Data.Get<StringTable>("SecondaryInterface1220");
-                if (stringTable2 == null)
+                StringTable stringTable = Game.Data.Get<StringTable>("SecondaryInterface1220");
+                if (stringTable == null)
                     Game.UI.AddMessage("範圍內無可選目標");
                 else
-                    Game.UI.AddMessage(stringTable2.Text);
+                    Game.UI.AddMessage(stringTable.Text);
                 return;
             }
 
             UnitPlayAbilityEventArgs unitPlayAbilityEventArgs = new UnitPlayAbilityEventArgs();
             unitPlayAbilityEventArgs.Attacker = selectedUnit;
             unitPlayAbilityEventArgs.Point = cell;
-            unitPlayAbilityEventArgs.Defender = list2;
+            unitPlayAbilityEventArgs.Defender = defenders;
             unitPlayAbilityEventArgs.UseSkill = skill;
-            UnitPlayAbilityEventArgs eventArgs = unitPlayAbilityEventArgs;
-            SendEvent("PLAYABILITY", eventArgs);
+            SendEvent("PLAYABILITY", unitPlayAbilityEventArgs);
         }
 
         private bool CheckSkillUnit(WuxiaCell cell, SkillData skill, WuxiaUnit attacker)
