@@ -289,11 +289,11 @@ namespace Fenratro.FSM.Battle
 
 
 
-        List<WuxiaCell> list = new List<WuxiaCell>();
+        List<WuxiaCell> markedCells = new List<WuxiaCell>();
         [Button]
         public void TestNor()
         {
-            foreach (var c in list)
+            foreach (var c in markedCells)
             {
                 c.UnMark();
             }
@@ -306,7 +306,7 @@ namespace Fenratro.FSM.Battle
                 if (c != null)
                 {
                     c.Mark(CellMarkType.AbilityRange);
-                    list.Add(c);
+                    markedCells.Add(c);
                 }
             }
 
@@ -339,10 +339,10 @@ namespace Fenratro.FSM.Battle
             fsm.OnBattleEvent(BattleEventToggleTime.EndBattle);
             if (fsm.OnEvent)
                 return;
-            if(fsm.eventArgs is EndBattleEventArgs ma)
+            if(fsm.eventArgs is EndBattleEventArgs args)
             {
-                movie_id = ma.MovieId;
-                returnMainMenu = ma.ReturnMainMenu;
+                movie_id = args.MovieId;
+                returnMainMenu = args.ReturnMainMenu;
                 fsm.WinLose.Type = WinLoseType.None;
             }
 
@@ -351,10 +351,10 @@ namespace Fenratro.FSM.Battle
 
         protected void ShowWinLose()
         {
-            var protrait = Game.Data.Get<Props>();
-            List<string> protraitList = new List<string>();
-            foreach(KeyValuePair<string, Props> e in protrait)
-                protraitList.Add(e.Key);
+            var props = Game.Data.Get<Props>();
+            List<string> propsIds = new List<string>();
+            foreach(KeyValuePair<string, Props> e in props)
+                propsIds.Add(e.Key);
 
             switch (fsm.WinLose.Type)
             {
@@ -369,10 +369,10 @@ namespace Fenratro.FSM.Battle
                     fsm.BattleManager.BattleArea.AddDropProps();
                     //mod 戰鬥後獲得道具
                     var iconLevel = Convert.ToInt32(Game.GameData.Exterior[GameConfig.Player].Protrait.Split('_')[1]);//圖示等級
-                    var rotion = ((iconLevel - 1) * (iconLevel - 1)) / 25f;
-                    if (UnityEngine.Random.Range(0f, 1f) < rotion)
+                    var dropChance = ((iconLevel - 1) * (iconLevel - 1)) / 25f;
+                    if (UnityEngine.Random.Range(0f, 1f) < dropChance)
                     {
-                        var randitem = protraitList.Random();
+                        var randitem = propsIds.Random();
                         int value = 1;
                         if (randitem.Contains("it5") || randitem.Contains("it7"))
                         {
@@ -587,12 +587,12 @@ namespace Fenratro.FSM.Battle
             }
 
             //mod 試煉獲得心訣
-            var protrait = Game.Data.Get<Props>();
-            var protraitList = new List<string>();
-            foreach (KeyValuePair<string, Props> e in protrait)
+            var props = Game.Data.Get<Props>();
+            var propsIds = new List<string>();
+            foreach (KeyValuePair<string, Props> e in props)
             {
                 if (e.Key.Contains("it10") || e.Key.Contains("it20") || e.Key.Contains("it30"))
-                    protraitList.Add(e.Key);
+                    propsIds.Add(e.Key);
             }
 
             if (UnityEngine.Random.Range(0, 1f) < (iconLevel * GameConfig.mod_ShilianLayer) / 50f)
@@ -600,7 +600,7 @@ namespace Fenratro.FSM.Battle
 
                 new RewardProps()
                 {
-                    propsId = protraitList.Random(),
+                    propsId = propsIds.Random(),
                     method = Method.Add,
                     value = 1,
                 }.GetValue();
