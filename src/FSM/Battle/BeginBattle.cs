@@ -77,12 +77,12 @@ namespace Fenratro.FSM.Battle
         /// <summary>
         /// 我方的角色都迎向鄰近的敵方角色
         /// </summary>
-        /// <param name="unit">我方的角色列表</param>
-        void FacedToNearestEnemy(List<Fenratro.Battle.WuxiaUnit> unit)
+        /// <param name="units">我方的角色列表</param>
+        void FacedToNearestEnemy(List<Fenratro.Battle.WuxiaUnit> units)
         {
-            for (int i = 0; i < unit.Count; i++)
+            for (int i = 0; i < units.Count; i++)
             {
-                fsm.BattleManager.FacedToNearestEnemy(unit[i]);
+                fsm.BattleManager.FacedToNearestEnemy(units[i]);
             }
         }
 
@@ -123,14 +123,14 @@ namespace Fenratro.FSM.Battle
 
                         //攻擊技能、心法
                         var _skill = Game.Data.Get<Data.Skill>();
-                        var learnableType=new List<string>();
+                        var learnableSkill=new List<string>();
                         foreach (var item in _skill)
                         {
                             // Candidate attack skills are those whose key contains "ma" and whose
                             // type is Fist; mantras are those whose key contains "xinfa".
                             if (item.Key.Contains("ma") && item.Value.Type== Data.PropsCategory.Fist)
                             {
-                                learnableType.Add(item.Key);
+                                learnableSkill.Add(item.Key);
                             }
                         }
                         var _mantra = Game.Data.Get<Data.Mantra>();
@@ -145,7 +145,7 @@ namespace Fenratro.FSM.Battle
                         //学会四
                         for (int i = 0; i < 4; i++)
                         {
-                            targetUnit.info.LearnSkill(learnableType.Random(),false, true);
+                            targetUnit.info.LearnSkill(learnableSkill.Random(),false, true);
                         }
                         targetUnit.info.LearnMantra(learnableMantra.Random());
                     }
