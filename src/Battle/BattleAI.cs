@@ -66,7 +66,7 @@ namespace Fenratro.Battle
             // Only lose conditions of an exit type count as escape points, and their ID is a cell
             // key.
             List<WinLoseData> exits = fsm.BattleManager.BattleWinLose.Lose.FindAll(
-                cell => cell.Type == WinLoseOption.CharacterExit || cell.Type == WinLoseOption.FactionExit);
+                node => node.Type == WinLoseOption.CharacterExit || node.Type == WinLoseOption.FactionExit);
 
             if (!exits.HasData())
             {

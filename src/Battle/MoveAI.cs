@@ -29,15 +29,13 @@ namespace Fenratro.Battle
             int index = Random.Range(0, moveRange.Count);
             WuxiaCell target = moveRange[index];
 
-            AICheckInfo sc = new AICheckInfo()
+            return new AICheckInfo()
             {
                 skill = null,
                 attackCell = null,
                 moveEnd = target,
                 path = fsm.BattleManager.GetWalkPath(current.Cell, target, moveRange, current.faction),
             };
-
-            return sc;
         }
     }
 }
