@@ -128,22 +128,22 @@ namespace Fenratro.Creator
             rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
 
 
-            var mp = model.AddComponentIfNotExist<CapsuleCollider>();
+            var collider = model.AddComponentIfNotExist<CapsuleCollider>();
 
             // With height 1.9 and center 0.925, the capsule spans about -0.025 to 1.875, sitting
             // just at the model's feet.
-            mp.center = new Vector3(0, 0.925f, 0);
-            mp.height = 1.9f;
-            mp.radius = 0.35f;
+            collider.center = new Vector3(0, 0.925f, 0);
+            collider.height = 1.9f;
+            collider.radius = 0.35f;
 
             var controller = model.AddComponentIfNotExist<MainActorController>(true);
             controller.OverrideDefault(exterior, "00");
 
-            var obj = new ObjectComponent(model);
+            var objectComponent = new ObjectComponent(model);
             var trans = new TransformComponent(model.transform.position, model.transform.forward);
             // Owner is optional; the model is still built without it, but no components are
             // attached.
-            owner?.AddComponent<ObjectComponent>(obj);
+            owner?.AddComponent<ObjectComponent>(objectComponent);
             owner?.AddComponent<TransformComponent>(trans);
             owner?.AddComponent<MainActorController>(controller);
             owner?.AddComponent<PlayerStateMachine>(fsm);
