@@ -35,8 +35,8 @@ namespace Fenratro.FSM.Main
             NpcPause(false);
             UI.HideAll();
 
-            var p = EntityManager.GetPlayerEntity();
-            p.GetComponent<ObjectComponent>().Model.SetActive(false);
+            var player = EntityManager.GetPlayerEntity();
+            player.GetComponent<ObjectComponent>().Model.SetActive(false);
 
             var eventArg = fsm.eventArgs as BattleEventArgs;
 
@@ -136,10 +136,10 @@ namespace Fenratro.FSM.Main
                 Game.BattleStateMachine = null;
             }
 
-            var p = EntityManager.GetPlayerEntity();
-            if(p != null)
+            var player = EntityManager.GetPlayerEntity();
+            if(player != null)
             {
-                var go = p.GetComponent<ObjectComponent>().Model;
+                var go = player.GetComponent<ObjectComponent>().Model;
                 if (go != null)
                     go.SetActive(true);
             }
