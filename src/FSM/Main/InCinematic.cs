@@ -98,10 +98,10 @@ namespace Fenratro.FSM.Main
         /// Instantiates every effect prefab used by the cinematic's animation clips. After awaiting
         /// 1f it destroys them, so they load before playback.
         /// </summary>
-        async System.Threading.Tasks.Task PreloadEffect(SchedulerComponent graph)
+        async System.Threading.Tasks.Task PreloadEffect(SchedulerComponent scheduler)
         {
             //提前讀取特效
-            var animationlist = graph.graph.List.Where(x => x.Node is Flow.PlayAnimationAction)
+            var animationlist = scheduler.graph.List.Where(x => x.Node is Flow.PlayAnimationAction)
                 .Select(x => x.Node as Flow.PlayAnimationAction)
                 .ToList();
 
@@ -120,24 +120,24 @@ namespace Fenratro.FSM.Main
                     var eventtrack = Actor.ActorController.GetEventTrackByName(actionName);
                     if (eventtrack == null)
                         continue;
-                    var effectlist = eventtrack.EventList.Where(x => x is Animation.EffectEventNode).Select(x => x as Animation.EffectEventNode);
+                    var effectNodes = eventtrack.EventList.Where(x => x is Animation.EffectEventNode).Select(x => x as Animation.EffectEventNode);
                     //預先讀取特效
-                    foreach (var item in effectlist)
+                    foreach (var effectNode in effectNodes)
                     {
-                        if (item.prefabName.IsNullOrEmpty())
+                        if (effectNode.prefabName.IsNullOrEmpty())
                             continue;
-                        string p = string.Format(GameConfig.EffectPrefabPathFormat, item.prefabName);
-                        var prefab = Resource.Load<GameObject>(p);
+                        string path = string.Format(GameConfig.EffectPrefabPathFormat, effectNode.prefabName);
+                        var prefab = Resource.Load<GameObject>(path);
                         if (prefab == null)
                         {
-                            Debug.LogError("動作特效檔無法讀取 : " + p);
+                            Debug.LogError("動作特效檔無法讀取 : " + path);
                         }
                         else
                         {
-                            GameObject obj = prefab.Instantiate();
+                            GameObject effect = prefab.Instantiate();
                             // Copies are placed at the world origin.
-                            obj.transform.position = Vector3.zero;
-                            effectList.Add(obj);
+                            effect.transform.position = Vector3.zero;
+                            effectList.Add(effect);
                         }
                     }
                 }
