@@ -98,11 +98,11 @@ namespace Fenratro.FSM.Main
                 if (sm != null)
                     sm.IsPause = true;
 
-                var npc = n.GetComponent<NpcComponent>()?.Model;
-                if (npc != null)
+                var model = n.GetComponent<NpcComponent>()?.Model;
+                if (model != null)
                 {
-                    if (!isModelActive && npc.activeSelf)
-                        npc.SetActive(isModelActive);
+                    if (!isModelActive && model.activeSelf)
+                        model.SetActive(isModelActive);
                 }
             }
         }
