@@ -85,7 +85,7 @@ namespace Fenratro.FSM.Main
                 }
                 else
                 {
-                    if (GameData.Round.CurrentTime == 1)
+                    if (GameData.Round.CurrentTime == (int)TimeType.Day)
                         loading.SetPlayType(UILoading.LoadingType.NightToDay);
                     else
                         loading.SetPlayType(UILoading.LoadingType.DayToNight);
@@ -136,10 +136,10 @@ namespace Fenratro.FSM.Main
             Logger.LogError("Loading = " + (DateTime.Now - t).TotalMilliseconds);
             if (args.IsReturnMain)
             {
-                var e = EntityManager.GetPlayerEntity();
-                if (e != null)
+                var player = EntityManager.GetPlayerEntity();
+                if (player != null)
                 {
-                    var model = e.GetComponent<ObjectComponent>().Model;
+                    var model = player.GetComponent<ObjectComponent>().Model;
                     if (model != null)
                     {
                         // The player model is moved 500 units below the backdrop scene so it stays
@@ -212,12 +212,12 @@ namespace Fenratro.FSM.Main
         private void Completed() => token.SetResult(true);
 
         /// <summary>
-        /// _count is the number of creator items finished since the last update; it is added to the
+        /// count is the number of creator items finished since the last update; it is added to the
         /// running total.
         /// </summary>
-        private void Updated(int _count)
+        private void Updated(int count)
         {
-            cur_load_count += _count;
+            cur_load_count += count;
             loading.SetValue(cur_load_count, max_load_count);
         }
 
@@ -303,9 +303,9 @@ namespace Fenratro.FSM.Main
         private void SetTransitionsLoading()
         {
             // An empty current map falls back to the configured default map.
-            string defaultMapId = GameData.MapId.IsNullOrEmpty() ? GameConfig.DefaultMapId : GameData.MapId;
+            string currentMapId = GameData.MapId.IsNullOrEmpty() ? GameConfig.DefaultMapId : GameData.MapId;
 
-            var map = GetMap(defaultMapId);
+            var map = GetMap(currentMapId);
             var scenePath = map == null ? string.Empty : $"{map.Scenes}_{map.Place}";
             LoadingEnvironment le = new LoadingEnvironment(0f, scenePath);
             loadQueue.Enqueue(le);
@@ -335,9 +335,9 @@ namespace Fenratro.FSM.Main
 
             // currentScene is stored in a field for the lighting step that StartLoading runs after
             // the wait; a map change sets it to the next map's scene.
-            string defaultMapId = GameData.MapId.IsNullOrEmpty() ? GameConfig.DefaultMapId : GameData.MapId;
+            string currentMapId = GameData.MapId.IsNullOrEmpty() ? GameConfig.DefaultMapId : GameData.MapId;
 
-            Map currentMap = GetMap(defaultMapId);
+            Map currentMap = GetMap(currentMapId);
             currentScene = currentMap == null ? string.Empty : $"{currentMap.Scenes}_{currentMap.Place}";
 
             // UnChange keeps the player and map as they are, and only NPCs, event cubes and
@@ -371,13 +371,13 @@ namespace Fenratro.FSM.Main
                 // scene is reloaded even when it is the current one.
                 if (args.IsForceLoadMap)
                 {
-                    defaultMapId = string.Empty;
+                    currentMapId = string.Empty;
                     currentScene = string.Empty;
                 }
 
                 if (nextMap != null)
                 {
-                    if (nextMap.Id != defaultMapId)
+                    if (nextMap.Id != currentMapId)
                     {
                         string nextScene = $"{nextMap.Scenes}_{nextMap.Place}";
                         // Maps that share a scene but differ in place id still count as a map
@@ -424,9 +424,9 @@ namespace Fenratro.FSM.Main
                     {
                         // Schedulers are stopped before pooling so they do not act on returned
                         // objects.
-                        var sc = n.GetComponents<SchedulerComponent>();
-                        foreach (var ss in sc)
-                            ss.Stop();
+                        var schedulers = n.GetComponents<SchedulerComponent>();
+                        foreach (var scheduler in schedulers)
+                            scheduler.Stop();
 
                         var sm = n.GetComponent<NPCStateMachine>();
                         if (sm != null)
@@ -438,8 +438,8 @@ namespace Fenratro.FSM.Main
                     }
                     EntityManager.DeleteEntities(EntityType.NPC);
 
-                    var lp = new LoadingNpc(0);
-                    loadQueue.Enqueue(lp);
+                    var ln = new LoadingNpc(0);
+                    loadQueue.Enqueue(ln);
                 }
 
                 if (GameConfig.IsLoadEventCube)
@@ -452,8 +452,8 @@ namespace Fenratro.FSM.Main
                     }
                     EntityManager.DeleteEntities(EntityType.EVENTCUBE);
 
-                    var ls = new LoadingEventCube(0);
-                    loadQueue.Enqueue(ls);
+                    var lec = new LoadingEventCube(0);
+                    loadQueue.Enqueue(lec);
                 }
             }
 
@@ -492,15 +492,15 @@ namespace Fenratro.FSM.Main
         /// </summary>
         private void ChangeByTimeStage()
         {
-            var timeState = args.TimeStage;
-            if (timeState == TimeStage.Default || timeState == GameData.Round.CurrentStage)
+            var timeStage = args.TimeStage;
+            if (timeStage == TimeStage.Default || timeStage == GameData.Round.CurrentStage)
             {
                 return;
             }
 
             args.IsLoadNpcAndEventCube = true;
 
-            switch (timeState)
+            switch (timeStage)
             {
                 case TimeStage.Begin: BeginHandler() ; break;
                 case TimeStage.Force: ForceHandler() ; break;
