@@ -80,7 +80,7 @@ namespace Fenratro.FSM.Main
 
                 // Autosaves only at CurrentTime 1, not when coming back from UIOpen, and only if
                 // play time has grown since the last autosave.
-                if (Game.GameData.Round.CurrentTime == 1)
+                if (Game.GameData.Round.CurrentTime == (int)TimeType.Day)
                 {
                     if (fsm.lastEnabledState.stateName != "UIOpen")
                     {
