@@ -67,18 +67,18 @@ namespace Fenratro.Events
                 if (!face.IsGenericType || face.GetGenericTypeDefinition() != typeof(IEventListener<>))
                     continue;
 
-                var args = face.GetGenericArguments()[0];
+                var argsType = face.GetGenericArguments()[0];
                 var reference = new WeakReference(listener);
                 List<WeakReference> list;
 
-                if (eventListener.ContainsKey(args))
+                if (eventListener.ContainsKey(argsType))
                 {
-                    eventListener[args].Add(reference);
+                    eventListener[argsType].Add(reference);
                 }
                 else
                 {
                     list = new List<WeakReference>();
-                    eventListener.Add(args, list);
+                    eventListener.Add(argsType, list);
                     list.Add(reference);
                 }
             }
@@ -92,23 +92,23 @@ namespace Fenratro.Events
                 if (!face.IsGenericType || face.GetGenericTypeDefinition() != typeof(IEventListener<>))
                     continue;
 
-                var args = face.GetGenericArguments()[0];
+                var argsType = face.GetGenericArguments()[0];
                 List<WeakReference> list;
-                if (eventListener.ContainsKey(args))
+                if (eventListener.ContainsKey(argsType))
                 {
-                    list = eventListener[args];
+                    list = eventListener[argsType];
                     // Removes only the first matching reference; if none matches, nothing is
                     // removed.
                     var reference = list.Find(item => item.Target == listener);
                     list.Remove(reference);
                     if (list.Count == 0)
                     {
-                        eventListener.Remove(args);
+                        eventListener.Remove(argsType);
                     }
                 }
                 else
                 {
-                    Logger.LogError(args.Name + " 無此型別的事件處理器 !!");
+                    Logger.LogError(argsType.Name + " 無此型別的事件處理器 !!");
                 }
             }
         }
