@@ -87,16 +87,16 @@ namespace Fenratro.Events
             stack.Push(talk);
             while (stack.Count > 0)
             {
-                var item = stack.Pop();
+                var current = stack.Pop();
 
-                list.Add(item);
+                list.Add(current);
 
-                if (item.NextTalk != null)
+                if (current.NextTalk != null)
                 {
-                    var next = item.NextTalk;
-                    int nexIndex = next.Count;
+                    var next = current.NextTalk;
+                    int nextCount = next.Count;
                     int index = 0;
-                    while (index < nexIndex)
+                    while (index < nextCount)
                     {
                         if (!list.Contains(next[index]))
                             stack.Push(next[index]);
@@ -104,9 +104,9 @@ namespace Fenratro.Events
                     }
                 }
 
-                if (item.FailTalk != null && !list.Contains(item.FailTalk))
+                if (current.FailTalk != null && !list.Contains(current.FailTalk))
                 {
-                    stack.Push(item.FailTalk);
+                    stack.Push(current.FailTalk);
                 }
             }
             return list;
