@@ -132,13 +132,11 @@ namespace Fenratro.Events
 
             Transform trans = GetTransform(parent, e.ParentPath, e.ParentAttachPoint);
 
-            Vector3 position = e.Position;
-
             Quaternion rotation = Quaternion.Euler(e.Rotation);
 
             // Offset is rotated and scaled by the attach point's rotation and x scale. For example,
             // an unrotated point at (2,0,0) with x scale 2 and offset (0,1,0) gives (2,2,0).
-            prefab.transform.position = trans.position + trans.rotation * position * trans.localScale.x;
+            prefab.transform.position = trans.position + trans.rotation * e.Position * trans.localScale.x;
             prefab.transform.rotation = trans.rotation * rotation;
             prefab.transform.localScale = e.Scale;
 
