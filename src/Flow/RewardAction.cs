@@ -19,8 +19,8 @@ namespace Fenratro.Flow
             }
             foreach (string propsId in reward.Props)
                 Game.GameData.Inventory.Add(propsId);
-            foreach (NurturanceReward item in reward.Rewards)
-                Give(item);
+            foreach (NurturanceReward nurturanceReward in reward.Rewards)
+                Give(nurturanceReward);
             return Status.Success;
         }
 
@@ -28,10 +28,10 @@ namespace Fenratro.Flow
         /// Gives the player one reward: money, experience of an upgradable property, or a
         /// character property.
         /// </summary>
-        public static void Give(NurturanceReward item)
+        public static void Give(NurturanceReward reward)
         {
             GameData data = Game.GameData;
-            switch (item)
+            switch (reward)
             {
                 case NurturanceRewardMoney money:
                     data.Money += money.Value;
