@@ -10,7 +10,7 @@ using static Fenratro.Tests.BattleSkillHost;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// B5: the enemy's turn after the player rests, on bt0001 (player at (-2,0) facing the enemy
+    /// The enemy's turn after the player rests, on bt0001 (player at (-2,0) facing the enemy
     /// at (2,0)).
     /// </summary>
     public class BattleAITests

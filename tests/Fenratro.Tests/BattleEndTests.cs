@@ -11,7 +11,7 @@ using static Fenratro.Tests.BattleSkillHost;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// B7: battles won by a one-shot skill, and lost.
+    /// Battles won by a one-shot skill, and lost.
     /// </summary>
     public class BattleEndTests : IDisposable
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// M9 and B1-B3, B6: battles entered through the main machine's BATTLE event after a new
+    /// Battles entered through the main machine's BATTLE event after a new
     /// game's opening on S0605. bt0001 is on S0605, bt0002 on S0202; their schedule adds a lose
     /// node at turn 1 when the battle begins. In bt0003 the player at (0,0) has a friend at
     /// (-1,1).

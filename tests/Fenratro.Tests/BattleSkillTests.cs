@@ -10,7 +10,7 @@ using static Fenratro.Tests.BattleSkillHost;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// B4 on the battle bt0003: the player at (0,0), its teammate at (-1,1), enemies at (1,0) and
+    /// On the battle bt0003: the player at (0,0), its teammate at (-1,1), enemies at (1,0) and
     /// (2,-1), each facing its nearest foe.
     /// </summary>
     public class BattleSkillTests : WorldTestHelper

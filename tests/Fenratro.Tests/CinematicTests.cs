@@ -7,7 +7,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// M8: cinematics through the main machine's CINEMATIC event.
+    /// Cinematics through the main machine's CINEMATIC event.
     /// </summary>
     public class CinematicTests : WorldTestHelper
     {

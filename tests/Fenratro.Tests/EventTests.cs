@@ -13,7 +13,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// W2: the event router that Game builds, and its handlers.
+    /// The event router that Game builds, and its handlers.
     /// </summary>
     public class EventTests : WorldTestHelper
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// M1-M4: the real Game start and main state machine from the title to a new game.
+    /// The real Game start and main state machine from the title to a new game.
     /// </summary>
     public class MainFlowTests : IDisposable
     {

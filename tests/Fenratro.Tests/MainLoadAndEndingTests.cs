@@ -8,7 +8,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// M5 and M10: loading a saved game from the menu, and the endings, through the real Game.
+    /// Loading a saved game from the menu, and the endings, through the real Game.
     /// </summary>
     public class MainLoadAndEndingTests : WorldTestHelper
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// W3: the music player that Game builds, on the stand-in's audio sources and mixer.
+    /// The music player that Game builds, on the stand-in's audio sources and mixer.
     /// </summary>
     public class MusicTests : IDisposable
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace Fenratro.Tests
 {
     /// <summary>
-    /// M6, M7 and W1: loading maps, free play and the world creator and pool, through the real Game.
+    /// Loading maps, free play and the world creator and pool, through the real Game.
     /// </summary>
     public class WorldTests : WorldTestHelper
     {
