@@ -111,7 +111,7 @@ namespace Fenratro.Tests
             GameDataHepler.GetSaveHader(withBom, ref header);
             Assert.True(header.HasData);
 
-            byte[] wrong = Encoding.ASCII.GetBytes("WUXIASCHOOL_B_0_9").Concat(save.Skip(17)).ToArray();
+            byte[] wrong = Encoding.ASCII.GetBytes("WUXIASCHOOL_B_0_9").Concat(save.Skip(GameConfig.GameDataHeader.Length)).ToArray();
             Assert.Null(GameDataHepler.LoadFile(wrong));
             var kept = new PathOfWuxiaSaveHeader { Name = "kept" };
             GameDataHepler.GetSaveHader(wrong, ref kept);
