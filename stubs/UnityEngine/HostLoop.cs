@@ -142,15 +142,15 @@ namespace UnityEngine
         // To every started, enabled behaviour of an active GameObject (as they were when the call began).
         static void SendToAll(string message)
         {
-            var list = new List<Behaviour>();
+            var receivers = new List<Behaviour>();
             foreach (var go in GameObject.all)
             {
                 if (go.activeInHierarchy)
                 {
-                    list.AddRange(go.GetComponents<Behaviour>());
+                    receivers.AddRange(go.GetComponents<Behaviour>());
                 }
             }
-            foreach (var b in list)
+            foreach (var b in receivers)
             {
                 if (b.started && b.isActiveAndEnabled)
                 {
