@@ -96,9 +96,9 @@ namespace Fenratro.Battle
             return nearest;
         }
 
-        protected List<SkillData> GetAvailablieSkills()
+        protected List<SkillData> GetAvailableSkills()
         {
-            return current.GetAvailablieSkills();
+            return current.GetAvailableSkills();
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Fenratro.Battle
         private WuxiaUnit attacker;
         private WuxiaUnit defender;
 
-        public static BattleComputer Instantiate { get; } = new BattleComputer();
+        public static BattleComputer Instance { get; } = new BattleComputer();
 
         public void Initialize()
         {

@@ -51,7 +51,7 @@ namespace Fenratro.Battle
         /// <summary>
         /// Queues the unit's change to the element (an Element's number) by the skill.
         /// </summary>
-        public void CretaeChangeElementEvent(WuxiaUnit unit, int element, SkillData skill)
+        public void CreateChangeElementEvent(WuxiaUnit unit, int element, SkillData skill)
         {
             skillEvents.Enqueue(() =>
             {
@@ -76,7 +76,7 @@ namespace Fenratro.Battle
         /// </summary>
         private Damage Calculate(WuxiaUnit attacker, WuxiaUnit defender, SkillData skill)
         {
-            BattleComputer computer = BattleComputer.Instantiate;
+            BattleComputer computer = BattleComputer.Instance;
             var damage = new Damage(attacker, defender);
             computer.Initialize();
             computer.AttachBattleComputerProperty(attacker, defender);

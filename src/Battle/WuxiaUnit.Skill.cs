@@ -16,7 +16,7 @@ namespace Fenratro.Battle
         /// <summary>
         /// The equipped skills that the unit has the MP for and that are not cooling down.
         /// </summary>
-        public List<SkillData> GetAvailablieSkills()
+        public List<SkillData> GetAvailableSkills()
         {
             return info.Skill.Values.Where(skill => skill.Column != SkillColumn.None && skill.Item != null
                 && MP >= skill.Item.RequestAP

@@ -43,7 +43,7 @@ namespace Fenratro.UI
         public void OnSkill(string skillId)
         {
             WuxiaUnit unit = MenuUnit;
-            SkillData skill = unit?.GetAvailablieSkills().Find(s => s.Id == skillId);
+            SkillData skill = unit?.GetAvailableSkills().Find(s => s.Id == skillId);
             if (skill == null)
             {
                 Log($"UIBattle cannot use {skillId}");

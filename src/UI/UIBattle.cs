@@ -82,7 +82,7 @@ namespace Fenratro.UI
         public void OpenUnitMenu(WuxiaUnit unit)
         {
             MenuUnit = unit;
-            Log($"UIBattle menu of {unit.name}: OnRest, OnSkill {string.Join(" ", unit.GetAvailablieSkills().ConvertAll(s => s.Id))}");
+            Log($"UIBattle menu of {unit.name}: OnRest, OnSkill {string.Join(" ", unit.GetAvailableSkills().ConvertAll(s => s.Id))}");
         }
 
         public void CloseMenu()

@@ -169,19 +169,19 @@ namespace Fenratro.Tests
             Start("bt0003");
             Player.info.LearnSkill("ma010102", false, true);
             Player.info.LearnSkill("ma030101", false, false);
-            Assert.Equal(new[] { "ma010101", "ma010102" }, Player.GetAvailablieSkills().Select(s => s.Id));
+            Assert.Equal(new[] { "ma010101", "ma010102" }, Player.GetAvailableSkills().Select(s => s.Id));
 
             Aim(Player, "ma010102");
             Click(1, 0);
             GameHost.Run(0.6f);
-            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
+            Assert.DoesNotContain(Player.GetAvailableSkills(), s => s.Id == "ma010102");
             Fsm.Turn = 3;
-            Assert.DoesNotContain(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
+            Assert.DoesNotContain(Player.GetAvailableSkills(), s => s.Id == "ma010102");
             Fsm.Turn = 4;
-            Assert.Contains(Player.GetAvailablieSkills(), s => s.Id == "ma010102");
+            Assert.Contains(Player.GetAvailableSkills(), s => s.Id == "ma010102");
 
             Player.MP = 4;
-            Assert.Empty(Player.GetAvailablieSkills());
+            Assert.Empty(Player.GetAvailableSkills());
         }
     }
 }

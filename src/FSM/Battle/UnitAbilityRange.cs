@@ -367,7 +367,7 @@ namespace Fenratro.FSM.Battle
 
             // The element change is queued as an event and run by Process before leaving the
             // state.
-            fsm.BattleManager.CretaeChangeElementEvent(SelectedUnit, _element, skill);
+            fsm.BattleManager.CreateChangeElementEvent(SelectedUnit, _element, skill);
             Perform();
         }
 
@@ -384,28 +384,28 @@ namespace Fenratro.FSM.Battle
         private Damage prediction_damage(WuxiaUnit _attacker, WuxiaUnit _defender)
         {
             Damage damage = new Damage(_attacker, _defender);
-            BattleComputer.Instantiate.Initialize();
-            BattleComputer.Instantiate.AttachBattleComputerProperty(_attacker, _defender);
+            BattleComputer.Instance.Initialize();
+            BattleComputer.Instance.AttachBattleComputerProperty(_attacker, _defender);
             if (skill.Item.DamageType == DamageType.Heal)
             {
-                damage.skill_coefficient = BattleComputer.Instantiate.Calculate_Skill_Coefficient(skill);
-                BattleComputer.Instantiate.Calculate_Heal_Point(damage, skill);
+                damage.skill_coefficient = BattleComputer.Instance.Calculate_Skill_Coefficient(skill);
+                BattleComputer.Instance.Calculate_Heal_Point(damage, skill);
             }
             else
             {
                 Vector3 normalized = (_defender.Cell.transform.position - _attacker.Cell.transform.position).normalized;
-                damage.direction = BattleComputer.Instantiate.ProcessTargetOrientation(damage, normalized,
+                damage.direction = BattleComputer.Instance.ProcessTargetOrientation(damage, normalized,
                     _defender.transform.forward);
                 damage.basic_damage =
                     skill.Item.DamageType == DamageType.Throwing
-                        ? BattleComputer.Instantiate.Calculate_Basic_Dart_Damage(false)
-                        : BattleComputer.Instantiate.Calculate_Basic_Damage(false);
-                damage.Hit_Rate = BattleComputer.Instantiate.Calculate_Hit_Rate(damage);
-                damage.Critical_Rate = BattleComputer.Instantiate.Calculate_Critical_Rate();
+                        ? BattleComputer.Instance.Calculate_Basic_Dart_Damage(false)
+                        : BattleComputer.Instance.Calculate_Basic_Damage(false);
+                damage.Hit_Rate = BattleComputer.Instance.Calculate_Hit_Rate(damage);
+                damage.Critical_Rate = BattleComputer.Instance.Calculate_Critical_Rate();
                 damage.element_coefficient =
-                    BattleComputer.Instantiate.ProcessElementTable(fsm.BattleManager.ElementTable);
-                damage.skill_coefficient = BattleComputer.Instantiate.Calculate_Skill_Coefficient(skill);
-                BattleComputer.Instantiate.Calculate_Final_Damage(damage, skill);
+                    BattleComputer.Instance.ProcessElementTable(fsm.BattleManager.ElementTable);
+                damage.skill_coefficient = BattleComputer.Instance.Calculate_Skill_Coefficient(skill);
+                BattleComputer.Instance.Calculate_Final_Damage(damage, skill);
                 // One_Shot makes the preview show the defender's current HP as damage.
                 if (_attacker[BattleLiberatedState.One_Shot] >= 1)
                 {
