@@ -32,7 +32,7 @@ namespace Fenratro
                 var header = new PathOfWuxiaSaveHeader();
                 string path = string.Format(GameConfig.SaveFilePath, SaveFileName(i, type));
                 if (File.Exists(path))
-                    GameDataHepler.GetSaveHader(File.OpenRead(path), ref header);
+                    GameDataHepler.GetSaveHeader(File.OpenRead(path), ref header);
                 headers.Add(header);
             }
             return headers;

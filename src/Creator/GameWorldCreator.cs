@@ -11,7 +11,7 @@ namespace Fenratro.Creator
     public class GameWorldCreator
     {
         /// <summary>
-        /// Starts true, so the first AddCreater call starts the loop.
+        /// Starts true, so the first AddCreator call starts the loop.
         /// </summary>
         public bool IsFinished { get; private set; } = true;
         public CreateInfo Current => current;
@@ -37,7 +37,7 @@ namespace Fenratro.Creator
         private float start = 0f;
         private float end = 0f;
 
-        public void AddCreater(CreateInfo info)
+        public void AddCreator(CreateInfo info)
         {
             preLoadQueue.Enqueue(info);
             Logger.Log("Add " + info.GetType().Name);

@@ -298,7 +298,7 @@ namespace Fenratro.Data
             };
 
             // Binary layout is the ASCII signature, then the LZ4 header block, then the LZ4 game
-            // data block. LoadFile and GetSaveHader expect exactly this order.
+            // data block. LoadFile and GetSaveHeader expect exactly this order.
             if (GameConfig.GameDataHeader == "WUXIASCHOOL_B_1_0")
             {
                 // The ASCII signature is written with no byte order mark in front of it.
@@ -338,12 +338,12 @@ namespace Fenratro.Data
         /// 獲得遊戲存檔的檔頭
         /// </summary>
         /// <param name="header"></param>
-        public static void GetSaveHader(byte[] buffer, ref PathOfWuxiaSaveHeader header)
+        public static void GetSaveHeader(byte[] buffer, ref PathOfWuxiaSaveHeader header)
         {
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream(buffer))
             using (System.IO.StreamReader sr = new System.IO.StreamReader(ms))
             {
-                GetSaveHader(sr, ref header);
+                GetSaveHeader(sr, ref header);
             }
         }
 
@@ -352,12 +352,12 @@ namespace Fenratro.Data
         /// </summary>
         /// <param name="stream"></param>
         /// <param name="header"></param>
-        public static void GetSaveHader(System.IO.Stream stream, ref PathOfWuxiaSaveHeader header)
+        public static void GetSaveHeader(System.IO.Stream stream, ref PathOfWuxiaSaveHeader header)
         {
             // Disposing this reader also closes the caller's stream.
             using (System.IO.StreamReader sr = new System.IO.StreamReader(stream))
             {
-                GetSaveHader(sr, ref header);
+                GetSaveHeader(sr, ref header);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Fenratro.Data
         /// </summary>
         /// <param name="sr"></param>
         /// <param name="header"></param>
-        public static void GetSaveHader(System.IO.StreamReader sr, ref PathOfWuxiaSaveHeader header)
+        public static void GetSaveHeader(System.IO.StreamReader sr, ref PathOfWuxiaSaveHeader header)
         {
             // Reads only the signature and the header block, so a save list can show slot details
             // without decoding the full game data.

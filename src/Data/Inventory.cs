@@ -157,7 +157,7 @@ namespace Fenratro.Data
         /// <summary>
         /// Reverses the effects in the same order they were applied.
         /// </summary>
-        private void DettachPropsEffect(Props props, CharacterInfoData user)
+        private void DetachPropsEffect(Props props, CharacterInfoData user)
         {
             if (props.PropsEffect == null)
                 return;
@@ -165,11 +165,11 @@ namespace Fenratro.Data
             for (int i = 0; i < props.PropsEffect.Count; i++)
             {
                 PropsEffect propsEffect = props.PropsEffect[i];
-                propsEffect.DettachPropsEffect(user);
+                propsEffect.DetachPropsEffect(user);
             }
         }
 
-        private void DettachPropsEffect(Props props, WuxiaUnit user)
+        private void DetachPropsEffect(Props props, WuxiaUnit user)
         {
             if (props.PropsEffect == null)
                 return;
@@ -177,7 +177,7 @@ namespace Fenratro.Data
             for (int i = 0; i < props.PropsEffect.Count; i++)
             {
                 PropsEffect propsEffect = props.PropsEffect[i];
-                propsEffect.DettachPropsEffect(user);
+                propsEffect.DetachPropsEffect(user);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Fenratro.Data
                     Props pOldWeapon = user.info.Equip.GetEquip(EquipType.Weapon);
                     if (pOldWeapon != null)
                     {
-                        DettachPropsEffect(pOldWeapon, user);
+                        DetachPropsEffect(pOldWeapon, user);
                     }
                     // Setting the slot raises ValueChanged for the old ID and then for the new
                     // one.
@@ -225,7 +225,7 @@ namespace Fenratro.Data
                     Props pOldArmor = user.info.Equip.GetEquip(EquipType.Cloth);
                     if (pOldArmor != null)
                     {
-                        DettachPropsEffect(pOldArmor, user);
+                        DetachPropsEffect(pOldArmor, user);
                     }
                     user.info.Equip[EquipType.Cloth] = props.Id;
                     if (pOldArmor != null)
@@ -237,7 +237,7 @@ namespace Fenratro.Data
                     Props pOldJewelry = user.info.Equip.GetEquip(EquipType.Jewelry);
                     if (pOldJewelry != null)
                     {
-                        DettachPropsEffect(pOldJewelry, user);
+                        DetachPropsEffect(pOldJewelry, user);
                     }
                     user.info.Equip[EquipType.Jewelry] = props.Id;
                     if (pOldJewelry != null)
@@ -279,7 +279,7 @@ namespace Fenratro.Data
                     Props pOldWeapon = user.Equip.GetEquip(EquipType.Weapon);
                     if (pOldWeapon != null)
                     {
-                        DettachPropsEffect(pOldWeapon, user);
+                        DetachPropsEffect(pOldWeapon, user);
                     }
                     user.Equip[EquipType.Weapon] = props.Id;
                     if (pOldWeapon != null)
@@ -291,7 +291,7 @@ namespace Fenratro.Data
                     Props pOldArmor = user.Equip.GetEquip(EquipType.Cloth);
                     if (pOldArmor != null)
                     {
-                        DettachPropsEffect(pOldArmor, user);
+                        DetachPropsEffect(pOldArmor, user);
                     }
                     user.Equip[EquipType.Cloth] = props.Id;
                     if (pOldArmor != null)
@@ -303,7 +303,7 @@ namespace Fenratro.Data
                     Props pOldJewelry = user.Equip.GetEquip(EquipType.Jewelry);
                     if (pOldJewelry != null)
                     {
-                        DettachPropsEffect(pOldJewelry, user);
+                        DetachPropsEffect(pOldJewelry, user);
                     }
                     user.Equip[EquipType.Jewelry] = props.Id;
                     if (pOldJewelry != null)

@@ -410,8 +410,8 @@ namespace Fenratro.Data
         /// </summary>
         public virtual bool AttachPropsEffect(CharacterInfoData user) { return true; }
         public virtual bool AttachPropsEffect(Battle.WuxiaUnit user) { return true; }
-        public virtual bool DettachPropsEffect(CharacterInfoData user) { return true; }
-        public virtual bool DettachPropsEffect(Battle.WuxiaUnit user) { return true; }
+        public virtual bool DetachPropsEffect(CharacterInfoData user) { return true; }
+        public virtual bool DetachPropsEffect(Battle.WuxiaUnit user) { return true; }
         public virtual string ToText() { return string.Empty; }
     }
 
@@ -499,7 +499,7 @@ namespace Fenratro.Data
             }
             return true;
         }
-        public override bool DettachPropsEffect(CharacterInfoData user)
+        public override bool DetachPropsEffect(CharacterInfoData user)
         {
             if (!isForever)
             {

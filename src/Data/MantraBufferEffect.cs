@@ -11,19 +11,19 @@ namespace Fenratro.Data
 	public class MantraBufferEffect
 	{
         [DisplayName("內功需求等級")]
-        public int MartraLevel;
+        public int MantraLevel;
 
         [DisplayName("buffer編號")]
         public string BufferId;
 
 
         /// <summary>
-        /// Null means no buff below the required level. A level equal to MartraLevel already
+        /// Null means no buff below the required level. A level equal to MantraLevel already
         /// qualifies.
         /// </summary>
         public string GetBufferId(int _level)
         {
-            if(_level < this.MartraLevel)
+            if(_level < this.MantraLevel)
             {
                 return null;
             }
@@ -32,7 +32,7 @@ namespace Fenratro.Data
 
         public string ToText()
         {
-            return $"({this.MartraLevel}, {this.BufferId})";
+            return $"({this.MantraLevel}, {this.BufferId})";
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Fenratro.Data
 	public class MantraEffectDescription
 	{
         [DisplayName("內功需求等級")]
-        public int MartraLevel;
+        public int MantraLevel;
 
         [DisplayName("內功效果敘述")]
         public string EffectDescription;
@@ -27,7 +27,7 @@ namespace Fenratro.Data
             string[] _parts = this.EffectDescription.Split('：');
             // Once the level is reached, the header shows gold and the content green; below it,
             // both show grey.
-            if (_level >= this.MartraLevel)
+            if (_level >= this.MantraLevel)
             {
                 return $"<color=#F5CE78>{_parts[0]}：</color>\n<color=#00ff00>{_parts[1]}</color>";
             }
@@ -44,7 +44,7 @@ namespace Fenratro.Data
 
         public string ToText()
         {
-            return $"({MartraLevel}, {EffectDescription})";
+            return $"({MantraLevel}, {EffectDescription})";
         }
     }
 }

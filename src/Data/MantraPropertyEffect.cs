@@ -11,7 +11,7 @@ namespace Fenratro.Data
 	public class MantraPropertyEffect
 	{
         [DisplayName("內功需求等級")]
-        public int MartraLevel;
+        public int MantraLevel;
 
         [DisplayName("內功效果屬性")]
         public BattleProperty Property;
@@ -29,7 +29,7 @@ namespace Fenratro.Data
         /// </summary>
         public int GetValue(int _level, int _max_level, int _now_value)
         {
-            if (_level < this.MartraLevel)
+            if (_level < this.MantraLevel)
             {
                 return 0;
             }
@@ -66,7 +66,7 @@ namespace Fenratro.Data
 
         public string ToText()
         {
-            return $"({this.MartraLevel}, {this.Property.ToString()}, {this.Method.ToString()}, {this.MaxValue})";
+            return $"({this.MantraLevel}, {this.Property.ToString()}, {this.Method.ToString()}, {this.MaxValue})";
         }
     }
 }

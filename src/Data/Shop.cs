@@ -42,7 +42,7 @@ namespace Fenratro.Data
         /// <summary>
         /// Clearing is a one-shot action, so there is nothing to undo when the effect is removed.
         /// </summary>
-        public override bool DettachPropsEffect(Battle.WuxiaUnit user)
+        public override bool DetachPropsEffect(Battle.WuxiaUnit user)
         {
             return true;
         }
@@ -96,7 +96,7 @@ namespace Fenratro.Data
             return true;
         }
 
-        public override bool DettachPropsEffect(Battle.WuxiaUnit user)
+        public override bool DetachPropsEffect(Battle.WuxiaUnit user)
         {
             return true;
         }

@@ -34,7 +34,7 @@ namespace Fenratro.Features
             // The player's model comes from a pool of its own, which PlayerCreateInfo expects.
             if (prefab != null)
                 Game.WorldPool.InitPool(prefab.name, prefab, 1, PoolInflationType.INCREMENT);
-            Game.WorldCreator.AddCreater(new PlayerCreateInfo(path, entity, position, forward, exterior));
+            Game.WorldCreator.AddCreator(new PlayerCreateInfo(path, entity, position, forward, exterior));
             return entity;
         }
 
@@ -51,11 +51,11 @@ namespace Fenratro.Features
                 case EntityType.NPC:
                     Npc npc = (Npc)args[0];
                     CharacterExteriorData exterior = Game.GameData.Exterior[npc.CharacterInfoId];
-                    Game.WorldCreator.AddCreater(new NpcCreateInfo(ModelPath(exterior), entity, exterior, npc, (string)args[1]));
+                    Game.WorldCreator.AddCreator(new NpcCreateInfo(ModelPath(exterior), entity, exterior, npc, (string)args[1]));
                     break;
                 case EntityType.EVENTCUBE:
                     EventCube cube = (EventCube)args[0];
-                    Game.WorldCreator.AddCreater(new EventCubeCreateInfo(string.Format(EventCubePrefabPath, cube.PrefabName), entity, cube));
+                    Game.WorldCreator.AddCreator(new EventCubeCreateInfo(string.Format(EventCubePrefabPath, cube.PrefabName), entity, cube));
                     break;
             }
             return entity;

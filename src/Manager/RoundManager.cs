@@ -72,7 +72,7 @@ namespace Fenratro.Manager
         /// <summary>
         /// Starts the next round at the time type.
         /// </summary>
-        public void NextReoud(TimeType type)
+        public void NextRound(TimeType type)
         {
             TotalTime++;
             SetRound(CurrentRound + 1, type);

@@ -137,13 +137,13 @@ namespace Fenratro.Tests
         {
             Game.ReBoot();
             GameData game = Game.GameData;
-            game.Round.NextReoud(TimeType.Day);
-            game.Round.NextReoud(TimeType.Day);
+            game.Round.NextRound(TimeType.Day);
+            game.Round.NextRound(TimeType.Day);
 
             CharacterInfoData npc = game.Character["in0102"];
             Assert.Equal((3, 6, 2), (npc.Round, npc.UpgradeableProperty[CharacterUpgradableProperty.Str].Exp, npc.UpgradeableProperty[CharacterUpgradableProperty.Vit].Exp));
 
-            game.Round.NextReoud(TimeType.Day);
+            game.Round.NextRound(TimeType.Day);
             Assert.Equal(9, npc.UpgradeableProperty[CharacterUpgradableProperty.Str].Exp);
             Assert.Equal(0, game.Character[GameConfig.Player].UpgradeableProperty[CharacterUpgradableProperty.Str].Exp);
 

@@ -53,7 +53,7 @@ namespace Fenratro.Tests
             data.Inventory.UseProps("it020001", data.Character["in0102"]);
             data.Character[GameConfig.Player].Trait.AddTrait("tr0003");
             data.Character[GameConfig.Player].HP = 70;
-            data.Round.NextReoud(TimeType.Day);
+            data.Round.NextRound(TimeType.Day);
             data.EventCube["ec0001"].Position = new UnityEngine.Vector3(5, 0, 5);
 
             GameData loaded = GameDataHepler.LoadFile(GameDataHepler.SaveFile(data));
@@ -108,13 +108,13 @@ namespace Fenratro.Tests
             byte[] withBom = new byte[] { 0xEF, 0xBB, 0xBF }.Concat(save).ToArray();
             Assert.Equal(9, GameDataHepler.LoadFile(withBom).Money);
             var header = new PathOfWuxiaSaveHeader();
-            GameDataHepler.GetSaveHader(withBom, ref header);
+            GameDataHepler.GetSaveHeader(withBom, ref header);
             Assert.True(header.HasData);
 
             byte[] wrong = Encoding.ASCII.GetBytes("WUXIASCHOOL_B_0_9").Concat(save.Skip(GameConfig.GameDataHeader.Length)).ToArray();
             Assert.Null(GameDataHepler.LoadFile(wrong));
             var kept = new PathOfWuxiaSaveHeader { Name = "kept" };
-            GameDataHepler.GetSaveHader(wrong, ref kept);
+            GameDataHepler.GetSaveHeader(wrong, ref kept);
             Assert.Equal("kept", kept.Name);
             Assert.Null(GameDataHepler.LoadFile(new byte[0]));
         }

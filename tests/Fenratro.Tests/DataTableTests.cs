@@ -194,14 +194,14 @@ namespace Fenratro.Tests
             round.NextTime();
             round.NextTime();
             Assert.Equal(((int)TimeType.Night, 1), (round.CurrentTime, round.TotalTime));
-            round.NextReoud(TimeType.Day);
+            round.NextRound(TimeType.Day);
             Assert.Equal((2, (int)TimeType.Day, (int)WeatherType.Rainy, 2), (round.CurrentRound, round.CurrentTime, round.CurrentWeather, round.TotalTime));
             Assert.Equal("S0202", round.Item.ForceMapId);
             round.SetStage(TimeStage.Force);
             Assert.Equal(new[] { "CurrentTime", "TotalTime", "TotalTime", "CurrentRoundOfMonth", "CurrentTime", "CurrentRound", "CurrentWeather", "CurrentStage" }, changed);
 
             for (int i = 0; i < 47; i++)
-                round.NextReoud(TimeType.Day);
+                round.NextRound(TimeType.Day);
             Assert.Equal((49, 2, 1, 1), (round.CurrentRound, round.CurrentYear, round.CurrentMonth, round.CurrentRoundOfMonth));
             Assert.Null(round.Item);
             Assert.Equal((int)WeatherType.Sunny, round.CurrentWeather);

@@ -180,8 +180,8 @@ namespace Fenratro.Tests
             creator.Updated += n => updated += n;
             creator.Completed += () => completed++;
 
-            creator.AddCreater(new PlayerWaitInfo(model.transform, new Vector3(1, 2, 3), new Vector3(-1, 0, 0)));
-            creator.AddCreater(new PlayerWaitInfo(null, Vector3.zero, Vector3.forward));
+            creator.AddCreator(new PlayerWaitInfo(model.transform, new Vector3(1, 2, 3), new Vector3(-1, 0, 0)));
+            creator.AddCreator(new PlayerWaitInfo(null, Vector3.zero, Vector3.forward));
             Assert.False(creator.IsFinished);
             Assert.Equal(1, creator.Count);
 

@@ -11,7 +11,7 @@ namespace Fenratro.Data.Converter
         public override object StringToField(string from)
         {
             return CellText.Groups(from)
-                .Select(g => new MantraBufferEffect { MartraLevel = CellText.Int(g[0]), BufferId = g[1] })
+                .Select(g => new MantraBufferEffect { MantraLevel = CellText.Int(g[0]), BufferId = g[1] })
                 .ToList();
         }
     }

@@ -11,7 +11,7 @@ namespace Fenratro.Data.Converter
         public override object StringToField(string from)
         {
             return CellText.Groups(from, 2)
-                .Select(g => new MantraEffectDescription { MartraLevel = CellText.Int(g[0]), EffectDescription = g[1] })
+                .Select(g => new MantraEffectDescription { MantraLevel = CellText.Int(g[0]), EffectDescription = g[1] })
                 .ToList();
         }
     }

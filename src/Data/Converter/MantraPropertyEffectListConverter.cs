@@ -15,7 +15,7 @@ namespace Fenratro.Data.Converter
             return CellText.Groups(from)
                 .Select(g => new MantraPropertyEffect
                 {
-                    MartraLevel = CellText.Int(g[0]),
+                    MantraLevel = CellText.Int(g[0]),
                     Property = CellText.Enum<BattleProperty>(g[1]),
                     Method = CellText.Enum<Method>(g[2]),
                     MaxValue = CellText.Int(g[3]),

@@ -45,7 +45,7 @@ namespace Fenratro.FSM.Main
                 return;
 
             // Only queues the scene with the world creator; the scene loads later, not here.
-            Game.WorldCreator.AddCreater(new Creator.SceneCreateInfo(sceneName));
+            Game.WorldCreator.AddCreator(new Creator.SceneCreateInfo(sceneName));
         }
     }
 
@@ -109,7 +109,7 @@ namespace Fenratro.FSM.Main
                 {
                     // The existing player is queued to move to the new spot when the world creator
                     // runs.
-                    Game.WorldCreator.AddCreater(new Creator.PlayerWaitInfo(model.transform, playerPosition, playerForward));
+                    Game.WorldCreator.AddCreator(new Creator.PlayerWaitInfo(model.transform, playerPosition, playerForward));
                 }
                 
             }

@@ -515,7 +515,7 @@ namespace Fenratro.FSM.Main
         /// </summary>
         private void BeginHandler()
         {
-            GameData.Round.NextReoud(TimeType.Day);
+            GameData.Round.NextRound(TimeType.Day);
             if (GameData.Round.Item != null && 
                 (!GameData.Round.Item.BeginMapId.IsNullOrEmpty() ||
                 !GameData.Round.Item.BeginCinematicId.IsNullOrEmpty()))
